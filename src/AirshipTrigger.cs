@@ -1,0 +1,20 @@
+using UnityEngine;
+using MarsFramework;
+
+public class AirshipTrigger : MonoBehaviour
+{
+    public bool switchAirships;
+
+    void OnTriggerEnter(Collider other)
+    {
+        if (AirshipManager.instance == null)
+        {
+            return;
+        }
+
+
+        AirshipManager.instance.switchAirships = switchAirships;
+    }
+
+
+}

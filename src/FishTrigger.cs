@@ -1,0 +1,20 @@
+using UnityEngine;
+using MarsFramework;
+
+public class FishTrigger : MonoBehaviour
+{
+    public bool switchFishes;
+
+    void OnTriggerEnter(Collider other)
+    {
+        if (FishManager.instance == null)
+        {
+            return;
+        }
+
+
+        FishManager.instance.SetFishesSwitch(switchFishes);
+    }
+
+
+}

@@ -1,0 +1,69 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class Rope : MonoBehaviour
+{
+    public Transform qiqiu;
+    private Transform Canzao;
+    private Vector3 pos;
+    public UltimateRope ultimateRope;
+    private bool flag = true;
+    private void Awake()
+    {
+        MessageCenter.Instance.Register("QiQiuChange",ChangeQiQiu);
+        Canzao = transform.GetChild(transform.childCount / 2);
+        pos = Canzao.position;
+    }
+
+    private void ChangeQiQiu(MessageData obj)
+    {
+        flag = obj.valueBool;
+        if (!flag)
+        {
+            ultimateRope.DeleteRope(true,true);
+        }
+        StartCoroutine(ShowA());
+    }
+
+
+    IEnumerator ShowA()
+    {
+        MessageCenter.Instance.Remove("QiQiuChange", ChangeQiQiu);
+        yield return new WaitForSeconds(6);
+        if (qiqiu != null)
+        {
+            Destroy(qiqiu.gameObject);
+        }
+        StopCoroutine(ShowA());
+        yield break;
+    }
+
+    // Start is called before the first frame update
+    void Start()
+    {
+        QiQiuFollow();
+    }
+   
+    public void QiQiuFollow()
+    {
+        qiqiu.position = pos;
+    }
+
+    // Update is called once per frame
+    private void LateUpdate()
+    {//与粳稻人物同步数据
+        if (flag)
+        {
+            pos = Canzao.position;
+            QiQiuFollow();
+        }
+        else//离开
+        {
+            if (qiqiu!=null)
+            {
+                qiqiu.transform.Translate(Vector3.up * Time.deltaTime * 3);
+            }
+        }
+    }
+}
