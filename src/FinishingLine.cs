@@ -1,5 +1,6 @@
 using UnityEngine;
 using SWS;
+using DG.Tweening;
 
 
 /// <summary>

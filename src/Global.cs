@@ -38,7 +38,7 @@ public class Global: MonoBehaviour
 	{
 		"fp",//肥胖
 		"jp",//精瘦
-		"bz",//标准
+		"zb",//标准
 		"js",//健硕
 	};
 	private static string[] clothesColors = 

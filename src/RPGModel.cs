@@ -440,7 +440,7 @@ public class RPGModel : MonoBehaviour
             return;
         }
 
-        if (GameManager.instance.player_exerciseType == Global.ExerciseType.Riding && Ready == true)
+        if (GameManager.instance.player_exerciseType == ExerciseType.Riding && Ready == true)
         {
             InitMessDate();
             RidingModeStart();

@@ -1,6 +1,5 @@
 using System;
 using DG.Tweening;
-using Google.Protobuf.Protocol;
 using Newtonsoft.Json;
 using SWS;
 using UnityEngine;

@@ -14,7 +14,7 @@ public class ShakeTrigger : MonoBehaviour {
         if (GameManager.instance == null) {
             return;
         }
-        if (GameManager.instance.player_exerciseType == PlayerController.EXERCISETYPE.Biking)
+        if (GameManager.instance.player_exerciseType == ExerciseType.Riding)
             other.SendMessageUpwards("StartShake", roadModeInfo, SendMessageOptions.DontRequireReceiver);
     }
     void OnTriggerExit(Collider other) {
@@ -22,7 +22,7 @@ public class ShakeTrigger : MonoBehaviour {
         if (GameManager.instance == null) {
             return;
         }
-        if (GameManager.instance.player_exerciseType == PlayerController.EXERCISETYPE.Biking)
+        if (GameManager.instance.player_exerciseType == ExerciseType.Riding)
             other.SendMessageUpwards("EndShake", SendMessageOptions.DontRequireReceiver);
     }
 

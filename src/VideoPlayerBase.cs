@@ -1,8 +1,5 @@
 using UnityEngine;
 
-public enum ExerciseType { None, Hearthstone, Running, Rowing, Rope_skipping, Training, Cycling, Cycling100 }
-public enum Diraction { None, Left, Right, CheckArea, Backward }
-
 /// <summary>
 /// Base for video-mode characters fed by live data: speed, distance, sweat, and the overtake and
 /// mileage cues.

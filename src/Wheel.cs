@@ -58,7 +58,7 @@ public class Wheel : MonoBehaviour
     //熄灭火焰圈
     public void FireQuench()
     {
-        fireRing.SendMessage(nameof(ParticleLife.Stop), 2f, SendMessageOptions.DontRequireReceiver);
+        fireRing.SendMessage(nameof(EffectRecoverer.Stop), 2f, SendMessageOptions.DontRequireReceiver);
 
         fireRing = null;
 

@@ -1,0 +1,186 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Text;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Host
+{
+	/// <summary>
+	/// One run of the game: boots the engine stand-in on the scene set-ups, loads the launch scene and
+	/// carries out the host commands (see README). Messages the game sends to Flutter are printed as
+	/// "Flutter &lt;- TEXT" and kept in <see cref="FlutterMessages"/>.
+	/// </summary>
+	public sealed class HostSession : IDisposable
+	{
+		public const string LaunchScene = "LaunchScene";
+
+		readonly TextWriter output;
+		public readonly List<string> FlutterMessages = new List<string>();
+
+		public HostSession(TextWriter output)
+		{
+			this.output = output;
+			UnityMessageManager.OnMessageToFlutter += OnMessageToFlutter;
+			SceneSetups.RegisterAll();
+			EngineHost.Boot();
+			EngineHost.LoadScene(LaunchScene);
+			EngineHost.Step();
+		}
+
+		void OnMessageToFlutter(string text)
+		{
+			FlutterMessages.Add(text);
+			output.WriteLine("Flutter <- " + text);
+		}
+
+		public void Dispose()
+		{
+			UnityMessageManager.OnMessageToFlutter -= OnMessageToFlutter;
+		}
+
+		/// <summary>Carries out one command line; false once the line is "quit".</summary>
+		public bool Execute(string line)
+		{
+			line = line.Trim();
+			if (line.Length == 0 || line.StartsWith("#"))
+				return true;
+			string[] words = line.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+			switch (words[0])
+			{
+				case "quit":
+					return false;
+				case "wait":
+					EngineHost.Run(ParseFloat(words[1]));
+					return true;
+				case "key":
+					HoldKeys(words[1].Split('+').Select(EngineHost.ParseKey).ToArray(), words.Length > 2 ? ParseFloat(words[2]) : 0f);
+					return true;
+				case "touch":
+					Vector2 from = new Vector2(ParseFloat(words[1]), ParseFloat(words[2]));
+					float seconds = words.Length > 3 ? ParseFloat(words[3]) : 0f;
+					Vector2 to = words.Length > 5 ? new Vector2(ParseFloat(words[4]), ParseFloat(words[5])) : from;
+					Touch(from, to, seconds);
+					return true;
+				case "click":
+					Click(words[1]);
+					EngineHost.Step();
+					return true;
+				case "show":
+					Show(words[1]);
+					return true;
+			}
+			SendMessage(words[0], words.Length > 1 ? words[1] : "", TextAfter(line, 2));
+			EngineHost.Step();
+			return true;
+		}
+
+		/// <summary>Holds the keys for one frame, or for that many seconds of frames.</summary>
+		static void HoldKeys(KeyCode[] keys, float seconds)
+		{
+			foreach (KeyCode key in keys) EngineHost.KeyDown(key);
+			RunAtLeastOneFrame(seconds);
+			foreach (KeyCode key in keys) EngineHost.KeyUp(key);
+			EngineHost.Step();
+		}
+
+		/// <summary>One finger down at from, moving evenly to to over the seconds, then lifted.</summary>
+		static void Touch(Vector2 from, Vector2 to, float seconds)
+		{
+			EngineHost.TouchDown(from.x, from.y);
+			EngineHost.Step();
+			int frames = Mathf.RoundToInt(seconds / EngineHost.FrameTime);
+			for (int i = 1; i <= frames; i++)
+			{
+				Vector2 at = Vector2.Lerp(from, to, (float)i / frames);
+				EngineHost.TouchMove(at.x, at.y);
+				EngineHost.Step();
+			}
+			EngineHost.TouchUp();
+			EngineHost.Step();
+		}
+
+		static void RunAtLeastOneFrame(float seconds)
+		{
+			if (seconds > 0) EngineHost.Run(seconds);
+			else EngineHost.Step();
+		}
+
+		/// <summary>What Flutter's UnitySendMessage does: the named GameObject's method gets the text.</summary>
+		void SendMessage(string gameObjectName, string method, string text)
+		{
+			GameObject target = GameObject.Find(gameObjectName);
+			if (target == null)
+			{
+				Debug.LogError("SendMessage: object " + gameObjectName + " not found!");
+				return;
+			}
+			target.SendMessage(method, text, SendMessageOptions.RequireReceiver);
+		}
+
+		void Click(string path)
+		{
+			GameObject target = GameObject.Find(path);
+			Button button = target ? target.GetComponent<Button>() : null;
+			if (button == null || !button.interactable)
+			{
+				Debug.LogError("click: no active button at " + path);
+				return;
+			}
+			button.onClick.Invoke();
+		}
+
+		/// <summary>Prints what a person would see of the object: active state, position, texts under it.</summary>
+		void Show(string path)
+		{
+			GameObject target = GameObject.Find(path) ?? FindInactive(path);
+			if (target == null)
+			{
+				output.WriteLine(path + ": not found");
+				return;
+			}
+			Vector3 p = target.transform.position;
+			output.WriteLine(string.Format(CultureInfo.InvariantCulture, "{0}: {1}, position ({2:F2}, {3:F2}, {4:F2})",
+				path, target.activeInHierarchy ? "active" : "inactive", p.x, p.y, p.z));
+			if (!target.activeInHierarchy)
+				return;
+			foreach (Text text in target.GetComponentsInChildren<Text>())
+				output.WriteLine("  " + text.name + ": " + text.text);
+			foreach (TMPro.TMP_Text text in target.GetComponentsInChildren<TMPro.TMP_Text>())
+				output.WriteLine("  " + text.name + ": " + text.text);
+		}
+
+		static GameObject FindInactive(string path)
+		{
+			string[] parts = path.Trim('/').Split('/');
+			foreach (GameObject root in UnityEngine.SceneManagement.SceneManager.GetActiveScene().GetRootGameObjects())
+			{
+				if (root.name != parts[0])
+					continue;
+				Transform found = parts.Length == 1 ? root.transform : root.transform.Find(string.Join("/", parts.Skip(1)));
+				if (found != null)
+					return found.gameObject;
+			}
+			return null;
+		}
+
+		static string TextAfter(string line, int wordCount)
+		{
+			int index = 0;
+			for (int i = 0; i < wordCount; i++)
+			{
+				while (index < line.Length && line[index] == ' ') index++;
+				while (index < line.Length && line[index] != ' ') index++;
+			}
+			return index < line.Length ? line.Substring(index + 1) : "";
+		}
+
+		static float ParseFloat(string text)
+		{
+			return float.Parse(text, CultureInfo.InvariantCulture);
+		}
+	}
+}

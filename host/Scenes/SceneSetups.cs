@@ -1,0 +1,31 @@
+using UnityEngine;
+
+namespace Host
+{
+	/// <summary>
+	/// The scene set-ups: for each scene the code loads, the GameObjects, components, references and
+	/// prefabs that its scripts look up or use, as the scene file would hold them.
+	/// </summary>
+	public static partial class SceneSetups
+	{
+		public static void RegisterAll()
+		{
+			EngineHost.RegisterScene(HostSession.LaunchScene, () => Create<LaunchSceneManager>("LaunchSceneManager"));
+			EngineHost.RegisterScene("LoadingScene", () =>
+			{
+				Create<LoadingSceneController>("LoadingSceneController");
+				Create<ScenesManager>("ScenesManager");
+			});
+			EngineHost.RegisterPrefab("Prefabs/ScenesManager", () => Create<ScenesManager>("ScenesManager").gameObject);
+		}
+
+		/// <summary>A new GameObject named after its script, holding that script.</summary>
+		static T Create<T>(string name, Transform parent = null) where T : Component
+		{
+			var go = new GameObject(name);
+			if (parent != null)
+				go.transform.SetParent(parent, false);
+			return go.AddComponent<T>();
+		}
+	}
+}

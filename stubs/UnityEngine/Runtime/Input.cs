@@ -1,0 +1,165 @@
+// Part of the engine stand-in: Input (keys, mouse, one finger) fed by the host; Down/Up flags last exactly one frame.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+    public static class Input
+    {
+        static readonly HashSet<KeyCode> s_Held = new HashSet<KeyCode>(), s_Down = new HashSet<KeyCode>(), s_Up = new HashSet<KeyCode>();
+        static readonly List<(string key, Action apply)> s_Queue = new List<(string, Action)>(); // host events, applied at frame start
+        static readonly object s_Gate = new object();
+        static Vector3 s_Mouse, s_MouseBefore, s_MouseDelta;
+        static Vector2 s_Scroll;
+        static Touch? s_Touch;
+
+        internal static void Reset()
+        {
+            lock (s_Gate) s_Queue.Clear();
+            s_Held.Clear(); s_Down.Clear(); s_Up.Clear();
+            s_Mouse = s_MouseBefore = s_MouseDelta = Vector3.zero; s_Scroll = Vector2.zero; s_Touch = null;
+        }
+
+        // ---- host feed (queued; applied when the next frame starts) ----
+        internal static void Enqueue(string key, Action apply) { lock (s_Gate) s_Queue.Add((key, apply)); }
+        internal static void KeyDown(KeyCode k) => Enqueue(k.ToString(), () => { if (s_Held.Add(k)) s_Down.Add(k); });
+        internal static void KeyUp(KeyCode k) => Enqueue(k.ToString(), () => { if (s_Held.Remove(k)) s_Up.Add(k); });
+        internal static void SetMouse(Vector2 p) => Enqueue("mouse", () => s_Mouse = p);
+        internal static void Scroll(Vector2 delta) => Enqueue("scroll", () => s_Scroll = delta);
+        internal static void FingerDown(Vector2 p) => Enqueue("finger", () =>
+        {
+            s_Touch = new Touch { fingerId = 0, position = p, rawPosition = p, phase = TouchPhase.Began, tapCount = 1, deltaTime = EngineHost.FrameTime, pressure = 1f };
+            s_Mouse = p;
+            if (s_Held.Add(KeyCode.Mouse0)) s_Down.Add(KeyCode.Mouse0);
+        });
+        internal static void FingerMove(Vector2 p) => Enqueue("finger", () =>
+        {
+            if (s_Touch == null || s_Touch.Value.phase == TouchPhase.Ended) return;
+            var t = s_Touch.Value;
+            t.deltaPosition = p - t.position; t.position = p; t.phase = TouchPhase.Moved;
+            s_Touch = t; s_Mouse = p;
+        });
+        internal static void FingerUp() => Enqueue("finger", () =>
+        {
+            if (s_Touch == null) return;
+            var t = s_Touch.Value;
+            t.phase = TouchPhase.Ended; t.deltaPosition = Vector2.zero;
+            s_Touch = t;
+            if (s_Held.Remove(KeyCode.Mouse0)) s_Up.Add(KeyCode.Mouse0);
+        });
+
+        /// <summary>Clears last frame's Down/Up, advances the touch, then applies queued events (one per key per frame).</summary>
+        internal static void BeginFrame()
+        {
+            s_Down.Clear(); s_Up.Clear(); s_Scroll = Vector2.zero;
+            s_MouseBefore = s_Mouse;
+            if (s_Touch != null)
+            {
+                var t = s_Touch.Value;
+                if (t.phase == TouchPhase.Ended || t.phase == TouchPhase.Canceled) s_Touch = null;
+                else { t.phase = TouchPhase.Stationary; t.deltaPosition = Vector2.zero; s_Touch = t; }
+            }
+            List<Action> now = new List<Action>();
+            lock (s_Gate)
+            {
+                var seen = new HashSet<string>();
+                int i = 0;
+                for (; i < s_Queue.Count && seen.Add(s_Queue[i].key); i++) now.Add(s_Queue[i].apply);
+                s_Queue.RemoveRange(0, i);
+            }
+            foreach (var a in now) a();
+            s_MouseDelta = s_Mouse - s_MouseBefore;
+        }
+
+        // ---- keys ----
+        static readonly Dictionary<string, KeyCode> s_Names = new Dictionary<string, KeyCode>
+        {
+            ["up"] = KeyCode.UpArrow, ["down"] = KeyCode.DownArrow, ["left"] = KeyCode.LeftArrow, ["right"] = KeyCode.RightArrow,
+            ["enter"] = KeyCode.KeypadEnter, ["left shift"] = KeyCode.LeftShift, ["right shift"] = KeyCode.RightShift,
+            ["left ctrl"] = KeyCode.LeftControl, ["right ctrl"] = KeyCode.RightControl, ["left alt"] = KeyCode.LeftAlt, ["right alt"] = KeyCode.RightAlt,
+            ["left cmd"] = KeyCode.LeftCommand, ["right cmd"] = KeyCode.RightCommand, ["page up"] = KeyCode.PageUp, ["page down"] = KeyCode.PageDown,
+        };
+        /// <summary>Unity's key names ("space", "a", "up", "left shift", "1", "[1]", "mouse 0", "f1").</summary>
+        internal static KeyCode ParseKey(string name)
+        {
+            var n = (name ?? "").Trim().ToLowerInvariant();
+            if (s_Names.TryGetValue(n, out var k)) return k;
+            if (n.Length == 1 && char.IsDigit(n[0])) return KeyCode.Alpha0 + (n[0] - '0');
+            if (n.Length == 3 && n[0] == '[' && char.IsDigit(n[1])) return KeyCode.Keypad0 + (n[1] - '0');
+            if (n.StartsWith("mouse ") && int.TryParse(n.Substring(6), out int b)) return KeyCode.Mouse0 + b;
+            if (n != "" && !char.IsDigit(n[0]) && Enum.TryParse(n.Replace(" ", ""), true, out k)) return k;
+            throw new ArgumentException("Input Key named: " + name + " is unknown");
+        }
+        public static bool GetKey(KeyCode key) => s_Held.Contains(key);
+        public static bool GetKeyDown(KeyCode key) => s_Down.Contains(key);
+        public static bool GetKeyUp(KeyCode key) => s_Up.Contains(key);
+        public static bool GetKey(string name) => GetKey(ParseKey(name));
+        public static bool GetKeyDown(string name) => GetKeyDown(ParseKey(name));
+        public static bool GetKeyUp(string name) => GetKeyUp(ParseKey(name));
+        public static bool anyKey => s_Held.Count > 0;
+        public static bool anyKeyDown => s_Down.Count > 0;
+        public static string inputString => "";
+
+        // ---- mouse ----
+        public static bool GetMouseButton(int button) => GetKey(KeyCode.Mouse0 + button);
+        public static bool GetMouseButtonDown(int button) => GetKeyDown(KeyCode.Mouse0 + button);
+        public static bool GetMouseButtonUp(int button) => GetKeyUp(KeyCode.Mouse0 + button);
+        public static Vector3 mousePosition => s_Mouse;
+        public static Vector2 mouseScrollDelta => s_Scroll;
+        public static bool mousePresent => true;
+        public static bool simulateMouseWithTouches { get; set; } = true;
+
+        // ---- axes and buttons ----
+        static float Pair(KeyCode plus, KeyCode plus2, KeyCode minus, KeyCode minus2) =>
+            (GetKey(plus) || GetKey(plus2) ? 1f : 0f) - (GetKey(minus) || GetKey(minus2) ? 1f : 0f);
+        public static float GetAxisRaw(string axisName)
+        {
+            switch (axisName)
+            {
+                case "Horizontal": return Pair(KeyCode.RightArrow, KeyCode.D, KeyCode.LeftArrow, KeyCode.A);
+                case "Vertical": return Pair(KeyCode.UpArrow, KeyCode.W, KeyCode.DownArrow, KeyCode.S);
+                case "Mouse X": return s_MouseDelta.x * 0.1f;
+                case "Mouse Y": return s_MouseDelta.y * 0.1f;
+                case "Mouse ScrollWheel": return s_Scroll.y * 0.1f;
+                case "Fire1": case "Fire2": case "Fire3": case "Jump": case "Submit": case "Cancel": return GetButton(axisName) ? 1f : 0f;
+                default: throw new ArgumentException("Input Axis " + axisName + " is not setup.\n To change the input settings use: Edit -> Settings -> Input");
+            }
+        }
+        public static float GetAxis(string axisName) => GetAxisRaw(axisName);
+        static KeyCode[] ButtonKeys(string name)
+        {
+            switch (name)
+            {
+                case "Fire1": return new[] { KeyCode.LeftControl, KeyCode.Mouse0 };
+                case "Fire2": return new[] { KeyCode.LeftAlt, KeyCode.Mouse1 };
+                case "Fire3": return new[] { KeyCode.LeftShift, KeyCode.Mouse2 };
+                case "Jump": return new[] { KeyCode.Space };
+                case "Submit": return new[] { KeyCode.Return, KeyCode.KeypadEnter, KeyCode.Space };
+                case "Cancel": return new[] { KeyCode.Escape };
+                case "Horizontal": return new[] { KeyCode.LeftArrow, KeyCode.RightArrow, KeyCode.A, KeyCode.D };
+                case "Vertical": return new[] { KeyCode.UpArrow, KeyCode.DownArrow, KeyCode.W, KeyCode.S };
+                default: throw new ArgumentException("Input Button " + name + " is not setup.\n To change the input settings use: Edit -> Settings -> Input");
+            }
+        }
+        public static bool GetButton(string buttonName) => ButtonKeys(buttonName).Any(GetKey);
+        public static bool GetButtonDown(string buttonName) => ButtonKeys(buttonName).Any(GetKeyDown);
+        public static bool GetButtonUp(string buttonName) => ButtonKeys(buttonName).Any(GetKeyUp);
+        public static void ResetInputAxes() { s_Held.Clear(); s_Down.Clear(); s_Up.Clear(); }
+
+        // ---- touch ----
+        public static int touchCount => s_Touch == null ? 0 : 1;
+        public static Touch[] touches => s_Touch == null ? new Touch[0] : new[] { s_Touch.Value };
+        public static Touch GetTouch(int index)
+        {
+            if (s_Touch == null || index != 0) throw new ArgumentException("Index out of bounds.");
+            return s_Touch.Value;
+        }
+        public static bool multiTouchEnabled { get; set; } = true;
+        public static bool touchSupported => true;
+        public static bool stylusTouchSupported => false;
+        public static bool touchPressureSupported => false;
+        public static Vector3 acceleration => Vector3.zero;
+        public static bool backButtonLeavesApp { get; set; }
+    }
+}

@@ -1,0 +1,293 @@
+// Part of the engine stand-in: Transform (hierarchy, local/world position, rotation, scale) and RectTransform (UI layout data).
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Runtime.CompilerServices;
+
+namespace UnityEngine
+{
+    public class Transform : Component, IEnumerable
+    {
+        internal Vector3 m_LocalPosition;
+        internal Quaternion m_LocalRotation = Quaternion.identity;
+        internal Vector3 m_LocalScale = Vector3.one;
+        internal Transform m_Parent;
+        internal readonly List<Transform> m_Children = new List<Transform>();
+
+        void K([CallerMemberName] string member = null)
+        {
+            Engine.CheckThread(member);
+            if (m_Destroyed) throw new MissingReferenceException("The object of type 'Transform' has been destroyed but you are still trying to access it.");
+        }
+
+        // ---- local and world placement ----
+        public Vector3 localPosition { get { K(); return m_LocalPosition; } set { K(); m_LocalPosition = value; } }
+        public Quaternion localRotation { get { K(); return m_LocalRotation; } set { K(); m_LocalRotation = value; } }
+        public Vector3 localScale { get { K(); return m_LocalScale; } set { K(); m_LocalScale = value; } }
+        public Vector3 position
+        {
+            get { K(); return m_Parent == null ? m_LocalPosition : m_Parent.Point(m_LocalPosition); }
+            set { K(); m_LocalPosition = m_Parent == null ? value : m_Parent.InvPoint(value); }
+        }
+        public Quaternion rotation
+        {
+            get { K(); return WorldRot(); }
+            set { K(); m_LocalRotation = m_Parent == null ? value : Quaternion.Inverse(m_Parent.WorldRot()) * value; }
+        }
+        public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
+        public Vector3 localEulerAngles { get => localRotation.eulerAngles; set => localRotation = Quaternion.Euler(value); }
+        public Vector3 lossyScale { get { K(); return WorldScale(); } }
+        public Vector3 forward { get => rotation * Vector3.forward; set => rotation = Quaternion.LookRotation(value); }
+        public Vector3 right { get => rotation * Vector3.right; set => rotation = Quaternion.FromToRotation(Vector3.right, value); }
+        public Vector3 up { get => rotation * Vector3.up; set => rotation = Quaternion.FromToRotation(Vector3.up, value); }
+        public bool hasChanged { get; set; } = true;
+        public void SetPositionAndRotation(Vector3 position, Quaternion rotation) { this.position = position; this.rotation = rotation; }
+        public Matrix4x4 localToWorldMatrix
+        {
+            get { K(); var m = Matrix4x4.identity; for (var t = this; t != null; t = t.m_Parent) m = Matrix4x4.TRS(t.m_LocalPosition, t.m_LocalRotation, t.m_LocalScale) * m; return m; }
+        }
+        public Matrix4x4 worldToLocalMatrix => localToWorldMatrix.inverse;
+
+        internal Quaternion WorldRot() { var q = m_LocalRotation; for (var t = m_Parent; t != null; t = t.m_Parent) q = t.m_LocalRotation * q; return q; }
+        internal Vector3 WorldScale() { var s = m_LocalScale; for (var t = m_Parent; t != null; t = t.m_Parent) s = Vector3.Scale(t.m_LocalScale, s); return s; }
+        internal Vector3 WorldPos() => m_Parent == null ? m_LocalPosition : m_Parent.Point(m_LocalPosition);
+        /// <summary>Local point of this transform to world.</summary>
+        internal Vector3 Point(Vector3 p)
+        {
+            for (var t = this; t != null; t = t.m_Parent) p = t.m_LocalPosition + t.m_LocalRotation * Vector3.Scale(t.m_LocalScale, p);
+            return p;
+        }
+        internal Vector3 InvPoint(Vector3 w)
+        {
+            var local = m_Parent == null ? w : m_Parent.InvPoint(w);
+            return DivScale(Quaternion.Inverse(m_LocalRotation) * (local - m_LocalPosition), m_LocalScale);
+        }
+        internal static Vector3 DivScale(Vector3 v, Vector3 s) => new Vector3(s.x == 0 ? 0 : v.x / s.x, s.y == 0 ? 0 : v.y / s.y, s.z == 0 ? 0 : v.z / s.z);
+
+        public Vector3 TransformPoint(Vector3 position) { K(); return Point(position); }
+        public Vector3 TransformPoint(float x, float y, float z) => TransformPoint(new Vector3(x, y, z));
+        public Vector3 InverseTransformPoint(Vector3 position) { K(); return InvPoint(position); }
+        public Vector3 InverseTransformPoint(float x, float y, float z) => InverseTransformPoint(new Vector3(x, y, z));
+        public Vector3 TransformDirection(Vector3 direction) => rotation * direction;
+        public Vector3 TransformDirection(float x, float y, float z) => TransformDirection(new Vector3(x, y, z));
+        public Vector3 InverseTransformDirection(Vector3 direction) => Quaternion.Inverse(rotation) * direction;
+        public Vector3 InverseTransformDirection(float x, float y, float z) => InverseTransformDirection(new Vector3(x, y, z));
+        public Vector3 TransformVector(Vector3 vector) => rotation * Vector3.Scale(lossyScale, vector);
+        public Vector3 InverseTransformVector(Vector3 vector) => DivScale(Quaternion.Inverse(rotation) * vector, lossyScale);
+
+        // ---- movement ----
+        public void Translate(Vector3 translation) => Translate(translation, Space.Self);
+        public void Translate(Vector3 translation, Space relativeTo) => position += relativeTo == Space.World ? translation : TransformDirection(translation);
+        public void Translate(float x, float y, float z) => Translate(new Vector3(x, y, z), Space.Self);
+        public void Translate(float x, float y, float z, Space relativeTo) => Translate(new Vector3(x, y, z), relativeTo);
+        public void Translate(Vector3 translation, Transform relativeTo) => position += relativeTo != null ? relativeTo.TransformDirection(translation) : translation;
+        public void Translate(float x, float y, float z, Transform relativeTo) => Translate(new Vector3(x, y, z), relativeTo);
+
+        public void Rotate(Vector3 eulers) => Rotate(eulers, Space.Self);
+        public void Rotate(Vector3 eulers, Space relativeTo)
+        {
+            var q = Quaternion.Euler(eulers);
+            if (relativeTo == Space.Self) localRotation = m_LocalRotation * q;
+            else rotation = q * rotation;
+        }
+        public void Rotate(float xAngle, float yAngle, float zAngle) => Rotate(new Vector3(xAngle, yAngle, zAngle), Space.Self);
+        public void Rotate(float xAngle, float yAngle, float zAngle, Space relativeTo) => Rotate(new Vector3(xAngle, yAngle, zAngle), relativeTo);
+        public void Rotate(Vector3 axis, float angle) => Rotate(axis, angle, Space.Self);
+        public void Rotate(Vector3 axis, float angle, Space relativeTo)
+        {
+            var worldAxis = relativeTo == Space.Self ? TransformDirection(axis) : axis;
+            rotation = Quaternion.AngleAxis(angle, worldAxis) * rotation;
+        }
+        public void RotateAround(Vector3 point, Vector3 axis, float angle)
+        {
+            var q = Quaternion.AngleAxis(angle, axis);
+            position = point + q * (position - point);
+            rotation = q * rotation;
+        }
+        public void LookAt(Transform target) => LookAt(target, Vector3.up);
+        public void LookAt(Transform target, Vector3 worldUp) { if (target != null) LookAt(target.position, worldUp); }
+        public void LookAt(Vector3 worldPosition) => LookAt(worldPosition, Vector3.up);
+        public void LookAt(Vector3 worldPosition, Vector3 worldUp)
+        {
+            var dir = worldPosition - position;
+            if (dir.sqrMagnitude > 1e-12f) rotation = Quaternion.LookRotation(dir, worldUp);
+        }
+
+        // ---- hierarchy ----
+        public Transform parent { get { K(); return m_Parent; } set => SetParent(value, true); }
+        public void SetParent(Transform p) => SetParent(p, true);
+        public void SetParent(Transform p, bool worldPositionStays)
+        {
+            K();
+            if (p == m_Parent) return;
+            if (p != null && p.IsChildOf(this)) { Debug.LogError("Can't set the parent of " + m_GO.m_Name + ": it would create a cycle in the hierarchy."); return; }
+            Vector3 pos = WorldPos(), scale = WorldScale(); Quaternion rot = WorldRot();
+            bool wasActive = m_GO.ActiveInHierarchy, msgsBefore = Engine.MessagesOn(m_GO);
+            Detach();
+            m_Parent = p;
+            if (p != null) { p.m_Children.Add(this); Engine.SetScene(m_GO, p.m_GO.m_Scene); }
+            else m_GO.m_Scene?.roots.Add(m_GO);
+            if (worldPositionStays)
+            {
+                m_LocalPosition = p == null ? pos : p.InvPoint(pos);
+                m_LocalRotation = p == null ? rot : Quaternion.Inverse(p.WorldRot()) * rot;
+                m_LocalScale = p == null ? scale : DivScale(scale, p.WorldScale());
+            }
+            bool nowActive = m_GO.ActiveInHierarchy;
+            if (msgsBefore && wasActive != nowActive) Engine.PropagateActive(m_GO, nowActive);
+        }
+        /// <summary>Removes this transform from its parent's children or its scene's roots.</summary>
+        internal void Detach()
+        {
+            if (m_Parent != null) m_Parent.m_Children.Remove(this);
+            else m_GO.m_Scene?.roots.Remove(m_GO);
+            m_Parent = null;
+        }
+        internal IList Siblings => m_Parent != null ? (IList)m_Parent.m_Children : m_GO.m_Scene?.roots;
+        object Me => m_Parent != null ? (object)this : m_GO;
+
+        public int childCount { get { K(); return m_Children.Count; } }
+        public Transform GetChild(int index)
+        {
+            K();
+            if (index < 0 || index >= m_Children.Count) throw new UnityException("Transform child out of bounds");
+            return m_Children[index];
+        }
+        public Transform root { get { K(); var t = this; while (t.m_Parent != null) t = t.m_Parent; return t; } }
+        public bool IsChildOf(Transform parent)
+        {
+            K();
+            for (var t = this; t != null; t = t.m_Parent) if (t == parent) return true;
+            return false;
+        }
+        /// <summary>Finds a child (inactive ones too) by name or by path ("a/b").</summary>
+        public Transform Find(string n)
+        {
+            K();
+            if (n == null) throw new ArgumentNullException("name");
+            var t = this;
+            foreach (var part in n.Split('/'))
+            {
+                if (part == "") continue;
+                if (part == "..") { t = t.m_Parent; if (t == null) return null; continue; }
+                Transform next = null;
+                foreach (var c in t.m_Children) if (c.m_GO.m_Name == part) { next = c; break; }
+                if (next == null) return null;
+                t = next;
+            }
+            return t;
+        }
+        public Transform FindChild(string n) => Find(n);
+        public int GetSiblingIndex() { K(); return Siblings?.IndexOf(Me) ?? 0; }
+        public void SetSiblingIndex(int index)
+        {
+            K();
+            var s = Siblings;
+            if (s == null) return;
+            s.Remove(Me);
+            s.Insert(Math.Max(0, Math.Min(index, s.Count)), Me);
+        }
+        public void SetAsFirstSibling() => SetSiblingIndex(0);
+        public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
+        public void DetachChildren() { K(); foreach (var c in m_Children.ToArray()) c.SetParent(null, true); }
+
+        /// <summary>Index-based like Unity's: children moved away while iterating are skipped.</summary>
+        public IEnumerator GetEnumerator()
+        {
+            for (int i = 0; i < m_Children.Count; i++) yield return m_Children[i];
+        }
+
+        /// <summary>Replaces this plain Transform by a RectTransform, as AddComponent&lt;RectTransform&gt; does.</summary>
+        internal RectTransform ToRect()
+        {
+            var go = m_GO;
+            var r = (RectTransform)Engine.CreateComponent(go, typeof(RectTransform));
+            go.m_Components.Remove(r);
+            go.m_Components[go.m_Components.IndexOf(this)] = r;
+            r.m_LocalPosition = m_LocalPosition; r.m_LocalRotation = m_LocalRotation; r.m_LocalScale = m_LocalScale;
+            r.m_Parent = m_Parent;
+            if (m_Parent != null) m_Parent.m_Children[m_Parent.m_Children.IndexOf(this)] = r;
+            foreach (var c in m_Children) { c.m_Parent = r; r.m_Children.Add(c); }
+            go.m_Transform = r;
+            r.m_Awoken = m_Awoken;
+            m_Destroyed = true;
+            return r;
+        }
+    }
+
+    public sealed class RectTransform : Transform
+    {
+        public enum Axis { Horizontal = 0, Vertical = 1 }
+        public enum Edge { Left = 0, Right = 1, Top = 2, Bottom = 3 }
+
+        internal Vector2 m_AnchorMin = new Vector2(0.5f, 0.5f), m_AnchorMax = new Vector2(0.5f, 0.5f);
+        internal Vector2 m_SizeDelta = new Vector2(100f, 100f), m_Pivot = new Vector2(0.5f, 0.5f);
+
+        public Vector2 anchorMin { get => m_AnchorMin; set { var a = anchoredPosition; m_AnchorMin = value; anchoredPosition = a; } }
+        public Vector2 anchorMax { get => m_AnchorMax; set { var a = anchoredPosition; m_AnchorMax = value; anchoredPosition = a; } }
+        public Vector2 pivot { get => m_Pivot; set { var a = anchoredPosition; m_Pivot = value; anchoredPosition = a; } }
+        public Vector2 sizeDelta { get => m_SizeDelta; set => m_SizeDelta = value; }
+
+        Vector2 ParentSize => m_Parent is RectTransform p ? p.rect.size : Vector2.zero;
+        /// <summary>The point of the parent's rect (in its local space) that the anchors and this pivot refer to.</summary>
+        Vector2 AnchorReference
+        {
+            get
+            {
+                if (!(m_Parent is RectTransform p)) return Vector2.zero;
+                var pr = p.rect;
+                var lerp = new Vector2(Mathf.Lerp(m_AnchorMin.x, m_AnchorMax.x, m_Pivot.x), Mathf.Lerp(m_AnchorMin.y, m_AnchorMax.y, m_Pivot.y));
+                return pr.position + Vector2.Scale(lerp, pr.size);
+            }
+        }
+        public Vector2 anchoredPosition
+        {
+            get => (Vector2)localPosition - AnchorReference;
+            set { var r = AnchorReference; localPosition = new Vector3(value.x + r.x, value.y + r.y, localPosition.z); }
+        }
+        public Vector3 anchoredPosition3D
+        {
+            get { var a = anchoredPosition; return new Vector3(a.x, a.y, localPosition.z); }
+            set { anchoredPosition = value; localPosition = new Vector3(localPosition.x, localPosition.y, value.z); }
+        }
+        public Rect rect
+        {
+            get
+            {
+                var ps = ParentSize;
+                var size = new Vector2(m_SizeDelta.x + (m_AnchorMax.x - m_AnchorMin.x) * ps.x, m_SizeDelta.y + (m_AnchorMax.y - m_AnchorMin.y) * ps.y);
+                return new Rect(-m_Pivot.x * size.x, -m_Pivot.y * size.y, size.x, size.y);
+            }
+        }
+        public Vector2 offsetMin
+        {
+            get => anchoredPosition - Vector2.Scale(m_SizeDelta, m_Pivot);
+            set { var d = value - offsetMin; m_SizeDelta -= d; anchoredPosition += Vector2.Scale(d, Vector2.one - m_Pivot); }
+        }
+        public Vector2 offsetMax
+        {
+            get => anchoredPosition + Vector2.Scale(m_SizeDelta, Vector2.one - m_Pivot);
+            set { var d = value - offsetMax; m_SizeDelta += d; anchoredPosition += Vector2.Scale(d, m_Pivot); }
+        }
+        public void SetSizeWithCurrentAnchors(Axis axis, float size)
+        {
+            var ps = ParentSize;
+            var s = m_SizeDelta;
+            if (axis == Axis.Horizontal) s.x = size - (m_AnchorMax.x - m_AnchorMin.x) * ps.x; else s.y = size - (m_AnchorMax.y - m_AnchorMin.y) * ps.y;
+            m_SizeDelta = s;
+        }
+        public void SetInsetAndSizeFromParentEdge(Edge edge, float inset, float size) { }
+        public void ForceUpdateRectTransforms() { }
+        public void GetLocalCorners(Vector3[] corners)
+        {
+            var r = rect;
+            corners[0] = new Vector3(r.xMin, r.yMin); corners[1] = new Vector3(r.xMin, r.yMax);
+            corners[2] = new Vector3(r.xMax, r.yMax); corners[3] = new Vector3(r.xMax, r.yMin);
+        }
+        public void GetWorldCorners(Vector3[] corners)
+        {
+            GetLocalCorners(corners);
+            for (int i = 0; i < 4; i++) corners[i] = TransformPoint(corners[i]);
+        }
+    }
+}

@@ -1,0 +1,116 @@
+// Part of the engine stand-in: UnityEngine.Networking.UnityWebRequest and its handlers, real HTTP requests on a worker thread.
+using System;
+using System.Collections.Generic;
+using System.Text;
+
+namespace UnityEngine.Networking
+{
+    public class DownloadHandler : IDisposable
+    {
+        internal byte[] m_Data = new byte[0];
+        public byte[] data => m_Data;
+        public string text => WWW.Decode(m_Data);
+        public bool isDone { get; internal set; }
+        public void Dispose() { }
+    }
+    public sealed class DownloadHandlerBuffer : DownloadHandler { }
+
+    public class UploadHandler : IDisposable
+    {
+        internal byte[] m_Data;
+        public byte[] data => m_Data;
+        public string contentType { get; set; } = "application/octet-stream";
+        public void Dispose() { }
+    }
+    public sealed class UploadHandlerRaw : UploadHandler { public UploadHandlerRaw(byte[] data) { m_Data = data; } }
+
+    /// <summary>Done (and its coroutine resumed) when the request's answer is in.</summary>
+    public sealed class UnityWebRequestAsyncOperation : AsyncOperation
+    {
+        internal UnityWebRequest m_Request;
+        public UnityWebRequest webRequest => m_Request;
+        public override bool isDone { get { if (!base.isDone && m_Request.Poll()) Complete(); return base.isDone; } }
+        public override float progress => isDone ? 1f : 0.5f;
+    }
+
+    public class UnityWebRequest : IDisposable
+    {
+        public enum Result { InProgress, Success, ConnectionError, ProtocolError, DataProcessingError }
+        public const string kHttpVerbGET = "GET", kHttpVerbPOST = "POST", kHttpVerbPUT = "PUT";
+
+        readonly Dictionary<string, string> m_Headers = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+        HttpTransfer m_Transfer;
+        bool m_Finished;
+
+        public UnityWebRequest() { }
+        public UnityWebRequest(string url) { this.url = url; }
+        public UnityWebRequest(string url, string method) { this.url = url; this.method = method; }
+        public UnityWebRequest(string url, string method, DownloadHandler downloadHandler, UploadHandler uploadHandler)
+        { this.url = url; this.method = method; this.downloadHandler = downloadHandler; this.uploadHandler = uploadHandler; }
+
+        public string url { get; set; }
+        public string method { get; set; } = kHttpVerbGET;
+        public int timeout { get; set; }
+        public DownloadHandler downloadHandler { get; set; }
+        public UploadHandler uploadHandler { get; set; }
+        public bool disposeDownloadHandlerOnDispose { get; set; } = true;
+        public bool disposeUploadHandlerOnDispose { get; set; } = true;
+
+        public static UnityWebRequest Get(string uri) => new UnityWebRequest(uri, kHttpVerbGET, new DownloadHandlerBuffer(), null);
+        public static UnityWebRequest Put(string uri, byte[] bodyData) => new UnityWebRequest(uri, kHttpVerbPUT, new DownloadHandlerBuffer(), new UploadHandlerRaw(bodyData));
+        public static UnityWebRequest Put(string uri, string bodyData) => Put(uri, Encoding.UTF8.GetBytes(bodyData));
+        /// <summary>The string is sent form-url-encoded, as Unity's Post(string, string).</summary>
+        public static UnityWebRequest Post(string uri, string postData)
+        {
+            byte[] body = string.IsNullOrEmpty(postData) ? null : Encoding.UTF8.GetBytes(WWW.EscapeURL(postData));
+            return new UnityWebRequest(uri, kHttpVerbPOST, new DownloadHandlerBuffer(), new UploadHandlerRaw(body) { contentType = "application/x-www-form-urlencoded" });
+        }
+        public static UnityWebRequest Post(string uri, WWWForm formData)
+        {
+            var r = new UnityWebRequest(uri, kHttpVerbPOST, new DownloadHandlerBuffer(), new UploadHandlerRaw(formData?.data));
+            if (formData != null) foreach (var h in formData.headers) r.SetRequestHeader(h.Key, h.Value);
+            return r;
+        }
+
+        public void SetRequestHeader(string name, string value) => m_Headers[name] = value;
+        public string GetResponseHeader(string name) => isDone && m_Transfer.responseHeaders.TryGetValue(name, out string v) ? v : null;
+
+        public UnityWebRequestAsyncOperation SendWebRequest()
+        {
+            if (m_Transfer != null) throw new InvalidOperationException("UnityWebRequest has already been sent; its field cannot be modified");
+            var headers = new Dictionary<string, string>(m_Headers);
+            byte[] body = uploadHandler?.data;
+            if (body != null && !headers.ContainsKey("Content-Type")) headers["Content-Type"] = uploadHandler.contentType;
+            m_Transfer = HttpTransfer.Start(method, url, body, headers, timeout);
+            return new UnityWebRequestAsyncOperation { m_Request = this };
+        }
+        public void Abort() => m_Transfer?.Abort();
+
+        // Hands the answer to the download handler once, on the thread that asks.
+        internal bool Poll()
+        {
+            if (m_Transfer == null || !m_Transfer.done) return false;
+            if (!m_Finished)
+            {
+                m_Finished = true;
+                if (downloadHandler != null) { downloadHandler.m_Data = m_Transfer.data; downloadHandler.isDone = true; }
+            }
+            return true;
+        }
+
+        public bool isDone => Poll();
+        public long responseCode => isDone ? m_Transfer.responseCode : -1;
+        public Result result => !isDone ? Result.InProgress : m_Transfer.error != null ? Result.ConnectionError : m_Transfer.responseCode >= 400 ? Result.ProtocolError : Result.Success;
+        public bool isNetworkError => result == Result.ConnectionError;
+        public bool isHttpError => result == Result.ProtocolError;
+        public string error => result == Result.ConnectionError ? m_Transfer.error : result == Result.ProtocolError ? "HTTP/1.1 " + m_Transfer.responseCode + " " + m_Transfer.statusText : null;
+        public float downloadProgress => isDone ? 1f : m_Transfer == null ? -1f : m_Transfer.downloadProgress;
+
+        public void Dispose()
+        {
+            Abort();
+            if (disposeDownloadHandlerOnDispose) downloadHandler?.Dispose();
+            if (disposeUploadHandlerOnDispose) uploadHandler?.Dispose();
+        }
+    }
+}

@@ -1,0 +1,136 @@
+// Part of the engine stand-in: UnityEngine.WWW and WWWForm, real HTTP requests that a coroutine can yield on.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Text;
+using UnityEngine.Networking;
+
+namespace UnityEngine
+{
+    /// <summary>Starts its request at once; isDone turns true when the answer is in (keepWaiting until then).</summary>
+    public class WWW : CustomYieldInstruction, IDisposable
+    {
+        readonly HttpTransfer m_Transfer;
+        readonly string m_Url;
+        Texture2D m_Texture;
+
+        public WWW(string url) : this(url, (byte[])null, null) { }
+        public WWW(string url, WWWForm form) : this(url, form.data, form.headers) { }
+        public WWW(string url, byte[] postData) : this(url, postData, null) { }
+        public WWW(string url, byte[] postData, Dictionary<string, string> headers)
+        {
+            m_Url = url;
+            var h = headers != null ? new Dictionary<string, string>(headers) : new Dictionary<string, string>();
+            if (postData != null && !ContainsKey(h, "Content-Type")) h["Content-Type"] = "application/x-www-form-urlencoded";
+            m_Transfer = HttpTransfer.Start(postData == null ? "GET" : "POST", url, postData, h, 0);
+        }
+        static bool ContainsKey(Dictionary<string, string> d, string key)
+        {
+            foreach (string k in d.Keys) if (string.Equals(k, key, StringComparison.OrdinalIgnoreCase)) return true;
+            return false;
+        }
+
+        public override bool keepWaiting => !m_Transfer.done;
+        public string url => m_Url;
+        public bool isDone => m_Transfer.done;
+        public float progress => m_Transfer.done ? 1f : m_Transfer.downloadProgress;
+        public byte[] bytes => isDone ? m_Transfer.data : new byte[0];
+        public string text => isDone ? Decode(m_Transfer.data) : "";
+        public Dictionary<string, string> responseHeaders => isDone ? new Dictionary<string, string>(m_Transfer.responseHeaders) : new Dictionary<string, string>();
+
+        /// <summary>Null on success; the network error, or "CODE Status" for an HTTP error answer, as Unity's.</summary>
+        public string error
+        {
+            get
+            {
+                if (!isDone) return null;
+                if (m_Transfer.error != null) return m_Transfer.error;
+                return m_Transfer.responseCode >= 400 ? m_Transfer.responseCode + " " + m_Transfer.statusText : null;
+            }
+        }
+
+        public Texture2D texture
+        {
+            get
+            {
+                if (m_Texture == null) { m_Texture = new Texture2D(2, 2); m_Texture.LoadImage(bytes); }
+                return m_Texture;
+            }
+        }
+
+        public void Dispose() => m_Transfer.Abort();
+
+        internal static string Decode(byte[] data)
+        {
+            if (data == null || data.Length == 0) return "";
+            int skip = data.Length >= 3 && data[0] == 0xEF && data[1] == 0xBB && data[2] == 0xBF ? 3 : 0;
+            return Encoding.UTF8.GetString(data, skip, data.Length - skip);
+        }
+
+        /// <summary>Percent-encoding with '+' for spaces, as Unity's form and URL escaping.</summary>
+        public static string EscapeURL(string s) => EscapeURL(s, Encoding.UTF8);
+        public static string EscapeURL(string s, Encoding e)
+        {
+            if (s == null) return null;
+            var sb = new StringBuilder();
+            foreach (byte b in e.GetBytes(s))
+            {
+                char c = (char)b;
+                if (c >= 'a' && c <= 'z' || c >= 'A' && c <= 'Z' || c >= '0' && c <= '9' || "-_.*".IndexOf(c) >= 0) sb.Append(c);
+                else if (c == ' ') sb.Append('+');
+                else sb.Append('%').Append(b.ToString("X2"));
+            }
+            return sb.ToString();
+        }
+    }
+
+    public class WWWForm
+    {
+        readonly List<string> m_Names = new List<string>(), m_FileNames = new List<string>(), m_Types = new List<string>();
+        readonly List<byte[]> m_Data = new List<byte[]>();
+        readonly string m_Boundary = "u" + Guid.NewGuid().ToString("N");
+        bool m_ContainsFiles;
+
+        public void AddField(string fieldName, string value) => AddField(fieldName, value, Encoding.UTF8);
+        public void AddField(string fieldName, string value, Encoding e)
+        {
+            m_Names.Add(fieldName); m_FileNames.Add(null); m_Types.Add("text/plain; charset=\"" + e.WebName + "\""); m_Data.Add(e.GetBytes(value ?? ""));
+        }
+        public void AddField(string fieldName, int i) => AddField(fieldName, i.ToString());
+        public void AddBinaryData(string fieldName, byte[] contents, string fileName = null, string mimeType = null)
+        {
+            m_ContainsFiles = true;
+            m_Names.Add(fieldName); m_FileNames.Add(fileName ?? fieldName + ".dat"); m_Types.Add(mimeType ?? "application/octet-stream"); m_Data.Add(contents);
+        }
+
+        public Dictionary<string, string> headers => new Dictionary<string, string>
+        {
+            ["Content-Type"] = m_ContainsFiles ? "multipart/form-data; boundary=\"" + m_Boundary + "\"" : "application/x-www-form-urlencoded"
+        };
+
+        public byte[] data
+        {
+            get
+            {
+                var ms = new MemoryStream();
+                void Put(string s) { byte[] b = Encoding.UTF8.GetBytes(s); ms.Write(b, 0, b.Length); }
+                if (!m_ContainsFiles)
+                {
+                    for (int i = 0; i < m_Names.Count; i++)
+                        Put((i > 0 ? "&" : "") + WWW.EscapeURL(m_Names[i]) + "=" + WWW.EscapeURL(Encoding.UTF8.GetString(m_Data[i])));
+                    return ms.ToArray();
+                }
+                for (int i = 0; i < m_Names.Count; i++)
+                {
+                    Put("--" + m_Boundary + "\r\nContent-Type: " + m_Types[i] + "\r\nContent-disposition: form-data; name=\"" + m_Names[i] + "\"");
+                    if (m_FileNames[i] != null) Put("; filename=\"" + m_FileNames[i] + "\"");
+                    Put("\r\n\r\n");
+                    ms.Write(m_Data[i], 0, m_Data[i].Length);
+                    Put("\r\n");
+                }
+                Put("--" + m_Boundary + "--\r\n");
+                return ms.ToArray();
+            }
+        }
+    }
+}

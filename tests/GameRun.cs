@@ -1,0 +1,49 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Host;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Tests
+{
+	/// <summary>Drives the program in process as ./start does, recording what it prints and logs.</summary>
+	public sealed class GameRun : IDisposable
+	{
+		readonly StringWriter output = new StringWriter();
+		readonly HostSession session;
+		public readonly List<string> Logs = new List<string>();
+
+		public GameRun()
+		{
+			EngineHost.LogMessage += OnLog;
+			session = new HostSession(output);
+		}
+
+		void OnLog(LogType type, string text) { Logs.Add(type + ": " + text); }
+
+		public List<string> Flutter { get { return session.FlutterMessages; } }
+		public string Output { get { return output.ToString(); } }
+
+		/// <summary>Runs the command lines; returns what they printed.</summary>
+		public string Do(params string[] lines)
+		{
+			int start = output.GetStringBuilder().Length;
+			foreach (string line in lines)
+				Assert.True(session.Execute(line), line);
+			return output.ToString().Substring(start);
+		}
+
+		/// <summary>Messages to Flutter from the index on.</summary>
+		public List<string> FlutterFrom(int index) { return Flutter.Skip(index).ToList(); }
+
+		public void Dispose()
+		{
+			session.Dispose();
+			EngineHost.LogMessage -= OnLog;
+		}
+	}
+}
