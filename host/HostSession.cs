@@ -70,7 +70,7 @@ namespace Host
 					EngineHost.Step();
 					return true;
 				case "show":
-					Show(words[1]);
+					Show(TextAfter(line, 1));
 					return true;
 			}
 			SendMessage(words[0], words.Length > 1 ? words[1] : "", TextAfter(line, 2));

@@ -1429,7 +1429,7 @@ public class GameManager : MonoBehaviour
                 else
                 {
                     _result += slopeInfos[i - 1].totalSlope + slopeInfos[i].curslope *
-                        (_targetDistanceMeter - slopeInfos[i - 1].distance) / slopeInfos[i].distance;
+                        (_targetDistanceMeter - slopeInfos[i - 1].distance) / slopeInfos[i].deltaDistance;
                 }
                 return _result;
             }
@@ -1550,7 +1550,7 @@ public class GameManager : MonoBehaviour
 
         if (_targetDistance > SumDistance)
         {
-            var _xPoint = RoadPointInfoList.Where(r => r.distance < _targetDistance - SumDistance) as List<RoadPointInfo>;
+            var _xPoint = RoadPointInfoList.Where(r => r.distance < _targetDistance - SumDistance).ToList();
 
             if (_xPoint != null)
             {
@@ -2522,13 +2522,13 @@ public class GameManager : MonoBehaviour
     public void CheckZombie(string _se, string _key)
     {
         // A key missing from the last message's key list is removed; the list is rebuilt on every
-        // message.
-        if (!debugTextRiders.Contains(_key))
+        // message, each key ending in "｜" so that a key is not found inside a longer one.
+        if (!debugTextRiders.Contains(_key + "｜"))
         {
             RemoveRider(_se, _key);
         }
 
-        if (!debugTextRunners.Contains(_key))
+        if (!debugTextRunners.Contains(_key + "｜"))
         {
             RemoveRunner(_se, _key);
         }

@@ -184,10 +184,11 @@ public class Rider : PlayerBase
         {
             return;
         }
-        // Aims at the next waypoint; RiderAnimatorController reads its local yaw as FL to lean the
-        // model.
-        targetPoint.position = move.pathContainer.GetWaypoint(move.currentPoint + 1).position;
-        targetPoint.rotation = move.pathContainer.GetWaypoint(move.currentPoint + 1).rotation;
+        // Aims at the next waypoint, the first one after the last as the road is a loop;
+        // RiderAnimatorController reads its local yaw as FL to lean the model.
+        int nextPoint = (move.currentPoint + 1) % move.pathContainer.waypoints.Length;
+        targetPoint.position = move.pathContainer.GetWaypoint(nextPoint).position;
+        targetPoint.rotation = move.pathContainer.GetWaypoint(nextPoint).rotation;
     }
 
     public bool isTestThisRunner = false;

@@ -17,6 +17,7 @@ namespace Host
 				Create<ScenesManager>("ScenesManager");
 			});
 			EngineHost.RegisterPrefab("Prefabs/ScenesManager", () => Create<ScenesManager>("ScenesManager").gameObject);
+			RegisterRaceScenes();
 		}
 
 		/// <summary>A new GameObject named after its script, holding that script.</summary>

@@ -20,14 +20,11 @@ namespace SWS
             }
         }
 
-        /// <summary>The waypoint at <paramref name="index"/>, wrapping around the path's ends.</summary>
+        /// <summary>The waypoint at <paramref name="index"/>.</summary>
         public Transform GetWaypoint(int index)
         {
-            int n = waypoints.Length;
-            return waypoints[((index % n) + n) % n];
+            return waypoints[index];
         }
-
-        public int GetWaypointCount() => waypoints.Length;
 
         /// <summary>Waypoint positions, in world space or local to their parents.</summary>
         public Vector3[] GetPathPoints(bool local = false)

@@ -243,11 +243,12 @@ namespace UnityEngine
         void FireEvents(AnimatorState s, float prev, float cur, bool inclusive)
         {
             var due = new List<(float, AnimatorEvent)>();
-            for (int k = (int)Math.Floor(prev); k <= (int)Math.Floor(cur) && (s.loop || k == 0); k++)
+            const float eps = 1e-5f; // windows (prev, cur] shifted by eps, so float steps neither miss nor repeat an event
+            for (int k = (int)Math.Floor(prev + eps); k <= (int)Math.Floor(cur + eps) && (s.loop || k == 0); k++)
                 foreach (var e in s.events)
                 {
                     float t = k + e.normalizedTime;
-                    if ((t > prev || (inclusive && t == prev)) && t <= cur) due.Add((t, e));
+                    if ((inclusive ? t >= prev - eps : t > prev + eps) && t <= cur + eps) due.Add((t, e));
                 }
             foreach (var (_, e) in due.OrderBy(d => d.Item1))
             {
@@ -265,7 +266,7 @@ namespace UnityEngine
             {
                 if (!t.hasExitTime && t.conditions.Count == 0) continue;
                 if (t.from == null && !t.canTransitionToSelf && t.to == m_State.name) continue;
-                if (t.hasExitTime && m_Time < t.exitTime) continue;
+                if (t.hasExitTime && m_Time + 1e-5f < t.exitTime) continue;
                 if (!t.conditions.All(Holds)) continue;
                 foreach (var c in t.conditions)
                     if (m_Params.TryGetValue(StringToHash(c.parameter), out var p) && p.type == AnimatorControllerParameterType.Trigger) p.b = false;

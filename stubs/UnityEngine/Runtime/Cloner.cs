@@ -103,6 +103,22 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>
+        /// As Unity's serializer does for a new game script: the serialized fields its code leaves null
+        /// get an empty string, list or array, or a new [Serializable] object.
+        /// </summary>
+        internal static void FillSerializedDefaults(Component c)
+        {
+            for (var t = c.GetType(); t != null && !IsEngineBase(t) && !IsEngineAssembly(t.Assembly); t = t.BaseType)
+                foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    var ft = f.FieldType;
+                    if (f.IsNotSerialized || !IsSerialized(f) || ft.IsValueType || typeof(Object).IsAssignableFrom(ft) || f.GetValue(c) != null) continue;
+                    f.SetValue(c, ft == typeof(string) ? "" : ft.IsArray ? Array.CreateInstance(ft.GetElementType(), 0)
+                        : ft.GetConstructor(Type.EmptyTypes) != null ? Activator.CreateInstance(ft) : FormatterServices.GetUninitializedObject(ft));
+                }
+        }
+
         static bool IsSerialized(FieldInfo f) =>
             !f.IsInitOnly && (f.IsPublic || f.IsDefined(typeof(SerializeField), false)) && IsSerializableType(f.FieldType, 0);
 

@@ -20,7 +20,7 @@ namespace UnityEngine
             }
         }
         public GameObject gameObject => GO;
-        public Transform transform => GO.m_Transform;
+        public Transform transform { get { Engine.CheckThread("get_transform"); return GO.m_Transform; } }
         public string tag { get => GO.tag; set => GO.tag = value; }
         public bool CompareTag(string tag) => GO.CompareTag(tag);
 

@@ -97,6 +97,7 @@ namespace UnityEngine
             go.m_Components.Add(c);
             try { t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null)?.Invoke(c, null); }
             catch (TargetInvocationException e) { Debug.LogException(e.InnerException ?? e); }
+            if (!Cloner.IsEngineAssembly(t.Assembly)) Cloner.FillSerializedDefaults(c);
             if (c is Collider col) Physics.s_Colliders.Add(col);
             return c;
         }
@@ -394,19 +395,17 @@ namespace UnityEngine
         }
 
         // ================= the frame =================
+        /// <summary>Start for the scripts enabled since the last call (scripts enabled during these Starts wait for the next call).</summary>
         static void RunStarts()
         {
-            while (PendingStart.Count > 0)
+            var list = PendingStart.ToArray();
+            PendingStart.Clear();
+            foreach (var mb in list)
             {
-                var list = PendingStart.ToArray();
-                PendingStart.Clear();
-                foreach (var mb in list)
-                {
-                    mb.m_StartQueued = false;
-                    if (mb.m_Destroyed || mb.m_Started || !mb.m_EnabledCalled) continue;
-                    mb.m_Started = true;
-                    Message(mb, "Start");
-                }
+                mb.m_StartQueued = false;
+                if (mb.m_Destroyed || mb.m_Started || !mb.m_EnabledCalled) continue;
+                mb.m_Started = true;
+                Message(mb, "Start");
             }
         }
         static void Broadcast(string message)

@@ -143,6 +143,7 @@ namespace UnityEngine
         {
             if (s_Prefabs.TryGetValue(path, out var go) && go != null) return go;
             if (!s_PrefabBuilds.TryGetValue(path, out var build)) return null;
+            if (Engine.Active == null) Engine.Boot();
             Engine.AssetMode++;
             try { go = build(); }
             catch (Exception e) { Debug.LogException(e); }
