@@ -196,8 +196,9 @@ namespace Host
 			return root;
 		}
 
-		/// <summary>DressUpManager (with the empty lists Unity gives it), DressUpController, the skeleton and one renderer per dress slot.</summary>
-		static void DressUp(GameObject model)
+		/// <summary>DressUpManager (with the empty lists Unity gives it), DressUpController, the skeleton and one renderer per dress slot
+		/// (the first <paramref name="slots"/> of DressSlots: a runner wears the first six).</summary>
+		static void DressUp(GameObject model, int slots = 9)
 		{
 			var dress = model.AddComponent<DressUpManager>();
 			dress.bodyLod = new List<SkinnedMeshRenderer>(); dress.hairLod = new List<SkinnedMeshRenderer>(); dress.topLod = new List<SkinnedMeshRenderer>();
@@ -205,7 +206,7 @@ namespace Host
 			dress.glassesLod = new List<SkinnedMeshRenderer>(); dress.glovesLod = new List<SkinnedMeshRenderer>(); dress.helmetLod = new List<SkinnedMeshRenderer>();
 			model.AddComponent<DressUpController>();
 			New("Hips", New("Skeletion", model.transform).transform, 0, 1);
-			foreach (string slot in DressSlots)
+			foreach (string slot in DressSlots.Take(slots))
 				New(slot, model.transform).AddComponent<SkinnedMeshRenderer>().sharedMaterials = new[] { new Material { name = slot } };
 		}
 

@@ -16,8 +16,12 @@ namespace Host
 				Create<LoadingSceneController>("LoadingSceneController");
 				Create<ScenesManager>("ScenesManager");
 			});
+			// Resources/Images/Rider and Images/Runner hold the clothes' textures, loaded by path.
+			EngineHost.RegisterArtFolder("Images/Rider", typeof(Texture2D));
+			EngineHost.RegisterArtFolder("Images/Runner", typeof(Texture2D));
 			EngineHost.RegisterPrefab("Prefabs/ScenesManager", () => Create<ScenesManager>("ScenesManager").gameObject);
 			RegisterRaceScenes();
+			RegisterRunnerPrefabs();
 		}
 
 		/// <summary>A new GameObject named after its script, holding that script.</summary>

@@ -45,6 +45,8 @@ namespace UnityEngine
         public static void RegisterPrefab(string path, Func<GameObject> build) => Resources.s_PrefabBuilds[Resources.Norm(path)] = build;
         /// <summary>Registers a ready-made asset (TextAsset, Sprite, Texture2D...) that Resources.Load(path[, type]) returns when the type fits.</summary>
         public static void RegisterAsset(string path, Object asset) => Resources.s_Assets[Resources.Norm(path)] = asset;
+        /// <summary>Declares what kind of art a Resources folder holds, so that an untyped Resources.Load of a path under it gives a blank asset of that type.</summary>
+        public static void RegisterArtFolder(string folder, Type type) => Resources.s_ArtFolders[Resources.Norm(folder)] = type;
 
         /// <summary>Loads a registered scene now (single mode: other scenes' objects, bar DontDestroyOnLoad ones, are destroyed with
         /// OnDisable/OnDestroy), then processes the Destroy calls made during Awake. Used at boot; games use SceneManager.LoadScene.</summary>

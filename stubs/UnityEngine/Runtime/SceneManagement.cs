@@ -131,6 +131,7 @@ namespace UnityEngine
     {
         internal static readonly Dictionary<string, Func<GameObject>> s_PrefabBuilds = new Dictionary<string, Func<GameObject>>();
         internal static readonly Dictionary<string, Object> s_Assets = new Dictionary<string, Object>();
+        internal static readonly Dictionary<string, Type> s_ArtFolders = new Dictionary<string, Type>();
         static readonly Dictionary<string, GameObject> s_Prefabs = new Dictionary<string, GameObject>();
         static readonly Dictionary<(string, Type), Object> s_Blanks = new Dictionary<(string, Type), Object>();
 
@@ -163,6 +164,8 @@ namespace UnityEngine
             bool sceneType = type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type) || (type.IsInterface && type != typeof(Object));
             var go = (sceneType || type == typeof(Object)) ? Prefab(path) : null;
             if (go != null) return type == typeof(GameObject) || type == typeof(Object) ? go : go.Find(type);
+            if (type == typeof(Object) && go == null)
+                type = s_ArtFolders.Where(f => path.StartsWith(f.Key + "/")).Select(f => f.Value).FirstOrDefault() ?? type;
             if (type == typeof(Object) || !typeof(Object).IsAssignableFrom(type)) return null;
             if (sceneType) { Debug.LogWarning("Resources.Load<" + type.Name + ">(\"" + path + "\"): nothing at that path."); return null; }
             if (type.IsAbstract) return null;

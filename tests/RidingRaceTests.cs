@@ -1,0 +1,154 @@
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+namespace Tests
+{
+	public class RidingRaceTests
+	{
+		const string Style = "[base,ff112233,ff445566,zb,1,red,1,black,1,blue,1,pink,1,red,1,white,1,blue]";
+
+		/// <summary>One rider record: na#id#di#se#cc#sp#isSwing#pow#sweat#ti#rpm#tag#style, di in km.</summary>
+		static string Rider(string name, string id, double metres, int kmh, string se = "0", int sweat = 0)
+		{
+			return string.Join("#", name, id, (metres / 1000).ToString("0.####", CultureInfo.InvariantCulture), se, "CN",
+				kmh.ToString(), "0", "100", sweat.ToString(), "0", "70", "1", Style);
+		}
+
+		static string Push(params string[] riders)
+		{
+			return "GameManager UpdateRunAndRid rid@@@brs@@@" + string.Join("&", riders) + "@@@brs@@@";
+		}
+
+		static GameRun StartRace()
+		{
+			var run = new GameRun();
+			run.Do("ScenesManager LoadScene Scenes5", "wait 1");
+			return run;
+		}
+
+		static Vector3 Position(string path) { return GameObject.Find(path).transform.position; }
+
+		[Fact]
+		public void RidersMoveAlongTheRoadAndOvertakesAreCounted()
+		{
+			using (var run = StartRace())
+			{
+				var messages = run.FlutterFrom(2);
+				Assert.Equal(new[] { "3DGameStart", "EnterScene:Scenes5" }, messages.Take(2));
+				Assert.Contains("circle_distance:2.528", messages);
+				Assert.Contains(messages, m => m.StartsWith("slope_data:[[0.632,0],[0.898,2.86"));
+				Assert.Contains("StartPushMessage", messages);
+
+				// The player rides 10 m/s from the start; Carl starts 30 m ahead at 3 m/s.
+				Vector3 playerAt3 = Vector3.zero;
+				for (int t = 0; t <= 8; t++)
+				{
+					run.Do(Push(Rider("me", "self", 10 * t, t == 0 ? 0 : 36), Rider("Carl", "9", 30 + 3 * t, 11)), "wait 1");
+					if (t == 3) playerAt3 = Position("me");
+				}
+
+				float ridden = Vector3.Distance(playerAt3, Position("me"));
+				Assert.InRange(ridden, 40f, 60f);
+				Assert.Contains("Name: Carl", run.Do("show CharacterContainer/Rider-0-9"));
+				Assert.True(Vector3.Distance(Position("me"), Position("CharacterContainer/Rider-0-9")) < 30f);
+
+				run.Do("GameManager GetStar x");
+				Assert.Equal("Overtake:1", run.Flutter.Last());
+				Assert.Contains("Text: +1", run.Do("show Game/Canvas/Overtake"));
+			}
+		}
+
+		[Fact]
+		public void RidersLeaveWhenTheirRecordStopsOrTheyFallOutOfRange()
+		{
+			using (var run = StartRace())
+			{
+				run.Do(Push(Rider("me", "self", 0, 0), Rider("One", "1", 10, 20), Rider("Twelve", "12", 20, 20), Rider("Far", "5", 300, 20)), "wait 1");
+				Assert.Contains("active", run.Do("show CharacterContainer/Rider-0-1"));
+				Assert.Null(GameObject.Find("CharacterContainer/Rider-0-5"));
+
+				run.Do(Push(Rider("me", "self", 5, 18), Rider("Twelve", "12", 25, 20)), "wait 2");
+				Assert.Null(GameObject.Find("CharacterContainer/Rider-0-1"));
+				Assert.NotNull(GameObject.Find("CharacterContainer/Rider-0-12"));
+
+				run.Do(Push(Rider("me", "self", 300, 18), Rider("Twelve", "12", 25, 20)), "wait 1");
+				Assert.Null(GameObject.Find("CharacterContainer/Rider-0-12"));
+			}
+		}
+
+		[Fact]
+		public void ThePlayerRidesOnPastTheLastWaypointIntoTheNextLap()
+		{
+			using (var run = StartRace())
+			{
+				int lap = GameManager.instance.SumDistance;
+				for (int metres = lap - 60; metres <= lap + 60; metres += 10)
+					run.Do(Push(Rider("me", "self", metres, 36)), "wait 1");
+
+				Assert.DoesNotContain(run.Logs, l => l.StartsWith("Exception"));
+				Assert.True(Vector3.Distance(GameManager.instance.GetTargetPoint(50), Position("me")) < 15f);
+			}
+		}
+
+		[Fact]
+		public void TheFinishLineShowsOverTheLastStretchOfTheCourse()
+		{
+			using (var run = StartRace())
+			{
+				run.Do("GameManager circleDistance 2", Push(Rider("me", "self", 0, 0)), "wait 1");
+				Assert.Contains("FinishingLine/Door: active", run.Do("show FinishingLine/Door"));
+				run.Do(Push(Rider("me", "self", 150, 36)), "wait 1");
+				Assert.Contains("inactive", run.Do("show FinishingLine/Door"));
+
+				run.Do(Push(Rider("me", "self", 1700, 36)), "wait 1");
+				Assert.Contains("FinishingLine/Door: active", run.Do("show FinishingLine/Door"));
+				Vector3 finish = GameManager.instance.GetTargetPoint(2000);
+				Assert.True(Vector3.Distance(finish, Position("FinishingLine")) < 1f);
+			}
+		}
+
+		[Fact]
+		public void GodCameraTogglesAndTellsFlutter()
+		{
+			using (var run = StartRace())
+			{
+				run.Do("GameManager ChangeGodCameraActive");
+				Assert.Equal("SetGodCameraActive:1", run.Flutter.Last());
+				Assert.Contains("GodCamera: active", run.Do("show GodCamera"));
+				run.Do("GameManager ChangeGodCameraActive");
+				Assert.Equal("SetGodCameraActive:0", run.Flutter.Last());
+			}
+		}
+
+		[Fact]
+		public void ClimbIsSummedPerSegmentAndPerLap()
+		{
+			using (StartRace())
+			{
+				// The road climbs 5 % from 632 m to 898 m: 266 m at 2.86 degrees rise 13.28 m.
+				GameManager game = GameManager.instance;
+				Assert.Equal(6.64f, game.GetTargetDistanceTotalSlope(765), 1);
+				Assert.Equal(13.28f + 6.64f, game.GetTargetDistanceTotalSlope(game.SumDistance + 765), 1);
+			}
+		}
+
+		[Fact]
+		public void RecorderModeReloadsTheRaceAndReplaysTheHighlights()
+		{
+			using (var run = new GameRun())
+			{
+				run.Do("LoadingSceneController SetRecorderMode [{\"id\":0,\"score\":3.5,\"x\":10.0,\"y\":2.0,\"z\":5.0,\"isStart\":true,\"isEnd\":false,\"isNight\":false,\"hasFish\":false,\"hasAirship\":false,\"updateCharactersInfos\":[]}]",
+					"ScenesManager LoadScene Scenes5", "wait 1");
+				int before = run.Flutter.Count;
+				run.Do("ScenesManager ReLoadSceneForRecorderMode x", "wait 1");
+
+				Assert.Equal(new[] { "RecorderModeStart", "EnterScene:Scenes5" }, run.FlutterFrom(before).Take(2));
+				Assert.True(Global.isRecorderMode);
+				Assert.Equal(new Vector3(10, 2, 5), Global.GetMainCameraTransform().position);
+			}
+		}
+	}
+}
