@@ -219,12 +219,12 @@ public class DressUpSystem : MonoBehaviour
     /// <param name="message">信息</param>
     /// <see>3080:[pf00,0001,0003,0005,0007,0105,0107,0205,0207]</see>/// 
     /// 第一位为body_type:1为[pm]男；2为[pf00,pf01]女
-    /// 第二位为hair_id:1-3
-    /// 第三位为hair_color_id:1-7
-    /// 第四位为top_id:1-7
-    /// 第五位为top_color_id:1-12，大部分用：1-5
-    /// 第六位为bottom_id:1-2大部分用：1-2
-    /// 第七位为bottom_color_id:1-7，大部分用：1-5
+    /// 第二位为top_id:1-7
+    /// 第三位为top_color_id:1-12，大部分用：1-5
+    /// 第四位为bottom_id:1-2大部分用：1-2
+    /// 第五位为bottom_color_id:1-7，大部分用：1-5
+    /// 第六位为hair_id:1-3
+    /// 第七位为hair_color_id:1-7
     /// 第八位为socks_id:1-7，大部分用：1-5
     /// 第九位为shoes_id:1-8
     public void ChangeRoleRunStyle(string message)
@@ -245,9 +245,9 @@ public class DressUpSystem : MonoBehaviour
         }
         if (dressUpController == null)
         {
-            // The message order is body, hair, hair colour, top, top colour, bottom, bottom
-            // colour, socks, shoes; the parameters take bottom before hair and top, hence the
-            // shuffled indices.
+            // The message order is body, top, top colour, bottom, bottom colour, hair, hair
+            // colour, socks, shoes (Global.GetRoleRunnerStyle(string[])); the parameters take hair
+            // before top and bottom, hence the shuffled indices.
             CreateRunnerDressUpController(
                 _mes[0],
                 _ids[0],

@@ -1978,12 +1978,14 @@ public class GameManager : MonoBehaviour
         }
 
         // When the tag is "rid" the rider block comes first; otherwise the runner block comes
-        // first.
+        // first, and is read first, so that the user's own record makes the player.
         bool _ifRun = MessageArray[0].ToLower() == "rid";
+
+        if (!_ifRun) { UpdateRunnersInfo(MessageArray[1]); }
 
         UpdateRidersInfo(MessageArray[_ifRun ? 1 : 2]);
 
-        UpdateRunnersInfo(MessageArray[_ifRun ? 2 : 1]);
+        if (_ifRun) { UpdateRunnersInfo(MessageArray[2]); }
     }
 
     public void UpdateRidersInfo(string message)
@@ -1991,6 +1993,7 @@ public class GameManager : MonoBehaviour
         //Riders--------------
         if (string.IsNullOrEmpty(message))
         {
+            debugTextRiders = "";
             return;
         }
         string[] RiderMessageArray = Regex.Split(message, Global.messageSplit, Global.regexOptions);
@@ -2182,6 +2185,7 @@ public class GameManager : MonoBehaviour
         //Runners-------------            
         if (string.IsNullOrEmpty(message))
         {
+            debugTextRunners = "";
             return;
         }
 

@@ -769,6 +769,7 @@ public class Rider : PlayerBase
 
     void OnDisable()
     {
+        CancelInvoke();
         RemoveStartPointRowLineTag();
     }
 

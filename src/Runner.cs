@@ -370,6 +370,7 @@ public class Runner : PlayerBase
     }
     private void OnDisable()
     {
+        CancelInvoke();
         RemoveStartPointRowLineTag();
     }
     private void RemoveStartPointRowLineTag()

@@ -72,8 +72,6 @@ namespace Host
 			var managerObject = New("GameManager", game.transform);
 			managerObject.AddComponent<UnityReciverFormFlutter>();
 			var manager = managerObject.AddComponent<GameManager>();
-			manager.RoadPointInfoList = new List<RoadPointInfo>();
-			manager.RecorderInfoList = new List<RecorderInfo>();
 			manager.SumRunnerPathDistance = length;
 			var canvas = New("Canvas", game.transform);
 			canvas.AddComponent<Canvas>();
@@ -103,7 +101,6 @@ namespace Host
 			meshes.runnerMaleMeshes = RunnerMeshes("0");
 			meshes.runnerFemaleMeshes = RunnerMeshes("1");
 			var bones = Create<BikeSkinnedMeshRendererBonesManager>("BikeSkinnedMeshRendererBonesManager");
-			bones.bikes = new Transform[0];
 			bones.bikeSkinnedMeshRendererBonesInfoList = new List<BikeSkinnedMeshRendererBonesInfo>
 			{
 				new BikeSkinnedMeshRendererBonesInfo { skinnedMeshRendererName = "bike", boneInfoList = new List<BoneInfo> { new BoneInfo { boneName = "Bike", boneTransformPath = "Bike" } } },
@@ -196,14 +193,11 @@ namespace Host
 			return root;
 		}
 
-		/// <summary>DressUpManager (with the empty lists Unity gives it), DressUpController, the skeleton and one renderer per dress slot
+		/// <summary>DressUpManager, DressUpController, the skeleton and one renderer per dress slot
 		/// (the first <paramref name="slots"/> of DressSlots: a runner wears the first six).</summary>
 		static void DressUp(GameObject model, int slots = 9)
 		{
-			var dress = model.AddComponent<DressUpManager>();
-			dress.bodyLod = new List<SkinnedMeshRenderer>(); dress.hairLod = new List<SkinnedMeshRenderer>(); dress.topLod = new List<SkinnedMeshRenderer>();
-			dress.bottomLod = new List<SkinnedMeshRenderer>(); dress.socksLod = new List<SkinnedMeshRenderer>(); dress.shoesLod = new List<SkinnedMeshRenderer>();
-			dress.glassesLod = new List<SkinnedMeshRenderer>(); dress.glovesLod = new List<SkinnedMeshRenderer>(); dress.helmetLod = new List<SkinnedMeshRenderer>();
+			model.AddComponent<DressUpManager>();
 			model.AddComponent<DressUpController>();
 			New("Hips", New("Skeletion", model.transform).transform, 0, 1);
 			foreach (string slot in DressSlots.Take(slots))
