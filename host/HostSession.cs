@@ -42,40 +42,42 @@ namespace Host
 			UnityMessageManager.OnMessageToFlutter -= OnMessageToFlutter;
 		}
 
-		/// <summary>Carries out one command line; false once the line is "quit".</summary>
+		/// <summary>Carries out one command line; false once the line is "quit" or the game has quit.</summary>
 		public bool Execute(string line)
 		{
 			line = line.Trim();
-			if (line.Length == 0 || line.StartsWith("#"))
-				return true;
 			string[] words = line.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+			if (words.Length == 0)
+				return true;
 			switch (words[0])
 			{
 				case "quit":
 					return false;
 				case "wait":
 					EngineHost.Run(ParseFloat(words[1]));
-					return true;
+					break;
 				case "key":
 					HoldKeys(words[1].Split('+').Select(EngineHost.ParseKey).ToArray(), words.Length > 2 ? ParseFloat(words[2]) : 0f);
-					return true;
+					break;
 				case "touch":
 					Vector2 from = new Vector2(ParseFloat(words[1]), ParseFloat(words[2]));
 					float seconds = words.Length > 3 ? ParseFloat(words[3]) : 0f;
 					Vector2 to = words.Length > 5 ? new Vector2(ParseFloat(words[4]), ParseFloat(words[5])) : from;
 					Touch(from, to, seconds);
-					return true;
+					break;
 				case "click":
 					Click(words[1]);
 					EngineHost.Step();
-					return true;
+					break;
 				case "show":
 					Show(TextAfter(line, 1));
-					return true;
+					break;
+				default:
+					SendMessage(words[0], words.Length > 1 ? words[1] : "", TextAfter(line, 2));
+					EngineHost.Step();
+					break;
 			}
-			SendMessage(words[0], words.Length > 1 ? words[1] : "", TextAfter(line, 2));
-			EngineHost.Step();
-			return true;
+			return !EngineHost.QuitCalled;
 		}
 
 		/// <summary>Holds the keys for one frame, or for that many seconds of frames.</summary>
@@ -136,7 +138,7 @@ namespace Host
 		/// <summary>Prints what a person would see of the object: active state, position, texts under it.</summary>
 		void Show(string path)
 		{
-			GameObject target = GameObject.Find(path) ?? FindInactive(path);
+			GameObject target = EngineHost.Find(path);
 			if (target == null)
 			{
 				output.WriteLine(path + ": not found");
@@ -151,20 +153,6 @@ namespace Host
 				output.WriteLine("  " + text.name + ": " + text.text);
 			foreach (TMPro.TMP_Text text in target.GetComponentsInChildren<TMPro.TMP_Text>())
 				output.WriteLine("  " + text.name + ": " + text.text);
-		}
-
-		static GameObject FindInactive(string path)
-		{
-			string[] parts = path.Trim('/').Split('/');
-			foreach (GameObject root in UnityEngine.SceneManagement.SceneManager.GetActiveScene().GetRootGameObjects())
-			{
-				if (root.name != parts[0])
-					continue;
-				Transform found = parts.Length == 1 ? root.transform : root.transform.Find(string.Join("/", parts.Skip(1)));
-				if (found != null)
-					return found.gameObject;
-			}
-			return null;
 		}
 
 		static string TextAfter(string line, int wordCount)

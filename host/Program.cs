@@ -12,8 +12,15 @@ namespace Host
 				string line;
 				while ((line = Console.ReadLine()) != null)
 				{
-					if (!session.Execute(line))
-						break;
+					try
+					{
+						if (!session.Execute(line))
+							break;
+					}
+					catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException || e is ArgumentException)
+					{
+						Console.Error.WriteLine("bad command: " + line + " (" + e.Message + ")");
+					}
 				}
 			}
 			return 0;

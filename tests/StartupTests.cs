@@ -17,6 +17,7 @@ namespace Tests
 
 				Assert.Equal(new[] { "EnterScene:LoadingScene", "UnityStart" }, run.FlutterFrom(2));
 				Assert.Contains("ScenesManager: active", run.Do("show ScenesManager"));
+				Assert.Single(UnityEngine.Object.FindObjectsOfType<ScenesManager>());
 			}
 		}
 

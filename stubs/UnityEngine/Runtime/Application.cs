@@ -156,14 +156,13 @@ namespace UnityEngine
         public static string dataPath => Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data");
         public static string streamingAssetsPath => Path.Combine(dataPath, "StreamingAssets");
 
-        /// <summary>Sends OnApplicationQuit to the scripts, raises quitting and EngineHost.QuitRequested; the host decides to exit.</summary>
+        /// <summary>Sends OnApplicationQuit to the scripts, raises quitting; the host ends the run (EngineHost.QuitCalled).</summary>
         public static void Quit() => Quit(0);
         public static void Quit(int exitCode)
         {
             s_QuitRequested = true;
             Engine.BroadcastAll("OnApplicationQuit", null);
             try { quitting?.Invoke(); } catch (Exception e) { Debug.LogException(e); }
-            EngineHost.RaiseQuit(exitCode);
         }
         public static void OpenURL(string url) => Debug.Log("Application.OpenURL: " + url);
         public static bool CanStreamedLevelBeLoaded(string levelName) => Engine.SceneBuilds.ContainsKey(levelName);

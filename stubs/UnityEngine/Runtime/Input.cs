@@ -25,8 +25,6 @@ namespace UnityEngine
         internal static void Enqueue(string key, Action apply) { lock (s_Gate) s_Queue.Add((key, apply)); }
         internal static void KeyDown(KeyCode k) => Enqueue(k.ToString(), () => { if (s_Held.Add(k)) s_Down.Add(k); });
         internal static void KeyUp(KeyCode k) => Enqueue(k.ToString(), () => { if (s_Held.Remove(k)) s_Up.Add(k); });
-        internal static void SetMouse(Vector2 p) => Enqueue("mouse", () => s_Mouse = p);
-        internal static void Scroll(Vector2 delta) => Enqueue("scroll", () => s_Scroll = delta);
         internal static void FingerDown(Vector2 p) => Enqueue("finger", () =>
         {
             s_Touch = new Touch { fingerId = 0, position = p, rawPosition = p, phase = TouchPhase.Began, tapCount = 1, deltaTime = EngineHost.FrameTime, pressure = 1f };
