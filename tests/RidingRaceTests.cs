@@ -58,6 +58,26 @@ namespace Tests
 				run.Do("GameManager GetStar x");
 				Assert.Equal("Overtake:1", run.Flutter.Last());
 				Assert.Contains("Text: +1", run.Do("show Game/Canvas/Overtake"));
+
+				// Dressed from the style: zb body meshes, the blue helmet.
+				var helmet = GameObject.Find("me/Rider_Root/helmet").GetComponent<SkinnedMeshRenderer>();
+				Assert.Equal("rider0_zb_helmet1_lod1", helmet.sharedMesh.name);
+				Assert.Equal("blue", helmet.materials.Single(m => m.name.Contains("helmet")).mainTexture.name);
+			}
+		}
+
+		[Fact]
+		public void SweatAndMileagePopupsShowTheirMilestones()
+		{
+			using (var run = StartRace())
+			{
+				run.Do(Push(Rider("me", "self", 960, 0, sweat: 90)), "wait 1");
+				for (int t = 1; t <= 5; t++)
+					run.Do(Push(Rider("me", "self", 960 + 10 * t, 36, sweat: 90 + 5 * t)), "wait 1");
+
+				Assert.Equal(100, GameManager.instance.sweatSum);
+				Assert.Contains("Text: +100", run.Do("show Game/Canvas/Sweat"));
+				Assert.Contains("Text: 1", run.Do("show Game/Canvas/Mileage"));
 			}
 		}
 
