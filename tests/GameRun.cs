@@ -23,6 +23,16 @@ namespace Tests
 			session = new HostSession(output);
 		}
 
+		/// <summary>A run in the race scene, as Flutter opens it.</summary>
+		public static GameRun StartRace()
+		{
+			var run = new GameRun();
+			run.Do("ScenesManager LoadScene Scenes5", "wait 1");
+			return run;
+		}
+
+		public static Vector3 Position(string path) { return GameObject.Find(path).transform.position; }
+
 		void OnLog(LogType type, string text) { Logs.Add(type + ": " + text); }
 
 		public List<string> Flutter { get { return session.FlutterMessages; } }

@@ -22,19 +22,10 @@ namespace Tests
 			return "GameManager UpdateRunAndRid rid@@@brs@@@" + string.Join("&", riders) + "@@@brs@@@";
 		}
 
-		static GameRun StartRace()
-		{
-			var run = new GameRun();
-			run.Do("ScenesManager LoadScene Scenes5", "wait 1");
-			return run;
-		}
-
-		static Vector3 Position(string path) { return GameObject.Find(path).transform.position; }
-
 		[Fact]
 		public void RidersMoveAlongTheRoadAndOvertakesAreCounted()
 		{
-			using (var run = StartRace())
+			using (var run = GameRun.StartRace())
 			{
 				var messages = run.FlutterFrom(2);
 				Assert.Equal(new[] { "3DGameStart", "EnterScene:Scenes5" }, messages.Take(2));
@@ -47,13 +38,13 @@ namespace Tests
 				for (int t = 0; t <= 8; t++)
 				{
 					run.Do(Push(Rider("me", "self", 10 * t, t == 0 ? 0 : 36), Rider("Carl", "9", 30 + 3 * t, 11)), "wait 1");
-					if (t == 3) playerAt3 = Position("me");
+					if (t == 3) playerAt3 = GameRun.Position("me");
 				}
 
-				float ridden = Vector3.Distance(playerAt3, Position("me"));
+				float ridden = Vector3.Distance(playerAt3, GameRun.Position("me"));
 				Assert.InRange(ridden, 40f, 60f);
 				Assert.Contains("Name: Carl", run.Do("show CharacterContainer/Rider-0-9"));
-				Assert.True(Vector3.Distance(Position("me"), Position("CharacterContainer/Rider-0-9")) < 30f);
+				Assert.True(Vector3.Distance(GameRun.Position("me"), GameRun.Position("CharacterContainer/Rider-0-9")) < 30f);
 
 				run.Do("GameManager GetStar x");
 				Assert.Equal("Overtake:1", run.Flutter.Last());
@@ -69,7 +60,7 @@ namespace Tests
 		[Fact]
 		public void SweatAndMileagePopupsShowTheirMilestones()
 		{
-			using (var run = StartRace())
+			using (var run = GameRun.StartRace())
 			{
 				run.Do(Push(Rider("me", "self", 960, 0, sweat: 90)), "wait 1");
 				for (int t = 1; t <= 5; t++)
@@ -84,7 +75,7 @@ namespace Tests
 		[Fact]
 		public void RidersLeaveWhenTheirRecordStopsOrTheyFallOutOfRange()
 		{
-			using (var run = StartRace())
+			using (var run = GameRun.StartRace())
 			{
 				run.Do(Push(Rider("me", "self", 0, 0), Rider("One", "1", 10, 20), Rider("Twelve", "12", 20, 20), Rider("Far", "5", 300, 20)), "wait 1");
 				Assert.Contains("active", run.Do("show CharacterContainer/Rider-0-1"));
@@ -102,21 +93,21 @@ namespace Tests
 		[Fact]
 		public void ThePlayerRidesOnPastTheLastWaypointIntoTheNextLap()
 		{
-			using (var run = StartRace())
+			using (var run = GameRun.StartRace())
 			{
 				int lap = GameManager.instance.SumDistance;
 				for (int metres = lap - 60; metres <= lap + 60; metres += 10)
 					run.Do(Push(Rider("me", "self", metres, 36)), "wait 1");
 
 				Assert.DoesNotContain(run.Logs, l => l.StartsWith("Exception"));
-				Assert.True(Vector3.Distance(GameManager.instance.GetTargetPoint(50), Position("me")) < 15f);
+				Assert.True(Vector3.Distance(GameManager.instance.GetTargetPoint(50), GameRun.Position("me")) < 15f);
 			}
 		}
 
 		[Fact]
 		public void TheFinishLineShowsOverTheLastStretchOfTheCourse()
 		{
-			using (var run = StartRace())
+			using (var run = GameRun.StartRace())
 			{
 				run.Do("GameManager circleDistance 2", Push(Rider("me", "self", 0, 0)), "wait 1");
 				Assert.Contains("FinishingLine/Door: active", run.Do("show FinishingLine/Door"));
@@ -126,14 +117,14 @@ namespace Tests
 				run.Do(Push(Rider("me", "self", 1700, 36)), "wait 1");
 				Assert.Contains("FinishingLine/Door: active", run.Do("show FinishingLine/Door"));
 				Vector3 finish = GameManager.instance.GetTargetPoint(2000);
-				Assert.True(Vector3.Distance(finish, Position("FinishingLine")) < 1f);
+				Assert.True(Vector3.Distance(finish, GameRun.Position("FinishingLine")) < 1f);
 			}
 		}
 
 		[Fact]
 		public void GodCameraTogglesAndTellsFlutter()
 		{
-			using (var run = StartRace())
+			using (var run = GameRun.StartRace())
 			{
 				run.Do("GameManager ChangeGodCameraActive");
 				Assert.Equal("SetGodCameraActive:1", run.Flutter.Last());
@@ -146,7 +137,7 @@ namespace Tests
 		[Fact]
 		public void ClimbIsSummedPerSegmentAndPerLap()
 		{
-			using (StartRace())
+			using (GameRun.StartRace())
 			{
 				// The road climbs 5 % from 632 m to 898 m: 266 m at 2.86 degrees rise 13.28 m.
 				GameManager game = GameManager.instance;

@@ -25,29 +25,20 @@ namespace Tests
 			return "GameManager UpdateRunAndRid run@@@brs@@@" + runners + "@@@brs@@@" + riders;
 		}
 
-		static GameRun StartRace()
-		{
-			var run = new GameRun();
-			run.Do("ScenesManager LoadScene Scenes5", "wait 1");
-			return run;
-		}
-
-		static Vector3 Position(string path) { return GameObject.Find(path).transform.position; }
-
 		[Fact]
 		public void RunnersAppearDressedAdvanceAndOvertakesAreCounted()
 		{
-			using (var run = StartRace())
+			using (var run = GameRun.StartRace())
 			{
 				// The player runs 3 m/s from the start; Anna starts 6 m ahead at 1.5 m/s.
 				Vector3 playerAt2 = Vector3.zero;
 				for (int t = 0; t <= 10; t++)
 				{
 					run.Do(Push(Runner("me", "self", 3 * t, t == 0 ? 0 : 10) + "&" + Runner("Anna", "7", 6 + 1.5 * t, t == 0 ? 0 : 5, "1", "jp#6#8#4#1#1#4#1#1")), "wait 1");
-					if (t == 2) playerAt2 = Position("me");
+					if (t == 2) playerAt2 = GameRun.Position("me");
 				}
 
-				Assert.InRange(Vector3.Distance(playerAt2, Position("me")), 20f, 28f);
+				Assert.InRange(Vector3.Distance(playerAt2, GameRun.Position("me")), 20f, 28f);
 				Assert.Contains("Name: Anna", run.Do("show CharacterContainer/Runner-1-7"));
 				var top = GameObject.Find("CharacterContainer/Runner-1-7/Runner_Root/top").GetComponent<SkinnedMeshRenderer>();
 				Assert.Equal("runner1_jp_top6_lod1", top.sharedMesh.name);
@@ -61,7 +52,7 @@ namespace Tests
 		[Fact]
 		public void ARunnerWhoseRecordStopsReturnsToThePoolAndCountsNoMore()
 		{
-			using (var run = StartRace())
+			using (var run = GameRun.StartRace())
 			{
 				run.Do(Push(Runner("me", "self", 0, 0) + "&" + Runner("Dan", "10", 20, 0)), "wait 1");
 				for (int t = 1; t <= 2; t++)
@@ -78,16 +69,16 @@ namespace Tests
 		[Fact]
 		public void RidersAndRunnersMoveInOneMixedPush()
 		{
-			using (var run = StartRace())
+			using (var run = GameRun.StartRace())
 			{
 				run.Do(Push(Runner("me", "self", 0, 0), Rider("Rolf", "22", 20, 0)), "wait 1");
 				for (int t = 1; t <= 4; t++)
 					run.Do(Push(Runner("me", "self", 3 * t, 10), Rider("Rolf", "22", 20 + 7 * t, 25)), "wait 1");
-				Vector3 player = Position("me"), rider = Position("CharacterContainer/Rider-0-22");
+				Vector3 player = GameRun.Position("me"), rider = GameRun.Position("CharacterContainer/Rider-0-22");
 				run.Do(Push(Runner("me", "self", 15, 10), Rider("Rolf", "22", 55, 25)), "wait 1");
 
-				Assert.True(Vector3.Distance(player, Position("me")) > 1.5f);
-				Assert.True(Vector3.Distance(rider, Position("CharacterContainer/Rider-0-22")) > 4f);
+				Assert.True(Vector3.Distance(player, GameRun.Position("me")) > 1.5f);
+				Assert.True(Vector3.Distance(rider, GameRun.Position("CharacterContainer/Rider-0-22")) > 4f);
 
 				// Once the riders' block comes empty, its riders leave too.
 				run.Do(Push(Runner("me", "self", 18, 10)), "wait 2");
