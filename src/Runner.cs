@@ -288,10 +288,11 @@ public class Runner : PlayerBase
             velocityMagnitude = (float)(speedPerHour * 1000) / 3600;
             curDistance = targetDistance - velocityMagnitude;
             deltaProgress = ConvertProgressFromDistance(velocityMagnitude);
-            progress = targetProgress - deltaProgress;
-
             lastTargetDistance = curDistance;
             SetMoveTweenFullPosition(curDistance);
+            // Set after the tween is placed, as placing wraps a negative distance forward by a lap:
+            // the runner starts one second behind its target, not a lap ahead of it.
+            progress = targetProgress - deltaProgress;
             isNeedResetProgress = false;
         }
     }

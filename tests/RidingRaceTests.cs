@@ -105,6 +105,18 @@ namespace Tests
 		}
 
 		[Fact]
+		public void ARiderAlreadyMovingAtItsFirstRecordKeepsUpWithItsDistance()
+		{
+			using (var run = GameRun.StartRace())
+			{
+				for (int t = 0; t <= 8; t++)
+					run.Do(Push(Rider("me", "self", 10 * t, 36)), "wait 1");
+
+				Assert.True(Vector3.Distance(GameManager.instance.GetTargetPoint(80), GameRun.Position("me")) < 12f);
+			}
+		}
+
+		[Fact]
 		public void TheFinishLineShowsOverTheLastStretchOfTheCourse()
 		{
 			using (var run = GameRun.StartRace())

@@ -67,6 +67,18 @@ namespace Tests
 		}
 
 		[Fact]
+		public void ARunnerAlreadyMovingAtItsFirstRecordKeepsUpWithItsDistance()
+		{
+			using (var run = GameRun.StartRace())
+			{
+				for (int t = 0; t <= 8; t++)
+					run.Do(Push(Runner("me", "self", 3 * t, 10)), "wait 1");
+
+				Assert.True(Vector3.Distance(GameManager.instance.GetTargetPoint(24), GameRun.Position("me")) < 5f);
+			}
+		}
+
+		[Fact]
 		public void RidersAndRunnersMoveInOneMixedPush()
 		{
 			using (var run = GameRun.StartRace())
