@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
-using System.Text;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -127,12 +126,12 @@ namespace Host
 		{
 			GameObject target = GameObject.Find(path);
 			Button button = target ? target.GetComponent<Button>() : null;
-			if (button == null || !button.interactable)
+			if (button == null)
 			{
 				Debug.LogError("click: no active button at " + path);
 				return;
 			}
-			button.onClick.Invoke();
+			button.OnPointerClick(null);
 		}
 
 		/// <summary>Prints what a person would see of the object: active state, position, texts under it.</summary>
