@@ -58,7 +58,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void SweatAndMileagePopupsShowTheirMilestones()
+		public void SweatMileageAndDrinkingPopupsShow()
 		{
 			using (var run = GameRun.StartRace())
 			{
@@ -69,6 +69,13 @@ namespace Tests
 				Assert.Equal(100, GameManager.instance.sweatSum);
 				Assert.Contains("Text: +100", run.Do("show Game/Canvas/Sweat"));
 				Assert.Contains("Text: 1", run.Do("show Game/Canvas/Mileage"));
+
+				// The player drinks every ten minutes outside recorder mode.
+				var drinking = GameObject.Find("Game/Canvas/Drinking").GetComponent<CanvasGroup>();
+				int waited = 0;
+				while (drinking.alpha == 0 && waited++ < 600)
+					run.Do("wait 1");
+				Assert.InRange(waited, 590, 600);
 			}
 		}
 
