@@ -83,7 +83,8 @@ namespace Host
 		static void HoldKeys(KeyCode[] keys, float seconds)
 		{
 			foreach (KeyCode key in keys) EngineHost.KeyDown(key);
-			RunAtLeastOneFrame(seconds);
+			if (seconds > 0) EngineHost.Run(seconds);
+			else EngineHost.Step();
 			foreach (KeyCode key in keys) EngineHost.KeyUp(key);
 			EngineHost.Step();
 		}
@@ -102,12 +103,6 @@ namespace Host
 			}
 			EngineHost.TouchUp();
 			EngineHost.Step();
-		}
-
-		static void RunAtLeastOneFrame(float seconds)
-		{
-			if (seconds > 0) EngineHost.Run(seconds);
-			else EngineHost.Step();
 		}
 
 		/// <summary>What Flutter's UnitySendMessage does: the named GameObject's method gets the text.</summary>

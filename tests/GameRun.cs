@@ -36,7 +36,6 @@ namespace Tests
 		void OnLog(LogType type, string text) { Logs.Add(type + ": " + text); }
 
 		public List<string> Flutter { get { return session.FlutterMessages; } }
-		public string Output { get { return output.ToString(); } }
 
 		/// <summary>Runs the command lines; returns what they printed.</summary>
 		public string Do(params string[] lines)
