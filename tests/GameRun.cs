@@ -2,7 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Net;
 using Host;
+using Servers;
 using UnityEngine;
 using Xunit;
 
@@ -17,8 +19,19 @@ namespace Tests
 		readonly HostSession session;
 		public readonly List<string> Logs = new List<string>();
 
+		/// <summary>The server stand-ins, started once on free ports; the game reaches the HTTP one as its proxy.</summary>
+		public static readonly StandIns Servers = StartServers();
+
+		static StandIns StartServers()
+		{
+			var servers = new StandIns(0);
+			WebRequest.DefaultWebProxy = new WebProxy("http://127.0.0.1:" + servers.Http.Port);
+			return servers;
+		}
+
 		public GameRun()
 		{
+			GC.KeepAlive(Servers);
 			EngineHost.LogMessage += OnLog;
 			session = new HostSession(output);
 		}
