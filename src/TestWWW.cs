@@ -2,12 +2,9 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using MarsFramework;
-using MarsFramework.Data;
 using DG.Tweening;
 using Mars;
 using UnityEngine.Rendering.PostProcessing;
-using Joys.Schema;
 using Newtonsoft.Json;
 
 public class TestWWW : MonoBehaviour
