@@ -193,13 +193,12 @@ public class FlagController : MonoBehaviour
     /// </summary>
     void CheckDistanceWithPlayerVideo()
     {
-        // Video mode uses the parent's world Z as the distance, but checks it against the normal
-        // ranges; the video ranges are not read here.
+        // Video mode uses the parent's world Z as the distance, checked against the video ranges.
         distanceWithPlayerLoopVideo = transform.parent.position.z;
 
         if (isCanShow)
         {
-            if (distanceWithPlayerLoopVideo < checkDistanceShowRange.max && distanceWithPlayerLoopVideo > checkDistanceShowRange.min)
+            if (distanceWithPlayerLoopVideo < checkDistanceShowRangeVideo.max && distanceWithPlayerLoopVideo > checkDistanceShowRangeVideo.min)
             {
                 Show();
                 isCanShow = false;
@@ -207,7 +206,7 @@ public class FlagController : MonoBehaviour
         }
         else
         {
-            if (distanceWithPlayerLoopVideo > checkDistanceHideRange.max || distanceWithPlayerLoopVideo < checkDistanceHideRange.min)
+            if (distanceWithPlayerLoopVideo > checkDistanceHideRangeVideo.max || distanceWithPlayerLoopVideo < checkDistanceHideRangeVideo.min)
             {
                 isCanShow = true;
             }

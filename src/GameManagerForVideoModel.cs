@@ -437,7 +437,7 @@ public class GameManagerForVideoModel : MonoBehaviour
 			curVideoRiderLogic.UpdateSport(_curVideoCharacterInfo.sport);
 			curVideoRiderLogic.UpdateDistance(_curVideoCharacterInfo.di);
 			curVideoRiderLogic.UpdateIsSwing(_curVideoCharacterInfo.isSwing);
-			curVideoRiderLogic.UpdatePow(_curVideoCharacterInfo.rpm);
+			curVideoRiderLogic.UpdateRpm(_curVideoCharacterInfo.rpm);
 
 			curVideoRiderLogic.UpdateTargetPoint(
 				ConvertScreenPointToWorld(_curVideoCharacterInfo.x, _curVideoCharacterInfo.lastDeltaDistanceWithPlayer, _curVideoCharacterInfo._visible_distance),

@@ -264,7 +264,7 @@ public class VideoRider : VideoPlayerBase
 
     private void OnDisable()
     {
-        iTween.Stop();
+        iTween.Stop(gameObject);
     }
     private void OnDestroy()
     {

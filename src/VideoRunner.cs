@@ -92,7 +92,7 @@ public class VideoRunner : VideoPlayerBase
 
     private void OnDisable()
     {
-        iTween.Stop();
+        iTween.Stop(gameObject);
     }
     private void OnDestroy()
     {

@@ -64,5 +64,47 @@ namespace Tests
 				Assert.InRange(waited, 55, 120);
 			}
 		}
+
+		[Fact]
+		public void AFigureLeavingTheFeedLeavesTheOthersMoving()
+		{
+			using (var run = StartVideo())
+			{
+				run.Do(Push(Person("me", "0", 0, 0), Person("Ann", "1", 20, 20), Person("Bob", "0", 5, 5)), "wait 1.5");
+				// Bob's absence is noticed half-way through Ann's next leg.
+				run.Do(Push(Person("me", "0", 0, 0), Person("Ann", "1", 20, 10)), "wait 1.5");
+
+				Assert.Contains("inactive", run.Do("show CarContainer/Rider-0-Bob"));
+				Assert.Equal(3f, GameRun.Position("CarContainer/Rider-1-Ann").z, 2);
+			}
+		}
+
+		[Fact]
+		public void ANewRiderKeepsItsPowerAndCadenceApart()
+		{
+			using (var run = StartVideo())
+			{
+				run.Do(Push(Person("me", "0", 0, 0), Person("Ann", "1", 20, 20, pow: 0, rpm: 60)));
+
+				var ann = GameObject.Find("CarContainer/Rider-1-Ann").GetComponent<VideoRider>();
+				Assert.Equal(0, ann.pow);
+				Assert.Equal(60f, ann.rpm);
+			}
+		}
+
+		[Fact]
+		public void AFlagShowsOnlyWithinTheVideoRange()
+		{
+			using (var run = StartVideo())
+			{
+				// 25 m ahead is 7.5 units deep: beyond the video range (0 to 5), so the name stays hidden.
+				run.Do(Push(Person("me", "0", 0, 0), Person("Ann", "1", 25, 25)), "wait 1", Push(Person("me", "0", 0, 0), Person("Ann", "1", 25, 25)), "wait 1");
+				var name = GameObject.Find("CarContainer/Rider-1-Ann/Rider_Root/Flag/Name").GetComponent<Text>();
+				Assert.False(name.enabled);
+
+				run.Do(Push(Person("me", "0", 0, 0), Person("Ann", "1", 25, 10)), "wait 1.5");
+				Assert.True(name.enabled);
+			}
+		}
 	}
 }
