@@ -17,6 +17,7 @@ public class DressUpController : MonoBehaviour
     #region 缓存 - 锁 
     string bottomTextureString = "";
     string suitTextureString = "";
+    string glovesTextureString = "";
     string topTextureString = "";
     string hairTextureString = "";
     string socksTextureString = "";
@@ -160,7 +161,7 @@ public class DressUpController : MonoBehaviour
 
         SetClothesTextureAndMesh(_se, _roleRiderStyle.bodyType, dressUpManager.bodyLod, null,                   DressType.body, 0, ExerciseType.Riding);//身体
         SetClothesTextureAndMesh(_se, _roleRiderStyle.bodyType, dressUpManager.hairLod,  GetRiderHairTexture(_roleRiderStyle.hairColorStr), DressType.hair, _roleRiderStyle.hairID, ExerciseType.Riding);//头发
-        Texture suitMat = GetRiderSuitTexture(_se, _roleRiderStyle.suitID, _roleRiderStyle.suitColorStr);
+        Texture suitMat = GetRiderSuitTexture(_se, _roleRiderStyle.suitID, _roleRiderStyle.suitColorStr, ref suitTextureString);
         // Top and bottom share the suit texture and always use mesh style 1.
         SetClothesTextureAndMesh(_se, _roleRiderStyle.bodyType, dressUpManager.topLod, suitMat, DressType.top, 1, ExerciseType.Riding);//上衣
         SetClothesTextureAndMesh(_se, _roleRiderStyle.bodyType, dressUpManager.bottomLod, suitMat, DressType.bottom, 1, ExerciseType.Riding);//下衣
@@ -168,9 +169,8 @@ public class DressUpController : MonoBehaviour
         SetClothesTextureAndMesh(_se, _roleRiderStyle.bodyType, dressUpManager.shoesLod, GetRiderShoesTexture(_roleRiderStyle.shoesColorStr), DressType.shoes, _roleRiderStyle.shoesID, ExerciseType.Riding);//鞋子
         SetClothesTextureAndMesh(_se, _roleRiderStyle.bodyType, dressUpManager.helmetLod, GetRiderHelmetTexture(_roleRiderStyle.helmetColorStr), DressType.helmet, _roleRiderStyle.helmetID, ExerciseType.Riding);//帽子
         SetClothesTextureAndMesh(_se, _roleRiderStyle.bodyType, dressUpManager.glassesLod, GetRiderGlassesTexture(_roleRiderStyle.glassesColorStr), DressType.glasses, _roleRiderStyle.glassesID, ExerciseType.Riding);//眼镜
-        // Gloves use the suit texture path with the gloves colour, which overwrites
-        // suitTextureString, so the next suit request with the earlier colour reloads.
-        SetClothesTextureAndMesh(_se, _roleRiderStyle.bodyType, dressUpManager.glovesLod, GetRiderSuitTexture(_se, _roleRiderStyle.suitID, _roleRiderStyle.glovesColorStr), DressType.gloves, _roleRiderStyle.glovestID, ExerciseType.Riding);//手套
+        // Gloves use the suit texture path with the gloves colour, cached in their own string.
+        SetClothesTextureAndMesh(_se, _roleRiderStyle.bodyType, dressUpManager.glovesLod, GetRiderSuitTexture(_se, _roleRiderStyle.suitID, _roleRiderStyle.glovesColorStr, ref glovesTextureString), DressType.gloves, _roleRiderStyle.glovestID, ExerciseType.Riding);//手套
 
         //单车
         ChangeBike(_roleRiderStyle.bikeName, _roleRiderStyle.bikeColor, _roleRiderStyle.bikeLogoColor);
@@ -481,9 +481,9 @@ public class DressUpController : MonoBehaviour
         // Colour IDs are 1-based and map to ConvertColorWithID names at colourID - 1.
         return GetTextureAndSetTextureString("Images/Runner/" + (_se == "0" ? "Male/" : "Female/") + "bottom/" + _styleID + "/" + System.Enum.GetName(typeof(ConvertColorWithID), (_colorID - 1)), ref bottomTextureString);
     }
-    Texture GetRiderSuitTexture(string _se, string _styleID, string suitColorStr)//套装_贴图
+    Texture GetRiderSuitTexture(string _se, string _styleID, string suitColorStr, ref string _textureString)//套装_贴图
     {
-        return GetTextureAndSetTextureString("Images/Rider/" + (_se == "0" ? "Male/" : "Female/") + _styleID + "/" + suitColorStr, ref suitTextureString);
+        return GetTextureAndSetTextureString("Images/Rider/" + (_se == "0" ? "Male/" : "Female/") + _styleID + "/" + suitColorStr, ref _textureString);
     }
     Texture GetRunnerTopTexture(string _se, int _styleID, int _colorID)//上衣_贴图
     {

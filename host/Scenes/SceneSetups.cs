@@ -22,6 +22,8 @@ namespace Host
 			EngineHost.RegisterPrefab("Prefabs/ScenesManager", () => Create<ScenesManager>("ScenesManager").gameObject);
 			RegisterRaceScenes();
 			RegisterRunnerPrefabs();
+			RegisterDressUpScene();
+			RegisterTakeAJumpScene();
 		}
 
 		/// <summary>A new GameObject named after its script, holding that script.</summary>
