@@ -22,7 +22,6 @@ namespace Host
 				manager.maxDisValue = 10;
 				manager.minAngValue = -30;
 				manager.maxAngValue = 31;
-				manager.paths = new Vector3[0];
 				// The probe that jump() sends to the landing point: the platforms' triggers react to its tag.
 				var guide = New("Guide");
 				guide.tag = "Player";
