@@ -23,6 +23,8 @@ namespace Host
 			RegisterRaceScenes();
 			RegisterRunnerPrefabs();
 			RegisterVideoScene();
+			RegisterDressUpScene();
+			RegisterTakeAJumpScene();
 		}
 
 		/// <summary>A new GameObject named after its script, holding that script.</summary>
