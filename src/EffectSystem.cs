@@ -67,6 +67,8 @@ public class EffectSystem : MonoBehaviour
     }
     public void LaunchGold_Liner_To_Zombie(Transform _toTarget, int _count)
     {
+        _toTargetForLaunchGold_Liner_To_Zombie = _toTarget;
+        for (int i = 0; i < _count; i++) Invoke("LaunchGold_Liner_To_ZombieUnit", i * 0.05f);
     }
 
     private void LaunchGold_Liner_To_ZombieUnit()
@@ -88,6 +90,8 @@ public class EffectSystem : MonoBehaviour
 
     public void LaunchGold_Liner_To_GoldUI(Transform _fromTarget, int _count)
     {
+        _toTargetForLaunchGold_Liner_From_Zombie = _fromTarget;
+        for (int i = 0; i < _count; i++) Invoke("LaunchGold_Liner_To_GoldUIUnit", i * 0.05f);
     }
 
     private void LaunchGold_Liner_To_GoldUIUnit()

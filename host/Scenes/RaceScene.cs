@@ -92,6 +92,7 @@ namespace Host
 
 			Create<ObjectPoolMag>("ObjectPoolMag");
 			Create<EffectSystem>("EffectSystem").Flash = (GameObject)Resources.Load("Prefabs/Effects/Flash");
+			ZombieEffects();
 			var weather = Create<WeatherSystem>("WeatherSystem");
 			New("Day", weather.transform);
 			New("Night", weather.transform);
@@ -190,6 +191,7 @@ namespace Host
 			New("MiniGame_Zombie_CameraRoot", model.transform, 0, 1.5f, -3);
 			NameFlag(model.transform);
 			if (isPlayer) PlayerRig(root.transform, model.transform);
+			if (isPlayer) New("FireGun", model.transform, 0, 1.2f, 0.6f).AddComponent<FireGun>();
 			return root;
 		}
 
