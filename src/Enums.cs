@@ -2,7 +2,7 @@
 /// Enums shared across scenes. ExerciseType and Diraction moved here from VideoPlayerBase.cs; the
 /// values added later keep the existing numbering.
 /// </summary>
-public enum ExerciseType { None, Hearthstone, Running, Rowing, Rope_skipping, Training, Cycling, Cycling100, Riding, RopeSkipping }
+public enum ExerciseType { None, Hearthstone, Running, Rowing, Rope_skipping, Training, Cycling, Cycling100, Riding }
 public enum Diraction { None, Left, Right, CheckArea, Backward, Center }
 
 /// <summary>Orientation of a recording: 0 landscape, 1 portrait.</summary>

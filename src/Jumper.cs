@@ -6,7 +6,7 @@ public class Jumper : CharacterBase
 
     public int count;
 
-    public ExerciseType exerciseType = ExerciseType.RopeSkipping;
+    public ExerciseType exerciseType = ExerciseType.Rope_skipping;
 
     Animator animator;
 

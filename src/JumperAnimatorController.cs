@@ -1,5 +1,4 @@
 using UnityEngine;
-using MarsFramework;
 
 public class JumperAnimatorController : MonoBehaviour
 {

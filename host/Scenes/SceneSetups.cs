@@ -23,6 +23,7 @@ namespace Host
 			RegisterRaceScenes();
 			RegisterRunnerPrefabs();
 			RegisterZombie();
+			RegisterRopeSkipping();
 		}
 
 		/// <summary>A new GameObject named after its script, holding that script.</summary>
