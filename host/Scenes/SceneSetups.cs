@@ -25,6 +25,8 @@ namespace Host
 			RegisterVideoScene();
 			RegisterDressUpScene();
 			RegisterTakeAJumpScene();
+			RegisterZombie();
+			RegisterRopeSkipping();
 		}
 
 		/// <summary>A new GameObject named after its script, holding that script.</summary>
