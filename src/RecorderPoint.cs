@@ -85,7 +85,7 @@ public class RecorderPoint : MonoBehaviour
             recorderInfo.isNight = isNight;
             recorderInfo.hasFish = hasFish;
             recorderInfo.hasAirship = hasAirship;
-            recorderInfo.updateCharactersInfos = updateCharactersInfos;
+            recorderInfo.updateCharactersInfos = (CharactersInfo[])updateCharactersInfos.Clone();
 
             //得高分记录录像
             if (CameraRecorderManager.instance != null)

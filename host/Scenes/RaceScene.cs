@@ -37,6 +37,9 @@ namespace Host
 				New("Particles", flash.transform).AddComponent<ParticleSystem>();
 				return flash;
 			});
+			EngineHost.RegisterPrefab("Prefabs/Fish/Boid", BoidPrefab);
+			// GameManager's debug key R opens it to replay in Scenes8.
+			EngineHost.RegisterScene("TestRecorder", () => Create<TestRecorder>("TestRecorder"));
 		}
 
 		static GameObject New(string name, Transform parent = null, float x = 0, float y = 0, float z = 0)
@@ -106,8 +109,10 @@ namespace Host
 				new BikeSkinnedMeshRendererBonesInfo { skinnedMeshRendererName = "bike", boneInfoList = new List<BoneInfo> { new BoneInfo { boneName = "Bike", boneTransformPath = "Bike" } } },
 			};
 
+			BuildScenery(path.transform);
+
 			// Highlight points along the road: the recorder keeps the best stretches for the replay.
-			var recorder = Create<CameraRecorderManager>("CameraRecorderManager");
+			var recorder = New("CameraRecorderManager");
 			for (int i = 6; i < path.transform.childCount; i += 12)
 			{
 				Transform waypoint = path.transform.GetChild(i);
@@ -118,6 +123,8 @@ namespace Host
 				box.isTrigger = true;
 				box.size = new Vector3(12, 6, 4);
 			}
+			// Added after its points, which it sets up as it wakes.
+			recorder.AddComponent<CameraRecorderManager>();
 		}
 
 		/// <summary>Waypoints under the path root, each facing the next; returns the loop's length.</summary>
@@ -189,7 +196,9 @@ namespace Host
 			New("Bike", model.transform.Find("Skeletion"));
 			New("MiniGame_Zombie_CameraRoot", model.transform, 0, 1.5f, -3);
 			NameFlag(model.transform);
-			if (isPlayer) PlayerRig(root.transform, model.transform);
+			if (!isPlayer) return root;
+			PlayerRig(root.transform, model.transform);
+			PlayerBody(model);
 			return root;
 		}
 

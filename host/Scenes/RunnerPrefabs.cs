@@ -31,10 +31,7 @@ namespace Host
 			NameFlag(model.transform);
 			if (!isPlayer) return root;
 			PlayerRig(root.transform, model.transform);
-			var body = model.AddComponent<BoxCollider>();
-			body.center = new Vector3(0, 0.9f, 0);
-			body.size = new Vector3(0.5f, 1.8f, 0.5f);
-			model.AddComponent<Rigidbody>().isKinematic = true;
+			PlayerBody(model);
 			return root;
 		}
 

@@ -176,15 +176,25 @@ namespace UnityEngine
     public static class Screen
     {
         internal static int s_Width = 1920, s_Height = 1080;
-        internal static void Reset() { s_Width = 1920; s_Height = 1080; orientation = ScreenOrientation.LandscapeLeft; }
+        internal static void Reset() { s_Width = 1920; s_Height = 1080; orientation = ScreenOrientation.LandscapeLeft; for (int i = 1; i < 5; i++) s_Autorotate[i] = true; }
         public static int width => s_Width;
         public static int height => s_Height;
         public static float dpi => 96f;
         public static ScreenOrientation orientation { get; set; } = ScreenOrientation.LandscapeLeft;
-        public static bool autorotateToPortrait { get; set; } = true;
-        public static bool autorotateToPortraitUpsideDown { get; set; } = true;
-        public static bool autorotateToLandscapeLeft { get; set; } = true;
-        public static bool autorotateToLandscapeRight { get; set; } = true;
+        static readonly bool[] s_Autorotate = { false, true, true, true, true }; // by ScreenOrientation 1..4
+        public static bool autorotateToPortrait { get => s_Autorotate[1]; set => Autorotate(1, value); }
+        public static bool autorotateToPortraitUpsideDown { get => s_Autorotate[2]; set => Autorotate(2, value); }
+        public static bool autorotateToLandscapeLeft { get => s_Autorotate[3]; set => Autorotate(3, value); }
+        public static bool autorotateToLandscapeRight { get => s_Autorotate[4]; set => Autorotate(4, value); }
+        /// <summary>As the player auto-rotates: once its orientation is no longer allowed, the screen turns to the first allowed one.</summary>
+        static void Autorotate(int which, bool allowed)
+        {
+            s_Autorotate[which] = allowed;
+            int now = (int)orientation, to = Array.IndexOf(s_Autorotate, true);
+            if (now < 1 || now > 4 || s_Autorotate[now] || to < 0) return;
+            if ((now <= 2) != (to <= 2)) { int w = s_Width; s_Width = s_Height; s_Height = w; }
+            orientation = (ScreenOrientation)to;
+        }
         public static int sleepTimeout { get; set; } = SleepTimeout.SystemSetting;
         public static bool fullScreen { get; set; } = true;
         public static FullScreenMode fullScreenMode { get; set; } = FullScreenMode.FullScreenWindow;
