@@ -106,6 +106,7 @@ namespace Tests
 				// The first shot looks from the first highlight's point at the player, placed where the record has it.
 				run.Do("GameManager replayStart x", "wait 1");
 				Assert.Equal(new Vector3(353.55f, 3, 87.87f).ToString(), Camera.main.transform.position.ToString());
+				Assert.True(FishManager.instance.switchFishes && AirshipManager.instance.switchAirships);
 				Assert.True(Near(GameObject.Find("me"), new Vector3(376, 0, 103), 5));
 				var shots = new HashSet<CameraRecorderAnimationType>();
 				var places = new HashSet<string>();
