@@ -27,7 +27,8 @@ namespace Tests
 			{
 				Assert.True(Global.isRopeSkippingMode);
 				Assert.Null(GameManager.instance.GetPlayer());
-				Vector3 rider = GameRun.Position("CharacterContainer/Rider-0-1");
+				Transform firstRider = GameObject.Find("CharacterContainer").transform.Cast<Transform>().First(t => t.name.StartsWith("Rider-") && t.name.EndsWith("-1"));
+				Vector3 rider = firstRider.position;
 				Vector3 camera = Global.GetMainCameraTransform().forward;
 
 				run.Do(Feed("me#self#0#CN#3", "Ann#7#1#US#2"));
@@ -49,7 +50,7 @@ namespace Tests
 				Assert.Contains("inactive", run.Do("show RopeSkippingManager/Jumper-1-7"));
 				Assert.True(At("Jumper-0-8").isActiveAndEnabled);
 
-				Assert.True(Vector3.Distance(rider, GameRun.Position("CharacterContainer/Rider-0-1")) > 10);
+				Assert.True(Vector3.Distance(rider, firstRider.position) > 10);
 				Assert.True(Vector3.Angle(camera, Global.GetMainCameraTransform().forward) > 10);
 				Assert.DoesNotContain(run.Logs, l => l.StartsWith("Exception"));
 			}

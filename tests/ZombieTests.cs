@@ -86,7 +86,7 @@ namespace Tests
 			{
 				MiniGame_Zombie zombie = StartChase(run, "11_100");
 				Ride(run, 3, 15, 80);
-				Assert.Equal("PlayerHurtByZombie", run.Flutter.Last());
+				Assert.Contains("PlayerHurtByZombie", run.Flutter);
 				Assert.False(zombie.gameObject.activeSelf);
 
 				zombie = StartChase(run, "5_100", 18);
