@@ -99,7 +99,7 @@ public class GameState : MonoBehaviour
             form.AddField("win", 1);
             // The coin total grows across every win for this component's lifetime. int.Parse
             // throws if that field is not an integer.
-            MoneyNum += int.Parse(StringAnalysis(drop)[1]);
+            RPGModel.instance.MoneyNum = MoneyNum += int.Parse(StringAnalysis(drop)[1]);
             UnityMessageManager.Instance.SendMessageToFlutter("GameGoldNum:" + MoneyNum);
         }
         else

@@ -434,7 +434,7 @@ public class RPGModel : MonoBehaviour
             Invoke("CheckGameMode", 1f);
             return;
         }
-        else if (!Quest || !Skill || !FltMsg || !userflag)
+        else if (!Quest || !Skill || !FltMsg || !userflag || !Ready)
         {
             Invoke("CheckGameMode", 1f);
             return;

@@ -12,6 +12,7 @@ namespace Servers
 		public StandIns(int httpPort)
 		{
 			Http = new HttpStandIn(httpPort);
+			GameApi.Register(Http);
 		}
 
 		public void Dispose()

@@ -86,6 +86,12 @@ namespace UnityEngine
     {
         internal bool m_Started, m_StartQueued;
 
+        /// <summary>Made with new (or by a JSON reader) it belongs to no GameObject: allowed, with Unity's warning.</summary>
+        public MonoBehaviour()
+        {
+            if (m_GO == null) Debug.LogWarning("You are trying to create a MonoBehaviour using the 'new' keyword.  This is not allowed.  MonoBehaviours can only be added using AddComponent(). Alternatively, your script can inherit from ScriptableObject or no base class at all");
+        }
+
         public bool useGUILayout { get; set; } = true;
         public static void print(object message) => Debug.Log(message);
 
