@@ -27,6 +27,7 @@ namespace Host
 			RegisterTakeAJumpScene();
 			RegisterZombie();
 			RegisterRopeSkipping();
+			RegisterRpg();
 		}
 
 		/// <summary>A new GameObject named after its script, holding that script.</summary>
