@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using UnityEngine;
 
 namespace Host
@@ -18,15 +17,7 @@ namespace Host
 				camera.AddComponent<Camera>();
 				Create<DressUpSystem>("DressUpSystem").rootTrans = New("RoleRoot").transform;
 				Create<ObjectPoolMag>("ObjectPoolMag");
-				var meshes = Create<MeshManager>("MeshManager");
-				meshes.riderMaleMeshes = RiderMeshes("0");
-				meshes.riderFemaleMeshes = RiderMeshes("1");
-				meshes.runnerMaleMeshes = RunnerMeshes("0");
-				meshes.runnerFemaleMeshes = RunnerMeshes("1");
-				Create<BikeSkinnedMeshRendererBonesManager>("BikeSkinnedMeshRendererBonesManager").bikeSkinnedMeshRendererBonesInfoList = new List<BikeSkinnedMeshRendererBonesInfo>
-				{
-					new BikeSkinnedMeshRendererBonesInfo { skinnedMeshRendererName = "bike", boneInfoList = new List<BoneInfo> { new BoneInfo { boneName = "Bike", boneTransformPath = "Bike" } } },
-				};
+				DressingManagers();
 			});
 			foreach (string se in new[] { "0", "1" })
 			{

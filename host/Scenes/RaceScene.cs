@@ -78,11 +78,7 @@ namespace Host
 			manager.SumRunnerPathDistance = length;
 			var canvas = New("Canvas", game.transform);
 			canvas.AddComponent<Canvas>();
-			Popup<Overtake>(canvas.transform, "Overtake", true);
-			New("Star", canvas.transform.Find("Overtake")).AddComponent<Image>();
-			Popup<Sweat>(canvas.transform, "Sweat", true);
-			Popup<Mileage>(canvas.transform, "Mileage", true);
-			Popup<Drinking>(canvas.transform, "Drinking", false);
+			RacePopups(canvas.transform);
 			New("GoldUI", canvas.transform).AddComponent<Image>();
 
 			// The start and finish gate, placed along the road by its own walk.
@@ -99,16 +95,7 @@ namespace Host
 			var weather = Create<WeatherSystem>("WeatherSystem");
 			New("Day", weather.transform);
 			New("Night", weather.transform);
-			var meshes = Create<MeshManager>("MeshManager");
-			meshes.riderMaleMeshes = RiderMeshes("0");
-			meshes.riderFemaleMeshes = RiderMeshes("1");
-			meshes.runnerMaleMeshes = RunnerMeshes("0");
-			meshes.runnerFemaleMeshes = RunnerMeshes("1");
-			var bones = Create<BikeSkinnedMeshRendererBonesManager>("BikeSkinnedMeshRendererBonesManager");
-			bones.bikeSkinnedMeshRendererBonesInfoList = new List<BikeSkinnedMeshRendererBonesInfo>
-			{
-				new BikeSkinnedMeshRendererBonesInfo { skinnedMeshRendererName = "bike", boneInfoList = new List<BoneInfo> { new BoneInfo { boneName = "Bike", boneTransformPath = "Bike" } } },
-			};
+			DressingManagers();
 
 			BuildScenery(path.transform);
 
@@ -202,6 +189,30 @@ namespace Host
 			PlayerBody(model);
 			New("FireGun", model.transform, 0, 1.2f, 0.6f).AddComponent<FireGun>();
 			return root;
+		}
+
+		/// <summary>The managers that dress riders and runners: meshes by sex and body type, bikes bound to the skeleton.</summary>
+		static void DressingManagers()
+		{
+			var meshes = Create<MeshManager>("MeshManager");
+			meshes.riderMaleMeshes = RiderMeshes("0");
+			meshes.riderFemaleMeshes = RiderMeshes("1");
+			meshes.runnerMaleMeshes = RunnerMeshes("0");
+			meshes.runnerFemaleMeshes = RunnerMeshes("1");
+			Create<BikeSkinnedMeshRendererBonesManager>("BikeSkinnedMeshRendererBonesManager").bikeSkinnedMeshRendererBonesInfoList = new List<BikeSkinnedMeshRendererBonesInfo>
+			{
+				new BikeSkinnedMeshRendererBonesInfo { skinnedMeshRendererName = "bike", boneInfoList = new List<BoneInfo> { new BoneInfo { boneName = "Bike", boneTransformPath = "Bike" } } },
+			};
+		}
+
+		/// <summary>The overtake, sweat, mileage and drinking popups under the canvas.</summary>
+		static void RacePopups(Transform canvas)
+		{
+			Popup<Overtake>(canvas, "Overtake", true);
+			New("Star", canvas.Find("Overtake")).AddComponent<Image>();
+			Popup<Sweat>(canvas, "Sweat", true);
+			Popup<Mileage>(canvas, "Mileage", true);
+			Popup<Drinking>(canvas, "Drinking", false);
 		}
 
 		/// <summary>DressUpManager, DressUpController, the skeleton and one renderer per dress slot

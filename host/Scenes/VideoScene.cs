@@ -1,6 +1,4 @@
-using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.UI;
 using UnityEngine.Video;
 
 namespace Host
@@ -39,22 +37,10 @@ namespace Host
 
 			var canvas = New("Canvas");
 			canvas.AddComponent<Canvas>();
-			Popup<Overtake>(canvas.transform, "Overtake", true);
-			New("Star", canvas.transform.Find("Overtake")).AddComponent<Image>();
-			Popup<Sweat>(canvas.transform, "Sweat", true);
-			Popup<Mileage>(canvas.transform, "Mileage", true);
-			Popup<Drinking>(canvas.transform, "Drinking", false);
+			RacePopups(canvas.transform);
 
 			Create<ObjectPoolMag>("ObjectPoolMag");
-			var meshes = Create<MeshManager>("MeshManager");
-			meshes.riderMaleMeshes = RiderMeshes("0");
-			meshes.riderFemaleMeshes = RiderMeshes("1");
-			meshes.runnerMaleMeshes = RunnerMeshes("0");
-			meshes.runnerFemaleMeshes = RunnerMeshes("1");
-			Create<BikeSkinnedMeshRendererBonesManager>("BikeSkinnedMeshRendererBonesManager").bikeSkinnedMeshRendererBonesInfoList = new List<BikeSkinnedMeshRendererBonesInfo>
-			{
-				new BikeSkinnedMeshRendererBonesInfo { skinnedMeshRendererName = "bike", boneInfoList = new List<BoneInfo> { new BoneInfo { boneName = "Bike", boneTransformPath = "Bike" } } },
-			};
+			DressingManagers();
 		}
 
 		/// <summary>A video figure: VideoRider or VideoRunner (its sport set, as the prefab's inspector does) on
