@@ -19,14 +19,17 @@ namespace Host
 
 		readonly TextWriter output;
 		public readonly List<string> FlutterMessages = new List<string>();
+		/// <summary>PC mode plays against live servers, so its frames keep to the wall clock.</summary>
+		readonly bool realTime;
 
-		public HostSession(TextWriter output)
+		public HostSession(TextWriter output, string launchScene = LaunchScene)
 		{
 			this.output = output;
+			realTime = launchScene == SceneSetups.PcStart;
 			UnityMessageManager.OnMessageToFlutter += OnMessageToFlutter;
 			SceneSetups.RegisterAll();
 			EngineHost.Boot();
-			EngineHost.LoadScene(LaunchScene);
+			EngineHost.LoadScene(launchScene);
 			EngineHost.Step();
 		}
 
@@ -53,7 +56,10 @@ namespace Host
 				case "quit":
 					return false;
 				case "wait":
-					EngineHost.Run(ParseFloat(words[1]));
+					if (realTime)
+						WaitRealTime(ParseFloat(words[1]));
+					else
+						EngineHost.Run(ParseFloat(words[1]));
 					break;
 				case "key":
 					HoldKeys(words[1].Split('+').Select(EngineHost.ParseKey).ToArray(), words.Length > 2 ? ParseFloat(words[2]) : 0f);
@@ -77,6 +83,17 @@ namespace Host
 					break;
 			}
 			return !EngineHost.QuitCalled;
+		}
+
+		static void WaitRealTime(float seconds)
+		{
+			var clock = System.Diagnostics.Stopwatch.StartNew();
+			for (int frame = 1; frame <= Mathf.RoundToInt(seconds / EngineHost.FrameTime); frame++)
+			{
+				EngineHost.Step();
+				int ahead = (int)(frame * EngineHost.FrameTime * 1000 - clock.ElapsedMilliseconds);
+				if (ahead > 0) System.Threading.Thread.Sleep(ahead);
+			}
 		}
 
 		/// <summary>Holds the keys for one frame, or for that many seconds of frames.</summary>
@@ -143,6 +160,9 @@ namespace Host
 				path, target.activeInHierarchy ? "active" : "inactive", p.x, p.y, p.z));
 			if (!target.activeInHierarchy)
 				return;
+			Image image = target.GetComponent<Image>();
+			if (image != null)
+				output.WriteLine(string.Format(CultureInfo.InvariantCulture, "  image: {0}, alpha {1:F2}{2}", image.enabled ? "shown" : "hidden", image.color.a, image.sprite ? ", sprite " + image.sprite.name : ""));
 			foreach (Text text in target.GetComponentsInChildren<Text>())
 				output.WriteLine("  " + text.name + ": " + text.text);
 			foreach (TMPro.TMP_Text text in target.GetComponentsInChildren<TMPro.TMP_Text>())

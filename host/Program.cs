@@ -2,12 +2,12 @@ using System;
 
 namespace Host
 {
-	/// <summary>Runs the game: loads the launch scene, then one command per line from standard input.</summary>
+	/// <summary>Runs the game: loads the launch scene (or the scene named by the first argument), then one command per line from standard input.</summary>
 	public static class Program
 	{
 		public static int Main(string[] args)
 		{
-			using (var session = new HostSession(Console.Out))
+			using (var session = new HostSession(Console.Out, args.Length > 0 ? args[0] : HostSession.LaunchScene))
 			{
 				string line;
 				while ((line = Console.ReadLine()) != null)

@@ -1880,7 +1880,6 @@ public class GameManager : MonoBehaviour
     public void Set_send_miracast_data_message(S2C.send_miracast_data_message _send_Miracast_Data_Message)
     {
         this.send_Miracast_Data_Message = _send_Miracast_Data_Message;
-        CheckOffLineWarning();
     }
 
     #region [ Miracast Data OffLine Warning ]
@@ -1946,6 +1945,8 @@ public class GameManager : MonoBehaviour
             return;
         }
 
+        // Checked here, on the main thread: the socket's thread hands the message over.
+        CheckOffLineWarning();
         Tools.LogError("~~~~~~~~~~~~~~~~~~~~~~~~~~~~~~~~~~`        " + (Time.time - lastTime));
         lastTime = Time.time;
 

@@ -81,6 +81,7 @@ namespace Host
 			Popup<Mileage>(canvas.transform, "Mileage", true);
 			Popup<Drinking>(canvas.transform, "Drinking", false);
 			New("GoldUI", canvas.transform).AddComponent<Image>();
+			PcDashboard(canvas.transform);
 
 			// The start and finish gate, placed along the road by its own walk.
 			var finish = New("FinishingLine");

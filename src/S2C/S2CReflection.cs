@@ -34,12 +34,14 @@ namespace S2C {
             "CgdyYXRlUnVuGAcgASgFEg4KBnN0cmlkZRgIIAEoARILCgNicG0YCSABKAUS",
             "DAoEYnBtUhgKIAEoARINCgVzcGVlZBgLIAEoARIMCgRwYWNlGAwgASgFEgoK",
             "AmRpGA0gASgBEgsKA3BvdxgOIAEoBRILCgNzdW0YDyABKAUiKQoVc3RvcF9t",
-            "aXJhY2FzdF9tZXNzYWdlEhAKCHBhc3N3b3JkGAEgASgFQgaqAgNTMkNiBnBy",
-            "b3RvMw=="));
-      pbr::GeneratedClrTypeInfo[] messages = new pbr::GeneratedClrTypeInfo[24];
+            "aXJhY2FzdF9tZXNzYWdlEhAKCHBhc3N3b3JkGAEgASgFIjUKFnBjX2VudGVy",
+            "X21pcmFjYXN0X3Jlc3ASDgoGcmVzdWx0GAEgASgFEgsKA21zZxgCIAEoCUIG",
+            "qgIDUzJDYgZwcm90bzM="));
+      pbr::GeneratedClrTypeInfo[] messages = new pbr::GeneratedClrTypeInfo[25];
       messages[21] = new pbr::GeneratedClrTypeInfo(typeof(global::S2C.send_thanks_message), global::S2C.send_thanks_message.Parser, new[]{ "Id", "Name", "Content", "Type", "Chat", "ToId", "UserId" }, null, null, null, null);
       messages[22] = new pbr::GeneratedClrTypeInfo(typeof(global::S2C.send_miracast_data_message), global::S2C.send_miracast_data_message.Parser, new[]{ "Password", "Assetid", "Data", "Time", "Slope", "RateRid", "RateRun", "Stride", "Bpm", "BpmR", "Speed", "Pace", "Di", "Pow", "Sum" }, null, null, null, null);
       messages[23] = new pbr::GeneratedClrTypeInfo(typeof(global::S2C.stop_miracast_message), global::S2C.stop_miracast_message.Parser, new[]{ "Password" }, null, null, null, null);
+      messages[24] = new pbr::GeneratedClrTypeInfo(typeof(global::S2C.pc_enter_miracast_resp), global::S2C.pc_enter_miracast_resp.Parser, new[]{ "Result", "Msg" }, null, null, null, null);
       descriptor = pbr::FileDescriptor.FromGeneratedCode(descriptorData,
           new pbr::FileDescriptor[] { },
           new pbr::GeneratedClrTypeInfo(null, null, messages));
