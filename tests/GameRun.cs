@@ -29,11 +29,11 @@ namespace Tests
 			return servers;
 		}
 
-		public GameRun()
+		public GameRun(string launchScene = HostSession.LaunchScene)
 		{
 			GC.KeepAlive(Servers);
 			EngineHost.LogMessage += OnLog;
-			session = new HostSession(output);
+			session = new HostSession(output, launchScene);
 		}
 
 		/// <summary>A run in the race scene, as Flutter opens it.</summary>

@@ -1,0 +1,109 @@
+using System;
+using System.Linq;
+using Host;
+using Servers;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+namespace Tests
+{
+	/// <summary>PC cast mode, started as ./start PC_Start does, on the version, login and game server stand-ins (frames in real time).</summary>
+	public sealed class PcModeTests : IDisposable
+	{
+		readonly GameRun run;
+		readonly GameStandIn game = GameRun.Servers.Game;
+
+		public PcModeTests()
+		{
+			Environment.SetEnvironmentVariable("STANDIN_LOGIN_PORT", GameRun.Servers.Login.Port.ToString());
+			PlayerPrefs.DeleteKey("password");
+			PlayerPrefs.DeleteKey("socketIndex");
+			game.Code = "4071";
+			game.RideSeconds = 4;
+			game.SilenceSeconds = 4;
+			run = new GameRun(SceneSetups.PcStart);
+		}
+
+		public void Dispose()
+		{
+			SocketManager.instance.ResetSockets();
+			Global.isPCMode = false;
+			VersionApi.Newest = "1.0";
+			run.Dispose();
+		}
+
+		/// <summary>Runs frames until the condition holds, for at most that long.</summary>
+		void Until(Func<bool> condition, float seconds = 5)
+		{
+			for (float waited = 0; !condition() && waited < seconds; waited += 0.1f)
+				run.Do("wait 0.1");
+			Assert.True(condition());
+		}
+
+		static bool Shown(string path) => EngineHost.Find(path).activeInHierarchy;
+
+		void Type(string code) { foreach (char digit in code) run.Do("key Alpha" + digit); run.Do("key Return"); }
+
+		[Fact]
+		public void CastCodeConnectsAndTheCastRideFeedsTheRace()
+		{
+			Until(() => Shown("PCUIManager/PasswordPanel"));
+			Assert.Contains(GameRun.Servers.Http.Received, r => r.Path == "/api/pc/version" && r["version"] == "1.0");
+
+			Type("1234");
+			Until(() => run.Do("show PCUIManager/PasswordPanel/Status").Contains("连接密码无效"));
+			for (int i = 0; i < 4; i++) run.Do("key Backspace");
+			Type("4071");
+			Until(() => Shown("PCUIManager/SuccessPanel"));
+
+			// The first cast message loads its scene (asset 5) behind the loading panel with its preview.
+			Until(() => SceneManager.GetActiveScene().name == "Scenes5", 3);
+			Assert.Equal("Scenes5", EngineHost.Find("PCUIManager/BGImage").GetComponent<UnityEngine.UI.Image>().sprite.name);
+			Until(() => GameObject.Find("CharacterContainer/Rider-0-8") != null, 3);
+			Vector3 start = GameRun.Position("me");
+			run.Do("wait 2");
+			Assert.InRange(GameRun.Position("me").x - start.x, 8f, 30f);
+			string dashboard = run.Do("show Game/Canvas/GameUIManager");
+			Assert.Contains("Speed: 30.0", dashboard);
+			Assert.Contains("Near: 附近(2)", dashboard);
+			Assert.Contains("SlopeTitle: 上坡", dashboard);
+
+			// The ride ends: the warning flashes after 3 s of silence, then the server's quit leaves for PC_Void.
+			Until(() => run.Do("show Game/Canvas/OffLineWarning").Contains("image: shown"), 6);
+			Until(() => run.Flutter.Contains("EnterScene:PC_Void"), 4);
+			Assert.True(Shown("PCUIManager/SuccessPanel"));
+			Until(() => game.Received.Contains("heartbeat 1"), 4);
+			var received = game.Received;
+			Assert.Contains(received, r => r.StartsWith("login ") && r.EndsWith("@1@cast1@" + SocketManager.instance.gameServerLoginInfo.secret));
+			Assert.True(received.IndexOf("password 1234") < received.IndexOf("password 4071"));
+		}
+
+		[Fact]
+		public void NewerVersionOffersTheUpgrade()
+		{
+			VersionApi.Newest = "1.1";
+			VersionApi.Description = "faster";
+			Until(() => Shown("PCUIManager/VersionUpgradePanel"));
+			Assert.Contains("Description: faster", run.Do("show PCUIManager/VersionUpgradePanel"));
+		}
+
+		[Fact]
+		public void ShortCodeIsRefusedWithoutAskingTheServers()
+		{
+			Until(() => Shown("PCUIManager/PasswordPanel"));
+			int sent = game.Received.Count;
+			run.Do("key Alpha4", "key Alpha0", "key Alpha7", "key Return", "wait 0.5");
+			Assert.Contains("Status: 连接密码无效", run.Do("show PCUIManager/PasswordPanel"));
+			Assert.Equal(sent, game.Received.Count);
+		}
+
+		[Fact]
+		public void ControlShiftFunctionKeysSwitchTheLoginServer()
+		{
+			run.Do("key LeftControl+LeftShift+F3");
+			Assert.Equal(3, PlayerPrefs.GetInt("socketIndex"));
+			Assert.Contains("ServerIndex: 3", run.Do("show PCUIManager"));
+		}
+	}
+}
