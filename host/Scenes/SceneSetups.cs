@@ -22,6 +22,11 @@ namespace Host
 			EngineHost.RegisterPrefab("Prefabs/ScenesManager", () => Create<ScenesManager>("ScenesManager").gameObject);
 			RegisterRaceScenes();
 			RegisterRunnerPrefabs();
+			RegisterVideoScene();
+			RegisterDressUpScene();
+			RegisterTakeAJumpScene();
+			RegisterZombie();
+			RegisterRopeSkipping();
 			RegisterPcScenes();
 		}
 
