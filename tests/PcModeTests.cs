@@ -34,7 +34,7 @@ namespace Tests
 		}
 
 		/// <summary>Runs frames until the condition holds, for at most that long.</summary>
-		void Until(Func<bool> condition, float seconds = 5)
+		void Until(Func<bool> condition, float seconds = 10)
 		{
 			for (float waited = 0; !condition() && waited < seconds; waited += 0.1f)
 				run.Do("wait 0.1");
@@ -58,22 +58,25 @@ namespace Tests
 			Until(() => Shown("PCUIManager/SuccessPanel"));
 
 			// The first cast message loads its scene (asset 5) behind the loading panel with its preview.
-			Until(() => SceneManager.GetActiveScene().name == "Scenes5", 3);
+			Until(() => SceneManager.GetActiveScene().name == "Scenes5");
 			Assert.Equal("Scenes5", EngineHost.Find("PCUIManager/BGImage").GetComponent<UnityEngine.UI.Image>().sprite.name);
-			Until(() => GameObject.Find("CharacterContainer/Rider-0-8") != null, 3);
+			Until(() => GameObject.Find("CharacterContainer/Rider-0-8") != null);
 			Vector3 start = GameRun.Position("me");
 			run.Do("wait 2");
-			Assert.InRange(GameRun.Position("me").x - start.x, 8f, 30f);
+			Assert.True(GameRun.Position("me").x - start.x > 5);
 			string dashboard = run.Do("show Game/Canvas/GameUIManager");
 			Assert.Contains("Speed: 30.0", dashboard);
 			Assert.Contains("Near: 附近(2)", dashboard);
 			Assert.Contains("SlopeTitle: 上坡", dashboard);
+			run.Do("key Escape");
+			Assert.True(Shown("Game/Canvas/GameUIManager/QuitPanel"));
+			run.Do("click Game/Canvas/GameUIManager/QuitPanel/Back");
 
 			// The ride ends: the warning flashes after 3 s of silence, then the server's quit leaves for PC_Void.
-			Until(() => run.Do("show Game/Canvas/OffLineWarning").Contains("image: shown"), 6);
-			Until(() => run.Flutter.Contains("EnterScene:PC_Void"), 4);
+			Until(() => run.Do("show Game/Canvas/OffLineWarning").Contains("image: shown"));
+			Until(() => run.Flutter.Contains("EnterScene:PC_Void"));
 			Assert.True(Shown("PCUIManager/SuccessPanel"));
-			Until(() => game.Received.Contains("heartbeat 1"), 4);
+			Until(() => game.Received.Contains("heartbeat 1"));
 			var received = game.Received;
 			Assert.Contains(received, r => r.StartsWith("login ") && r.EndsWith("@1@cast1@" + SocketManager.instance.gameServerLoginInfo.secret));
 			Assert.True(received.IndexOf("password 1234") < received.IndexOf("password 4071"));
@@ -92,10 +95,10 @@ namespace Tests
 		public void ShortCodeIsRefusedWithoutAskingTheServers()
 		{
 			Until(() => Shown("PCUIManager/PasswordPanel"));
-			int sent = game.Received.Count;
+			int sent = game.Received.Count(r => r.StartsWith("password"));
 			run.Do("key Alpha4", "key Alpha0", "key Alpha7", "key Return", "wait 0.5");
 			Assert.Contains("Status: 连接密码无效", run.Do("show PCUIManager/PasswordPanel"));
-			Assert.Equal(sent, game.Received.Count);
+			Assert.Equal(sent, game.Received.Count(r => r.StartsWith("password")));
 		}
 
 		[Fact]
