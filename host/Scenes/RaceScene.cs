@@ -80,6 +80,7 @@ namespace Host
 			canvas.AddComponent<Canvas>();
 			RacePopups(canvas.transform);
 			New("GoldUI", canvas.transform).AddComponent<Image>();
+			PcDashboard(canvas.transform);
 
 			// The start and finish gate, placed along the road by its own walk.
 			var finish = New("FinishingLine");

@@ -28,6 +28,7 @@ namespace Host
 			RegisterZombie();
 			RegisterRopeSkipping();
 			RegisterRpg();
+			RegisterPcScenes();
 		}
 
 		/// <summary>A new GameObject named after its script, holding that script.</summary>
