@@ -11,7 +11,7 @@ namespace Tests
 	/// <summary>PC cast mode, started as ./start PC_Start does, on the version, login and game server stand-ins (frames in real time).</summary>
 	public sealed class PcModeTests : IDisposable
 	{
-		readonly GameRun run;
+		GameRun run;
 		readonly GameStandIn game = GameRun.Servers.Game;
 
 		public PcModeTests()
@@ -85,8 +85,10 @@ namespace Tests
 		[Fact]
 		public void NewerVersionOffersTheUpgrade()
 		{
+			Dispose();
 			VersionApi.Newest = "1.1";
 			VersionApi.Description = "faster";
+			run = new GameRun(SceneSetups.PcStart);
 			Until(() => Shown("PCUIManager/VersionUpgradePanel"));
 			Assert.Contains("Description: faster", run.Do("show PCUIManager/VersionUpgradePanel"));
 		}
