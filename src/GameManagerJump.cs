@@ -213,8 +213,8 @@ public class GameManagerJump : MonoBehaviour
       {
             ///结算界面
             _Panel.gameObject.SetActive(false);
-            endtime = DateTime.Now.Second;
-            time = starttime - endtime;
+            endtime = (int)DateTimeOffset.Now.ToUnixTimeSeconds();
+            time = endtime - starttime;
             // The winner is whoever has reached more platforms. Equal counts give a draw, and -1,
             // 1 and 0 are the values sent as "win".
             if (selfDivNum < otherDivNum)
@@ -282,7 +282,7 @@ public class GameManagerJump : MonoBehaviour
             if (playGame)
             {
                   Debug.Log("开始游戏");
-                  starttime = DateTime.Now.Second;
+                  starttime = (int)DateTimeOffset.Now.ToUnixTimeSeconds();
                   // A human match builds its route before the platforms. A robot match builds the
                   // platforms directly.
                   if (Robot)

@@ -64,7 +64,7 @@ public class Player : MonoBehaviour
     /// the right lane is used, with robot data or remote data. The robot loop starts here and keeps
     /// rescheduling itself.
     /// </summary>
-    public void Init(UserInfo info, bool type, bool _isRobot)
+    public void Init(UserInfo info, bool type, bool _isRobot = false)
     {
         isPlayer = type;
         isRobot = _isRobot;
@@ -74,11 +74,11 @@ public class Player : MonoBehaviour
             _Platform = GameObject.Find("PointList").GetComponent<Diving_Platform>();
             platformDatas = GameManagerJump.instance.mydata.info;
 
-            MessageCenter.Instance.Send<MessageData>("MSG_JumpDataUI", new MessageData(0, info));
+            MessageCenter.Instance.Send("MSG_JumpDataUI", new MessageData(0, info));
         }
         else
         {
-            MessageCenter.Instance.Send<MessageData>("MSG_JumpDataUI", new MessageData(1, info));
+            MessageCenter.Instance.Send("MSG_JumpDataUI", new MessageData(1, info));
             _Platform = GameObject.Find("PointList (1)").GetComponent<Diving_Platform>();
             if (isRobot)
             {
@@ -299,7 +299,7 @@ public class Player : MonoBehaviour
         #endregion
         if (value > RobotRate)
         {//失败值
-            int index = GameManagerJump.instance.RandomMsg(0, 1);
+            int index = GameManagerJump.instance.RandomMsg(0, 2);
             // On a failed roll the time shifts 4 either way, for example 10 becomes 6 or 14. If
             // the time is 5 or less, RobotTime keeps its earlier value.
             if (JumpStorageTime - 4 > 1)

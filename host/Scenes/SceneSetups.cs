@@ -22,6 +22,7 @@ namespace Host
 			EngineHost.RegisterPrefab("Prefabs/ScenesManager", () => Create<ScenesManager>("ScenesManager").gameObject);
 			RegisterRaceScenes();
 			RegisterRunnerPrefabs();
+			RegisterJumpPk();
 		}
 
 		/// <summary>A new GameObject named after its script, holding that script.</summary>

@@ -17,7 +17,7 @@ namespace Servers
 	{
 		public string Method, Host, Path, ContentType;
 		public byte[] Body = new byte[0];
-		public NameValueCollection Query = new NameValueCollection(), Form = new NameValueCollection();
+		public NameValueCollection Query = new NameValueCollection(), Form = new NameValueCollection(), Headers = new NameValueCollection();
 
 		public string BodyText => Encoding.UTF8.GetString(Body);
 		/// <summary>A field of the posted form, else of the query string.</summary>
@@ -106,6 +106,7 @@ namespace Servers
 			{
 				int colon = line.IndexOf(':');
 				string name = line.Substring(0, colon).Trim(), value = line.Substring(colon + 1).Trim();
+				request.Headers.Add(name, value);
 				if (name.Equals("Host", StringComparison.OrdinalIgnoreCase)) request.Host = value;
 				else if (name.Equals("Content-Length", StringComparison.OrdinalIgnoreCase)) length = int.Parse(value);
 				else if (name.Equals("Content-Type", StringComparison.OrdinalIgnoreCase)) request.ContentType = value;

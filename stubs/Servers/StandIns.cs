@@ -12,6 +12,8 @@ namespace Servers
 		public StandIns(int httpPort)
 		{
 			Http = new HttpStandIn(httpPort);
+			JumpApi.Register(Http);
+			Avatars.Register(Http);
 		}
 
 		public void Dispose()

@@ -419,6 +419,7 @@ namespace UnityEngine
         {
             CheckThread("Step");
             if (Active == null) Boot();
+            Networking.HttpTransfer.AwaitAnswers();
             Time.BeginFrame();
             Input.BeginFrame();
             Live.RemoveAll(m => m.m_Destroyed);

@@ -24,6 +24,7 @@ namespace UnityEngine.Networking
         public static HttpTransfer Start(string method, string url, byte[] body, IDictionary<string, string> headers, int timeoutSeconds)
         {
             var t = new HttpTransfer();
+            lock (s_InFlight) s_InFlight.Add(t);
             ThreadPool.QueueUserWorkItem(_ => t.Run(method, url, body, headers, timeoutSeconds));
             return t;
         }
@@ -85,6 +86,18 @@ namespace UnityEngine.Networking
             catch (IOException e) { error = aborted ? "Request aborted" : e is FileNotFoundException || e is DirectoryNotFoundException ? "Cannot open file" : e.Message; }
             catch (Exception e) { error = aborted ? "Request aborted" : e.Message; }
             finally { m_Done = true; }
+        }
+
+        static readonly List<HttpTransfer> s_InFlight = new List<HttpTransfer>();
+        /// <summary>Game time stands still while an exchange is under way: a frame starts once every request made before it
+        /// is answered (or 30 s have gone), so that an answer comes a frame after its request and runs are repeatable.</summary>
+        internal static void AwaitAnswers()
+        {
+            lock (s_InFlight)
+            {
+                foreach (var t in s_InFlight) SpinWait.SpinUntil(() => t.m_Done, 30000);
+                s_InFlight.Clear();
+            }
         }
 
         public void Abort()

@@ -1,0 +1,59 @@
+// Stand-in for the jump PK match server (/api/hop/hop/*): pairs two users who ask for a match in the
+// same room (users are told apart by their bearer token), or gives a robot when asked; hands out each
+// step's start power (and the robot's win rate) for the platforms the caller counts; takes the results.
+using System.Collections.Generic;
+using System.Linq;
+using System.Web.Script.Serialization;
+
+namespace Servers
+{
+	public sealed class JumpApi
+	{
+		static readonly JavaScriptSerializer Json = new JavaScriptSerializer();
+		readonly Dictionary<string, int> uids = new Dictionary<string, int>();
+		readonly Dictionary<int, int> waiting = new Dictionary<int, int>();          // room -> uid waiting there
+		readonly Dictionary<int, int[]> matched = new Dictionary<int, int[]>();      // uid -> match id, opponent, until told
+		int matches;
+
+		public static void Register(HttpStandIn http)
+		{
+			var api = new JumpApi();
+			http.Route("/api/hop/hop/matching", api.Matching);
+			http.Route("/api/hop/hop/uphistory", r => Answer(new { new_level = 1 + Number(r, "sweat") / 100, gold = 100 * Number(r, "win"), source = new { gold = 100 * Number(r, "win"), diamond = 0 } }));
+		}
+
+		internal static int Number(HttpRequest r, string field) { int.TryParse(r[field], out int n); return n; }
+		internal static HttpResponse Answer(object data) => HttpResponse.Json(Json.Serialize(new { code = 200, msg = "success", data }));
+
+		/// <summary>The user's id: one per bearer token.</summary>
+		internal int Uid(HttpRequest r)
+		{
+			string token = r.Headers["authorization"] ?? "";
+			lock (uids) return uids.TryGetValue(token, out int uid) ? uid : uids[token] = 1001 + uids.Count;
+		}
+
+		HttpResponse Matching(HttpRequest r)
+		{
+			int uid = Uid(r), room = Number(r, "room_id"), steps = Number(r, "num");
+			var info = Enumerable.Range(1, steps).Select(s => new { step = s, start_pow = 100 + 10 * s }).ToArray();
+			if (Number(r, "is_robot") == 1)
+				return Answer(new { match_id = ++matches, room_id = room, my = new { info },
+					robot = new { info = info.Select(i => new { i.step, i.start_pow, win_rate = 60 }) } });
+			int[] match;
+			lock (matched)
+			{
+				if (matched.TryGetValue(uid, out match))
+					matched.Remove(uid);
+				else if (waiting.TryGetValue(room, out int other) && other != uid)
+				{
+					waiting.Remove(room);
+					matched[other] = new[] { ++matches, uid };
+					match = new[] { matches, other };
+				}
+				else
+					waiting[room] = uid;
+			}
+			return Answer(new { match_id = match?[0] ?? 0, room_id = room, my = new { info }, opper = new { uid = match?[1] ?? 0, info } });
+		}
+	}
+}
