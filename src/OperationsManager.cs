@@ -147,7 +147,7 @@ public class OperationsManager : MonoBehaviour
             calcul = false;
             second = Mathf.FloorToInt(TimeRobot);
             //计算平均值
-            ave_ftp = totalpow / tims;
+            ave_ftp = tims > 0 ? totalpow / tims : 0;
         }
     }
 
@@ -176,7 +176,7 @@ public class OperationsManager : MonoBehaviour
         Robot_Obj = new Date_mes();
         Robot_Obj.power_num = 0;
         //名字
-        int numbel = new System.Random().Next(0, 6000);
+        int numbel = new System.Random().Next(0, Names.Count);
         Robot_Obj.name = Names[numbel];
         otherinfo.name = Robot_Obj.name;
         otherinfo.id = 0;

@@ -118,10 +118,11 @@ namespace Tests
 		[Fact]
 		public void NoUserInTheRoomGivesARobotFromTheNameList()
 		{
+			int before = GameRun.Servers.Http.Received.Count;
 			using (var run = Open())
 			{
 				run.Do("wait 25");
-				var asked = GameRun.Servers.Http.Received.Where(r => r.Path == "/api/hop/hop/matching" && r.Headers["authorization"] == "Bearer T").ToList();
+				var asked = GameRun.Servers.Http.Received.Skip(before).Where(r => r.Path == "/api/hop/hop/matching" && r.Headers["authorization"] == "Bearer T").ToList();
 				Assert.Equal("1", asked.Last()["is_robot"]);
 				Assert.InRange(asked.Count(r => r["is_robot"] == "0"), 10, 20);
 				Assert.DoesNotContain(run.Flutter, m => m.StartsWith("OpperId:"));

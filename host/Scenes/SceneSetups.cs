@@ -23,6 +23,7 @@ namespace Host
 			RegisterRaceScenes();
 			RegisterRunnerPrefabs();
 			RegisterJumpPk();
+			RegisterTug();
 		}
 
 		/// <summary>A new GameObject named after its script, holding that script.</summary>

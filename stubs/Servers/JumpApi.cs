@@ -7,53 +7,66 @@ using System.Web.Script.Serialization;
 
 namespace Servers
 {
-	public sealed class JumpApi
+	public static class JumpApi
 	{
 		static readonly JavaScriptSerializer Json = new JavaScriptSerializer();
-		readonly Dictionary<string, int> uids = new Dictionary<string, int>();
-		readonly Dictionary<int, int> waiting = new Dictionary<int, int>();          // room -> uid waiting there
-		readonly Dictionary<int, int[]> matched = new Dictionary<int, int[]>();      // uid -> match id, opponent, until told
-		int matches;
 
 		public static void Register(HttpStandIn http)
 		{
-			var api = new JumpApi();
-			http.Route("/api/hop/hop/matching", api.Matching);
+			var pairing = new Pairing();
+			http.Route("/api/hop/hop/matching", r => Matching(pairing, r));
 			http.Route("/api/hop/hop/uphistory", r => Answer(new { new_level = 1 + Number(r, "sweat") / 100, gold = 100 * Number(r, "win"), source = new { gold = 100 * Number(r, "win"), diamond = 0 } }));
 		}
 
 		internal static int Number(HttpRequest r, string field) { int.TryParse(r[field], out int n); return n; }
 		internal static HttpResponse Answer(object data) => HttpResponse.Json(Json.Serialize(new { code = 200, msg = "success", data }));
 
+		static HttpResponse Matching(Pairing pairing, HttpRequest r)
+		{
+			int room = Number(r, "room_id"), steps = Number(r, "num");
+			var info = Enumerable.Range(1, steps).Select(s => new { step = s, start_pow = 100 + 10 * s }).ToArray();
+			if (Number(r, "is_robot") == 1)
+				return Answer(new { match_id = pairing.NewMatch(), room_id = room, my = new { info },
+					robot = new { info = info.Select(i => new { i.step, i.start_pow, win_rate = 60 }) } });
+			int[] match = pairing.Pair(Pairing.Uid(r), room.ToString());
+			return Answer(new { match_id = match?[0] ?? 0, room_id = room, my = new { info }, opper = new { uid = match?[1] ?? 0, info } });
+		}
+	}
+
+	/// <summary>Users by bearer token, and two users who ask under the same key made a match.</summary>
+	public sealed class Pairing
+	{
+		static readonly Dictionary<string, int> uids = new Dictionary<string, int>();
+		readonly Dictionary<string, int> waiting = new Dictionary<string, int>();    // key -> uid waiting there
+		readonly Dictionary<int, int[]> matched = new Dictionary<int, int[]>();      // uid -> match id, opponent, until told
+		int matches;
+
 		/// <summary>The user's id: one per bearer token.</summary>
-		internal int Uid(HttpRequest r)
+		public static int Uid(HttpRequest r)
 		{
 			string token = r.Headers["authorization"] ?? "";
 			lock (uids) return uids.TryGetValue(token, out int uid) ? uid : uids[token] = 1001 + uids.Count;
 		}
 
-		HttpResponse Matching(HttpRequest r)
+		public int NewMatch() { lock (matched) return ++matches; }
+
+		/// <summary>The user's match (match id, opponent) once another user has asked under the same key; null while waiting.</summary>
+		public int[] Pair(int uid, string key)
 		{
-			int uid = Uid(r), room = Number(r, "room_id"), steps = Number(r, "num");
-			var info = Enumerable.Range(1, steps).Select(s => new { step = s, start_pow = 100 + 10 * s }).ToArray();
-			if (Number(r, "is_robot") == 1)
-				return Answer(new { match_id = ++matches, room_id = room, my = new { info },
-					robot = new { info = info.Select(i => new { i.step, i.start_pow, win_rate = 60 }) } });
-			int[] match;
 			lock (matched)
 			{
-				if (matched.TryGetValue(uid, out match))
+				if (matched.TryGetValue(uid, out int[] match))
 					matched.Remove(uid);
-				else if (waiting.TryGetValue(room, out int other) && other != uid)
+				else if (waiting.TryGetValue(key, out int other) && other != uid)
 				{
-					waiting.Remove(room);
+					waiting.Remove(key);
 					matched[other] = new[] { ++matches, uid };
 					match = new[] { matches, other };
 				}
 				else
-					waiting[room] = uid;
+					waiting[key] = uid;
+				return match;
 			}
-			return Answer(new { match_id = match?[0] ?? 0, room_id = room, my = new { info }, opper = new { uid = match?[1] ?? 0, info } });
 		}
 	}
 }

@@ -13,6 +13,7 @@ namespace Servers
 		{
 			Http = new HttpStandIn(httpPort);
 			JumpApi.Register(Http);
+			TugApi.Register(Http);
 			Avatars.Register(Http);
 		}
 
