@@ -46,7 +46,7 @@ namespace Tests
 		{
 			int seconds = Mathf.RoundToInt((X("PointList/Point" + (from + 1)) - X("PointList/Point" + from)) / 1.5f);
 			for (int i = 1; i < seconds; i++) run.Do(Info("selfInfo", 7, "me", 300), "wait 1");
-			run.Do(Info("selfInfo", 7, "me", 0), "wait 4");
+			run.Do(Info("selfInfo", 7, "me", 0), "wait 5");
 			return seconds;
 		}
 
@@ -112,6 +112,27 @@ namespace Tests
 				Assert.Equal("-1", Posted("/api/hop/hop/uphistory")["win"]);
 				Assert.Contains("OtherPlatforms: " + platforms, run.Do("show Canvas/LosePanel"));
 				Assert.Equal("OpperId:-1", run.Flutter.Last());
+			}
+		}
+
+		[Fact]
+		public void TheUserReachingTheEndStopsTheClockAndLeavesTheResultToTheHost()
+		{
+			using (var run = UserMatch())
+			{
+				run.Do("wait 12");
+				int platforms = GameObject.Find("PointList").transform.childCount;
+				for (int i = 0; i < platforms - 1; i++) JumpToNext(run, i);
+				Vector3 last = GameObject.Find("PointList/Point" + (platforms - 1)).transform.position + Vector3.up * 4.1f;
+				int seconds = Mathf.RoundToInt(Vector3.Distance(last, GameObject.Find("EndDiv").transform.position) / 1.5f);
+				for (int i = 1; i < seconds; i++) run.Do(Info("selfInfo", 7, "me", 300), "wait 1");
+				run.Do(Info("selfInfo", 7, "me", 0), "wait 3");
+
+				Assert.Equal("JumpInfo:ChangDivNum." + platforms, run.Flutter.Last());
+				Assert.False(GameManagerJump.instance.isplay);
+				run.Do("GameManagerJump GameResult", "wait 0.1");
+				Assert.Equal("1", Posted("/api/hop/hop/uphistory")["win"]);
+				Assert.Contains("SelfPlatforms: " + platforms, run.Do("show Canvas/WinPanel"));
 			}
 		}
 
