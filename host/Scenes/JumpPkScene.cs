@@ -23,7 +23,7 @@ namespace Host
 				EngineHost.RegisterPrefab("Jump/Prefab/" + div, SpringPlatform);
 		}
 
-		static T Ui<T>(string name, Transform parent, bool active = true) where T : Component
+		static T UiPart<T>(string name, Transform parent, bool active = true) where T : Component
 		{
 			var go = New(name, parent);
 			go.AddComponent<RectTransform>();
@@ -47,8 +47,8 @@ namespace Host
 			splash.SetActive(false);
 
 			var finish = New("EndDiv", null, 100, 2, 0);
-			var self = Lane("PointList", -2.5f, true);
-			var other = Lane("PointList (1)", 2.5f, false);
+			var self = JumpLane("PointList", -2.5f, true);
+			var other = JumpLane("PointList (1)", 2.5f, false);
 			other.Other_Platform = self;
 
 			var manager = Create<GameManagerJump>("GameManagerJump");
@@ -64,58 +64,58 @@ namespace Host
 
 			var canvas = New("Canvas");
 			canvas.AddComponent<Canvas>();
-			var ready = Ui<Ready_JumpPanel>("Ready_JumpPanel", canvas.transform, false);
+			var ready = UiPart<Ready_JumpPanel>("Ready_JumpPanel", canvas.transform, false);
 			ready.image = ready.gameObject.AddComponent<Image>();
-			ready.text = Ui<Text>("Text", ready.transform);
-			var panel = Ui<Jump_Panel>("Jump_Panel", canvas.transform, false);
-			ready.MainPanel = Ui<RectTransform>("Main", panel.transform, false);
-			panel.RandomPowText = Ui<Text>("RandomPow", panel.transform);
-			panel.TimeText = Ui<Text>("Time", panel.transform);
-			panel.QuitBtn = Ui<Button>("QuitBtn", panel.transform);
-			panel.QuitePanel = Ui<RectTransform>("QuitePanel", panel.transform, false);
-			panel.Self_UI = Card("Self_UI", panel.transform);
-			panel.Other_UI = Card("Other_UI", panel.transform);
-			panel.DistanceImage = Ui<Image>("Distance", panel.transform);
+			ready.text = UiPart<Text>("Text", ready.transform);
+			var panel = UiPart<Jump_Panel>("Jump_Panel", canvas.transform, false);
+			ready.MainPanel = UiPart<RectTransform>("Main", panel.transform, false);
+			panel.RandomPowText = UiPart<Text>("RandomPow", panel.transform);
+			panel.TimeText = UiPart<Text>("Time", panel.transform);
+			panel.QuitBtn = UiPart<Button>("QuitBtn", panel.transform);
+			panel.QuitePanel = UiPart<RectTransform>("QuitePanel", panel.transform, false);
+			panel.Self_UI = JumpCard("Self_UI", panel.transform);
+			panel.Other_UI = JumpCard("Other_UI", panel.transform);
+			panel.DistanceImage = UiPart<Image>("Distance", panel.transform);
 			var track = panel.DistanceImage.transform;
 			track.GetComponent<RectTransform>().sizeDelta = new Vector2(1000, 40);
-			panel.StartPoint = Ui<RectTransform>("StartPoint", track);
+			panel.StartPoint = UiPart<RectTransform>("StartPoint", track);
 			panel.StartPoint.anchoredPosition = new Vector2(-500, 0);
-			panel.EndPoint = Ui<RectTransform>("EndPoint", track);
+			panel.EndPoint = UiPart<RectTransform>("EndPoint", track);
 			panel.EndPoint.anchoredPosition = new Vector2(500, 0);
-			panel.CircularImage = Ui<RectTransform>("Circular", track);
-			panel.TipPanel = Ui<RectTransform>("TipPanel", track);
-			panel.mySelf = Ui<Text>("MySelf", panel.TipPanel);
-			panel.PointMSG = Marker("PointMSG", panel.transform);
+			panel.CircularImage = UiPart<RectTransform>("Circular", track);
+			panel.TipPanel = UiPart<RectTransform>("TipPanel", track);
+			panel.mySelf = UiPart<Text>("MySelf", panel.TipPanel);
+			panel.PointMSG = JumpMarker("PointMSG", panel.transform);
 			panel.GenerationPoint = panel.transform;
-			panel.blend = Marker("Blend", track);
+			panel.blend = JumpMarker("Blend", track);
 			panel.blend.gameObject.SetActive(false);
-			panel.RedPoint = Marker("RedPoint", track);
-			panel.BluePoint = Marker("BluePoint", track);
-			panel.BannerImage = Ui<Image>("Banner", panel.transform);
+			panel.RedPoint = JumpMarker("RedPoint", track);
+			panel.BluePoint = JumpMarker("BluePoint", track);
+			panel.BannerImage = UiPart<Image>("Banner", panel.transform);
 			manager._Panel = panel.transform;
 
-			var loading = Ui<Loading>("Loading", canvas.transform);
-			loading.left = Ui<RectTransform>("Left", loading.transform);
+			var loading = UiPart<Loading>("Loading", canvas.transform);
+			loading.left = UiPart<RectTransform>("Left", loading.transform);
 			loading.left.anchoredPosition = new Vector2(-200, 0);
-			loading.self_icon = Ui<RawImage>("SelfIcon", loading.left);
-			loading.self_name = Ui<Text>("SelfName", loading.left);
-			loading.right = Ui<RectTransform>("Right", loading.transform);
+			loading.self_icon = UiPart<RawImage>("SelfIcon", loading.left);
+			loading.self_name = UiPart<Text>("SelfName", loading.left);
+			loading.right = UiPart<RectTransform>("Right", loading.transform);
 			loading.right.anchoredPosition = new Vector2(200, 0);
-			loading.other_iconParte = Ui<RawImage>("OtherIconFrame", loading.right, false);
-			loading.other_icon = Ui<RawImage>("OtherIcon", loading.right, false);
-			loading.other_name = Ui<Text>("OtherName", loading.right, false);
-			loading.MatchText = Ui<Text>("MatchText", loading.transform);
-			loading.QuiteBtn = Ui<Button>("QuitBtn", loading.transform);
+			loading.other_iconParte = UiPart<RawImage>("OtherIconFrame", loading.right, false);
+			loading.other_icon = UiPart<RawImage>("OtherIcon", loading.right, false);
+			loading.other_name = UiPart<Text>("OtherName", loading.right, false);
+			loading.MatchText = UiPart<Text>("MatchText", loading.transform);
+			loading.QuiteBtn = UiPart<Button>("QuitBtn", loading.transform);
 			loading.ReadyPanel = ready.transform;
 			loading.JumpPanel = panel.transform;
 
-			manager.WinPanel = ResultPanel("WinPanel", canvas.transform);
-			manager.LosePanel = ResultPanel("LosePanel", canvas.transform);
-			manager.DrawPanel = ResultPanel("DrawPanel", canvas.transform);
+			manager.WinPanel = JumpResultPanel("WinPanel", canvas.transform);
+			manager.LosePanel = JumpResultPanel("LosePanel", canvas.transform);
+			manager.DrawPanel = JumpResultPanel("DrawPanel", canvas.transform);
 			foreach (var quit in new[] { panel.QuitePanel, manager.WinPanel, manager.LosePanel, manager.DrawPanel })
-				Ui<Button>("QuitBtn", quit).onClick.AddListener(manager.QuitGame);
-			manager.Frame = Ui<RectTransform>("Frame", canvas.transform, false);
-			manager.Match = Ui<RectTransform>("Match", canvas.transform, false);
+				UiPart<Button>("QuitBtn", quit).onClick.AddListener(manager.QuitGame);
+			manager.Frame = UiPart<RectTransform>("Frame", canvas.transform, false);
+			manager.Match = UiPart<RectTransform>("Match", canvas.transform, false);
 
 			var meshes = Create<MeshManager>("MeshManager");
 			meshes.riderMaleMeshes = RiderMeshes("0");
@@ -129,7 +129,7 @@ namespace Host
 
 		/// <summary>One lane: its route parent (named as GameManagerJump and Player find it), the start, the
 		/// point it heads for and its finish box "tiaotai_End" (off until the last platform is reached).</summary>
-		static Diving_Platform Lane(string name, float z, bool main)
+		static Diving_Platform JumpLane(string name, float z, bool main)
 		{
 			var lane = New(name.Replace("PointList", "Lane"), null, 0, 0, z);
 			var route = New(name, lane.transform).AddComponent<Diving_Platform>();
@@ -185,38 +185,38 @@ namespace Host
 		}
 
 		/// <summary>A rider's card of the race panel.</summary>
-		static Manager_JumpUI Card(string name, Transform parent)
+		static Manager_JumpUI JumpCard(string name, Transform parent)
 		{
-			var card = Ui<Manager_JumpUI>(name, parent);
-			card._texture = Ui<RawImage>("Avatar", card.transform);
-			card._SexIcon = Ui<Image>("Sex", card.transform);
-			card._BpmIcon = Ui<Image>("BpmZone", card.transform);
-			card._name = Ui<Text>("Name", card.transform);
-			card._PowText = Ui<Text>("Pow", card.transform);
-			card._BpmText = Ui<Text>("Bpm", card.transform);
-			card._MoneyText = Ui<Text>("Money", card.transform);
+			var card = UiPart<Manager_JumpUI>(name, parent);
+			card._texture = UiPart<RawImage>("Avatar", card.transform);
+			card._SexIcon = UiPart<Image>("Sex", card.transform);
+			card._BpmIcon = UiPart<Image>("BpmZone", card.transform);
+			card._name = UiPart<Text>("Name", card.transform);
+			card._PowText = UiPart<Text>("Pow", card.transform);
+			card._BpmText = UiPart<Text>("Bpm", card.transform);
+			card._MoneyText = UiPart<Text>("Money", card.transform);
 			return card;
 		}
 
-		static Transform Marker(string name, Transform parent)
+		static Transform JumpMarker(string name, Transform parent)
 		{
-			var marker = Ui<PointMSG>(name, parent);
-			marker.bgimage = Ui<Image>("Circle", marker.transform);
-			marker.numText = Ui<Text>("Num", marker.transform);
+			var marker = UiPart<PointMSG>(name, parent);
+			marker.bgimage = UiPart<Image>("Circle", marker.transform);
+			marker.numText = UiPart<Text>("Num", marker.transform);
 			return marker.transform;
 		}
 
-		static Transform ResultPanel(string name, Transform parent)
+		static Transform JumpResultPanel(string name, Transform parent)
 		{
-			var result = Ui<GameResultPanel>(name, parent, false);
-			result.Self_NameText = Ui<Text>("SelfName", result.transform);
-			result.Self_DivNumText = Ui<Text>("SelfPlatforms", result.transform);
-			result.Self_MoneyText = Ui<Text>("SelfMoney", result.transform);
-			result.Self_SweatText = Ui<Text>("SelfSweat", result.transform);
-			result.Other_NameText = Ui<Text>("OtherName", result.transform);
-			result.Other_DivNumText = Ui<Text>("OtherPlatforms", result.transform);
-			result.Other_MoneyText = Ui<Text>("OtherMoney", result.transform);
-			result.Other_SweatText = Ui<Text>("OtherSweat", result.transform);
+			var result = UiPart<GameResultPanel>(name, parent, false);
+			result.Self_NameText = UiPart<Text>("SelfName", result.transform);
+			result.Self_DivNumText = UiPart<Text>("SelfPlatforms", result.transform);
+			result.Self_MoneyText = UiPart<Text>("SelfMoney", result.transform);
+			result.Self_SweatText = UiPart<Text>("SelfSweat", result.transform);
+			result.Other_NameText = UiPart<Text>("OtherName", result.transform);
+			result.Other_DivNumText = UiPart<Text>("OtherPlatforms", result.transform);
+			result.Other_MoneyText = UiPart<Text>("OtherMoney", result.transform);
+			result.Other_SweatText = UiPart<Text>("OtherSweat", result.transform);
 			return result.transform;
 		}
 	}

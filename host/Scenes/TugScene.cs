@@ -28,7 +28,7 @@ namespace Host
 
 			var belt = New("Belt").AddComponent<Belt>();
 			New("Belt_shusongdai", New("belt", belt.transform).transform).AddComponent<MeshRenderer>().sharedMaterial = new Material { name = "belt" };
-			belt.males = new[] { Rider("Self", belt.transform, -3, 0), Rider("Other", belt.transform, 3, 180) };
+			belt.males = new[] { TugSeat("Self", belt.transform, -3, 0), TugSeat("Other", belt.transform, 3, 180) };
 			belt.SmallSplash_SizeC = New("SmallSplash_SizeC", belt.transform);
 			belt.BigSplash = New("BigSplash", belt.transform);
 			belt.BigSplash.SetActive(false);
@@ -47,18 +47,18 @@ namespace Host
 			manager.npcNames = "[{\"name\":\"Robo Rex\"},{\"name\":\"Hopper\"},{\"name\":\"Springer\"}]";
 			var canvas = New("Canvas");
 			canvas.AddComponent<Canvas>();
-			var loading = Ui<TugLoading>("Loading", canvas.transform);
-			loading.self_icon = Ui<RawImage>("SelfIcon", loading.transform);
-			loading.self_name = Ui<Text>("SelfName", loading.transform);
-			loading.other_icon = Ui<RawImage>("OtherIcon", loading.transform);
-			loading.other_name = Ui<Text>("OtherName", loading.transform);
-			var panel = Ui<AudioSource>("Tug_Panel", canvas.transform);
+			var loading = UiPart<TugLoading>("Loading", canvas.transform);
+			loading.self_icon = UiPart<RawImage>("SelfIcon", loading.transform);
+			loading.self_name = UiPart<Text>("SelfName", loading.transform);
+			loading.other_icon = UiPart<RawImage>("OtherIcon", loading.transform);
+			loading.other_name = UiPart<Text>("OtherName", loading.transform);
+			var panel = UiPart<AudioSource>("Tug_Panel", canvas.transform);
 			manager.Tug_Panel = panel.transform;
 			manager.Win = TugResult("Win", canvas.transform);
 			manager.Lose = TugResult("Lose", canvas.transform);
 			manager.Draw = TugResult("Draw", canvas.transform).transform;
-			manager.Frame = Ui<RectTransform>("Frame", canvas.transform, false);
-			manager.Match = Ui<RectTransform>("Match", canvas.transform, false);
+			manager.Frame = UiPart<RectTransform>("Frame", canvas.transform, false);
+			manager.Match = UiPart<RectTransform>("Match", canvas.transform, false);
 
 			var start = Create<GameManager_Start>("GameManager_Start");
 			start.cam = cam;
@@ -79,7 +79,7 @@ namespace Host
 		}
 
 		/// <summary>A rider's place on the belt, facing the middle and sloping up towards it, with the hand that holds the rope.</summary>
-		static GameObject Rider(string name, Transform belt, float z, float yaw)
+		static GameObject TugSeat(string name, Transform belt, float z, float yaw)
 		{
 			var rider = New(name, belt, 0, 0, z);
 			rider.transform.localEulerAngles = new Vector3(-3, yaw, 0);
@@ -105,12 +105,12 @@ namespace Host
 		/// <summary>A result panel: gold and sweat, and "play again" (AginBtnRun, its "bg" and the money-short notice).</summary>
 		static GameObject TugResult(string name, Transform parent)
 		{
-			var result = Ui<RobeSty>(name, parent, false);
-			result.moneyText = Ui<Text>("Gold", result.transform);
-			result.hanText = Ui<Text>("Sweat", result.transform);
-			var again = Ui<Button>("Again", result.transform);
-			Ui<Image>("bg", again.transform);
-			var notice = Ui<Text>("MoneyShort", again.transform, false);
+			var result = UiPart<RobeSty>(name, parent, false);
+			result.moneyText = UiPart<Text>("Gold", result.transform);
+			result.hanText = UiPart<Text>("Sweat", result.transform);
+			var again = UiPart<Button>("Again", result.transform);
+			UiPart<Image>("bg", again.transform);
+			var notice = UiPart<Text>("MoneyShort", again.transform, false);
 			notice.text = "金币不足";
 			again.gameObject.AddComponent<AginBtnRun>().text = notice;
 			return result.gameObject;
