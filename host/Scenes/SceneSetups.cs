@@ -29,6 +29,8 @@ namespace Host
 			RegisterRopeSkipping();
 			RegisterRpg();
 			RegisterPcScenes();
+			RegisterJumpPk();
+			RegisterTug();
 		}
 
 		/// <summary>A new GameObject named after its script, holding that script.</summary>

@@ -18,6 +18,9 @@ namespace Servers
 			VersionApi.Register(Http);
 			Game = new GameStandIn(Environment.GetEnvironmentVariable("STANDIN_CAST_CODE") ?? new Random().Next(10000).ToString("D4"));
 			Login = new LoginStandIn(Game);
+			JumpApi.Register(Http);
+			TugApi.Register(Http);
+			Avatars.Register(Http);
 		}
 
 		public void Dispose()
