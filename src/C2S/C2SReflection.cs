@@ -1,5 +1,4 @@
-// The descriptor of C2S.proto, as protoc (Google.Protobuf.Tools) writes it for that file. The
-// placeholder messages have no C# class, so their type infos are null.
+// The descriptor of C2S.proto, as protoc (Google.Protobuf.Tools) writes it for that file.
 using pbr = global::Google.Protobuf.Reflection;
 namespace C2S {
 
@@ -15,24 +14,18 @@ namespace C2S {
     static C2SReflection() {
       byte[] descriptorData = global::System.Convert.FromBase64String(
           string.Concat(
-            "CglDMlMucHJvdG8SA0MyUyITChF1bmtub3duX21lc3NhZ2VfMCITChF1bmtu",
-            "b3duX21lc3NhZ2VfMSITChF1bmtub3duX21lc3NhZ2VfMiITChF1bmtub3du",
-            "X21lc3NhZ2VfMyITChF1bmtub3duX21lc3NhZ2VfNCITChF1bmtub3duX21l",
-            "c3NhZ2VfNSITChF1bmtub3duX21lc3NhZ2VfNiITChF1bmtub3duX21lc3Nh",
-            "Z2VfNyITChF1bmtub3duX21lc3NhZ2VfOCITChF1bmtub3duX21lc3NhZ2Vf",
-            "OSIUChJ1bmtub3duX21lc3NhZ2VfMTAiFAoSdW5rbm93bl9tZXNzYWdlXzEx",
-            "IhQKEnVua25vd25fbWVzc2FnZV8xMiL6AQoSc2VuZF9ydW5fcmlkZV9kYXRh",
-            "EgwKBHR5cGUYASABKAUSCgoCaWQYAiABKAUSCgoCZGkYAyABKAUSCwoDZnR3",
-            "GAQgASgFEgoKAnRpGAUgASgFEgoKAnNwGAYgASgFEg0KBWF1ZGlvGAcgASgF",
-            "Eg8KB2lzU3dpbmcYCCABKAUSCwoDcG93GAkgASgFEgsKA3JwbRgKIAEoBRIL",
-            "CgNicG0YCyABKAUSDgoGc3RyaWRlGAwgASgFEg4KBnJoeXRobRgNIAEoBRIM",
-            "CgRoclJzGA4gASgFEg0KBXN3ZWF0GA8gASgFEhUKDWlzQnJvYWRjYXN0ZXIY",
-            "ECABKAVCBqoCA0MyU2IGcHJvdG8z"));
-      pbr::GeneratedClrTypeInfo[] messages = new pbr::GeneratedClrTypeInfo[14];
-      messages[13] = new pbr::GeneratedClrTypeInfo(typeof(global::C2S.send_run_ride_data), global::C2S.send_run_ride_data.Parser, new[]{ "Type", "Id", "Di", "Ftw", "Ti", "Sp", "Audio", "IsSwing", "Pow", "Rpm", "Bpm", "Stride", "Rhythm", "HrRs", "Sweat", "IsBroadcaster" }, null, null, null, null);
+            "CglDMlMucHJvdG8SA0MyUyL6AQoSc2VuZF9ydW5fcmlkZV9kYXRhEgwKBHR5",
+            "cGUYASABKAUSCgoCaWQYAiABKAUSCgoCZGkYAyABKAUSCwoDZnR3GAQgASgF",
+            "EgoKAnRpGAUgASgFEgoKAnNwGAYgASgFEg0KBWF1ZGlvGAcgASgFEg8KB2lz",
+            "U3dpbmcYCCABKAUSCwoDcG93GAkgASgFEgsKA3JwbRgKIAEoBRILCgNicG0Y",
+            "CyABKAUSDgoGc3RyaWRlGAwgASgFEg4KBnJoeXRobRgNIAEoBRIMCgRoclJz",
+            "GA4gASgFEg0KBXN3ZWF0GA8gASgFEhUKDWlzQnJvYWRjYXN0ZXIYECABKAVC",
+            "BqoCA0MyU2IGcHJvdG8z"));
       descriptor = pbr::FileDescriptor.FromGeneratedCode(descriptorData,
           new pbr::FileDescriptor[] { },
-          new pbr::GeneratedClrTypeInfo(null, null, messages));
+          new pbr::GeneratedClrTypeInfo(null, null, new pbr::GeneratedClrTypeInfo[] {
+            new pbr::GeneratedClrTypeInfo(typeof(global::C2S.send_run_ride_data), global::C2S.send_run_ride_data.Parser, new[]{ "Type", "Id", "Di", "Ftw", "Ti", "Sp", "Audio", "IsSwing", "Pow", "Rpm", "Bpm", "Stride", "Rhythm", "HrRs", "Sweat", "IsBroadcaster" }, null, null, null, null)
+          }));
     }
   }
 }

@@ -48,7 +48,7 @@ namespace C2S
         {
             // Index 13 is this message's position among the message types in the C2S reflection
             // descriptor. Reordering the messages in the schema changes this index.
-            get { return global::C2S.C2SReflection.Descriptor.MessageTypes[13]; }
+            get { return global::C2S.C2SReflection.Descriptor.MessageTypes[0]; }
         }
         global::Google.Protobuf.Reflection.MessageDescriptor global::Google.Protobuf.IMessage.Descriptor
         {

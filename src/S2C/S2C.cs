@@ -26,7 +26,7 @@ public sealed class send_thanks_message : pb::IMessage<send_thanks_message>
     // The index must match this message's position in the file descriptor; if messages are added
     // or reordered in the schema without regenerating, Descriptor returns a different message's
     // metadata.
-    get { return global::S2C.S2CReflection.Descriptor.MessageTypes[21]; }
+    get { return global::S2C.S2CReflection.Descriptor.MessageTypes[0]; }
   }
 
   [global::System.Diagnostics.DebuggerNonUserCode]
@@ -353,7 +353,7 @@ public sealed class send_miracast_data_message : pb::IMessage<send_miracast_data
   public static pbr::MessageDescriptor Descriptor {
     // Index 22 must stay in step with the descriptor's message order, just as 21 and 23 do for the
     // neighbouring types.
-    get { return global::S2C.S2CReflection.Descriptor.MessageTypes[22]; }
+    get { return global::S2C.S2CReflection.Descriptor.MessageTypes[1]; }
   }
 
   [global::System.Diagnostics.DebuggerNonUserCode]
@@ -892,7 +892,7 @@ public sealed class stop_miracast_message : pb::IMessage<stop_miracast_message>
 
   [global::System.Diagnostics.DebuggerNonUserCode]
   public static pbr::MessageDescriptor Descriptor {
-    get { return global::S2C.S2CReflection.Descriptor.MessageTypes[23]; }
+    get { return global::S2C.S2CReflection.Descriptor.MessageTypes[2]; }
   }
 
   [global::System.Diagnostics.DebuggerNonUserCode]

@@ -24,7 +24,7 @@ namespace S2C {
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
     public static pbr::MessageDescriptor Descriptor {
-      get { return global::S2C.S2CReflection.Descriptor.MessageTypes[24]; }
+      get { return global::S2C.S2CReflection.Descriptor.MessageTypes[3]; }
     }
 
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
