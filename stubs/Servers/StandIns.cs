@@ -1,5 +1,5 @@
 // Stand-ins for the game's servers, started together: by ./start as their own process (Program), by the
-// tests in process. Each job's server part registers itself in Start.
+// tests in process. Each job's server part registers itself in the constructor.
 using System;
 
 namespace Servers
