@@ -23,14 +23,6 @@ namespace Host
 				EngineHost.RegisterPrefab("Jump/Prefab/" + div, SpringPlatform);
 		}
 
-		static T UiPart<T>(string name, Transform parent, bool active = true) where T : Component
-		{
-			var go = New(name, parent);
-			go.AddComponent<RectTransform>();
-			go.SetActive(active);
-			return go.AddComponent<T>();
-		}
-
 		static void BuildJumpPkScene()
 		{
 			var camera = New("Main Camera", null, -12, 10, 0);

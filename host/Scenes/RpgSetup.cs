@@ -24,13 +24,6 @@ namespace Host
 			EngineHost.RegisterPrefab("Prefabs/Enemy/DragonBoss", () => DragonPrefab(true));
 		}
 
-		static T Ui<T>(string name, Transform parent, bool active = true) where T : Component
-		{
-			var go = New(name, parent);
-			go.SetActive(active);
-			return go.AddComponent<T>();
-		}
-
 		/// <summary>RPGModel and its HUD: skill icons and counts, the power windows, the weapon toggles, time and money.</summary>
 		static void BuildRpg()
 		{
@@ -39,23 +32,23 @@ namespace Host
 			hud.AddComponent<Canvas>();
 			var ui = hud.AddComponent<RPG_UI>();
 			ui.AudioSource = hud.AddComponent<AudioSource>();
-			ui.Skill_Missile = Ui<Image>("MissileCharge", hud.transform);
-			ui.Skill_Laser = Ui<Image>("LaserCharge", hud.transform);
-			ui.Skill_MissileNumText = Ui<Text>("Missiles", hud.transform);
-			ui.Skill_LaserNumText = Ui<Text>("Lasers", hud.transform);
-			ui.Skill_BatteryText = Ui<Text>("ShellPower", hud.transform);
-			ui.Skill_MissText = Ui<Text>("MissilePower", hud.transform);
-			ui.Skill_LaserText = Ui<Text>("LaserPower", hud.transform);
-			ui.TimeText = Ui<Text>("Time", hud.transform);
-			ui.MoneyText = Ui<Text>("Money", hud.transform);
+			ui.Skill_Missile = UiPart<Image>("MissileCharge", hud.transform);
+			ui.Skill_Laser = UiPart<Image>("LaserCharge", hud.transform);
+			ui.Skill_MissileNumText = UiPart<Text>("Missiles", hud.transform);
+			ui.Skill_LaserNumText = UiPart<Text>("Lasers", hud.transform);
+			ui.Skill_BatteryText = UiPart<Text>("ShellPower", hud.transform);
+			ui.Skill_MissText = UiPart<Text>("MissilePower", hud.transform);
+			ui.Skill_LaserText = UiPart<Text>("LaserPower", hud.transform);
+			ui.TimeText = UiPart<Text>("Time", hud.transform);
+			ui.MoneyText = UiPart<Text>("Money", hud.transform);
 			var close = hud.AddComponent<CloseImage>();
-			close.Skill_MissImage = ui.Skill_MissImage = Ui<Image>("MissileLocked", hud.transform, false);
-			close.Skill_LaserImage = ui.Skill_LaserImage = Ui<Image>("LaserLocked", hud.transform, false);
-			var group = Ui<ToggleGroup>("Weapons", hud.transform);
-			ui.GenSelecct = Ui<Toggle>("Shell", group.transform);
-			ui.MissileSelect = Ui<Toggle>("Missile", group.transform);
-			ui.LaserSelect = Ui<Toggle>("Laser", group.transform);
-			ui.NoSelect = Ui<Toggle>("None", group.transform);
+			close.Skill_MissImage = ui.Skill_MissImage = UiPart<Image>("MissileLocked", hud.transform, false);
+			close.Skill_LaserImage = ui.Skill_LaserImage = UiPart<Image>("LaserLocked", hud.transform, false);
+			var group = UiPart<ToggleGroup>("Weapons", hud.transform);
+			ui.GenSelecct = UiPart<Toggle>("Shell", group.transform);
+			ui.MissileSelect = UiPart<Toggle>("Missile", group.transform);
+			ui.LaserSelect = UiPart<Toggle>("Laser", group.transform);
+			ui.NoSelect = UiPart<Toggle>("None", group.transform);
 			foreach (var toggle in group.GetComponentsInChildren<Toggle>())
 				toggle.group = group;
 		}
@@ -68,7 +61,7 @@ namespace Host
 			var state = root.AddComponent<GameState>();
 			state.LosePanel = New("LosePanel", root.transform).transform;
 			state.WinPanel = New("WinPanel", root.transform).transform;
-			state.WinMoneyNumText = Ui<Text>("WinMoney", state.WinPanel);
+			state.WinMoneyNumText = UiPart<Text>("WinMoney", state.WinPanel);
 			state.BossPanel = Panel("BossPanel", state.WinPanel, 7);
 			state.EnemyPanel = Panel("EnemyPanel", state.WinPanel, 5);
 			return root;
@@ -81,7 +74,7 @@ namespace Host
 			panel.SetActive(false);
 			for (int i = 0; i < parts; i++)
 			{
-				if (i == 3 || i == 4 || i == 6) Ui<Text>(new[] { "Gold", "Missiles", "", "Lasers" }[i - 3], panel.transform);
+				if (i == 3 || i == 4 || i == 6) UiPart<Text>(new[] { "Gold", "Missiles", "", "Lasers" }[i - 3], panel.transform);
 				else New("Art" + i, panel.transform);
 			}
 			return panel.transform;
@@ -116,7 +109,7 @@ namespace Host
 		{
 			var dragon = New("Dragon");
 			New("Target", dragon.transform, 0, 1.5f, 0);
-			Ui<Slider>("Slider", New("Canvas", dragon.transform, 0, 4).transform);
+			UiPart<Slider>("Slider", New("Canvas", dragon.transform, 0, 4).transform);
 			if (boss) New("FX-FireBreath", dragon.transform, 0, 2, 2).AddComponent<ParticleSystem>();
 			var c = new RuntimeAnimatorController("Dragon");
 			string idle = boss ? "Fly Idle" : "Idle";

@@ -33,6 +33,15 @@ namespace Host
 			RegisterTug();
 		}
 
+		/// <summary>A UI part: a GameObject with its RectTransform and the component, active or not.</summary>
+		static T UiPart<T>(string name, Transform parent, bool active = true) where T : Component
+		{
+			var go = New(name, parent);
+			go.AddComponent<RectTransform>();
+			go.SetActive(active);
+			return go.AddComponent<T>();
+		}
+
 		/// <summary>A new GameObject named after its script, holding that script.</summary>
 		static T Create<T>(string name, Transform parent = null) where T : Component
 		{
