@@ -4,14 +4,14 @@ using System.Collections.Generic;
 [System.Serializable]
 public class BikeSkinnedMeshRendererBonesInfo
 {
-	public string skinnedMeshRendererName;
-	public List<BoneInfo> boneInfoList;
+    public string skinnedMeshRendererName;
+    public List<BoneInfo> boneInfoList;
 }
 
 /// <summary>A bone's name and its path under "Skeletion".</summary>
 [System.Serializable]
 public class BoneInfo
 {
-	public string boneName;
-	public string boneTransformPath;
+    public string boneName;
+    public string boneTransformPath;
 }

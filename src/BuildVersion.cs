@@ -1,5 +1,5 @@
 namespace Assets.Scripts.Enum
 {
-	/// <summary>Kind of build; GameManager.FalseGodCamera sets Release.</summary>
-	public enum BuildVersion { Release }
+    /// <summary>Kind of build; GameManager.FalseGodCamera sets Release.</summary>
+    public enum BuildVersion { Release }
 }

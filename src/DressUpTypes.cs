@@ -16,34 +16,34 @@ public enum ConvertColorWithID { yellow, purple, silvery, white, blue, green, pi
 [System.Serializable]
 public struct LodMesh
 {
-	public Mesh lod1;
-	public Mesh lod2;
-	public Mesh lod3;
+    public Mesh lod1;
+    public Mesh lod2;
+    public Mesh lod3;
 }
 
 /// <summary>A runner body type's meshes; item arrays are indexed by style ID - 1.</summary>
 [System.Serializable]
 public class RunnerMesh
 {
-	public LodMesh body;
-	public LodMesh[] hairs;
-	public LodMesh[] tops;
-	public LodMesh[] bottoms;
-	public LodMesh[] socks;
-	public LodMesh[] shoes;
+    public LodMesh body;
+    public LodMesh[] hairs;
+    public LodMesh[] tops;
+    public LodMesh[] bottoms;
+    public LodMesh[] socks;
+    public LodMesh[] shoes;
 }
 
 /// <summary>A rider body type's meshes; item arrays are indexed by style ID - 1.</summary>
 [System.Serializable]
 public class RiderMesh
 {
-	public LodMesh body;
-	public LodMesh[] hairs;
-	public LodMesh[] tops;
-	public LodMesh[] bottoms;
-	public LodMesh[] socks;
-	public LodMesh[] shoes;
-	public LodMesh[] glasses;
-	public LodMesh[] gloves;
-	public LodMesh[] helmets;
+    public LodMesh body;
+    public LodMesh[] hairs;
+    public LodMesh[] tops;
+    public LodMesh[] bottoms;
+    public LodMesh[] socks;
+    public LodMesh[] shoes;
+    public LodMesh[] glasses;
+    public LodMesh[] gloves;
+    public LodMesh[] helmets;
 }

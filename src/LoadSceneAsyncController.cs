@@ -8,44 +8,44 @@ using UnityEngine.SceneManagement;
 /// </summary>
 public class LoadSceneAsyncController : MonoBehaviour
 {
-	public static LoadSceneAsyncController instance;
-	volatile string asyncSceneName, sceneName;
+    public static LoadSceneAsyncController instance;
+    volatile string asyncSceneName, sceneName;
 
-	void Awake()
-	{
-		instance = this;
-		DontDestroyOnLoad(gameObject);
-	}
+    void Awake()
+    {
+        instance = this;
+        DontDestroyOnLoad(gameObject);
+    }
 
-	public void StartLoadSceneAsync(string _sceneName)
-	{
-		asyncSceneName = _sceneName;
-	}
+    public void StartLoadSceneAsync(string _sceneName)
+    {
+        asyncSceneName = _sceneName;
+    }
 
-	public void StartLoadScene(string _sceneName)
-	{
-		sceneName = _sceneName;
-	}
+    public void StartLoadScene(string _sceneName)
+    {
+        sceneName = _sceneName;
+    }
 
-	void Update()
-	{
-		if (asyncSceneName != null)
-		{
-			StartCoroutine(LoadSceneAsync(asyncSceneName));
-			asyncSceneName = null;
-		}
-		if (sceneName != null)
-		{
-			SceneManager.LoadScene(sceneName);
-			sceneName = null;
-		}
-	}
+    void Update()
+    {
+        if (asyncSceneName != null)
+        {
+            StartCoroutine(LoadSceneAsync(asyncSceneName));
+            asyncSceneName = null;
+        }
+        if (sceneName != null)
+        {
+            SceneManager.LoadScene(sceneName);
+            sceneName = null;
+        }
+    }
 
-	/// <summary>Once the race scene is loaded, the panels give way to it and the cast data feeds its GameManager.</summary>
-	IEnumerator LoadSceneAsync(string _sceneName)
-	{
-		yield return SceneManager.LoadSceneAsync(_sceneName);
-		PCUIManager.instance.SetPanelName(PanelName.Null);
-		PCModeManager.instance.loadSceneAsyncStatus = LoadSceneAsyncStatus.LoadDone;
-	}
+    /// <summary>Once the race scene is loaded, the panels give way to it and the cast data feeds its GameManager.</summary>
+    IEnumerator LoadSceneAsync(string _sceneName)
+    {
+        yield return SceneManager.LoadSceneAsync(_sceneName);
+        PCUIManager.instance.SetPanelName(PanelName.Null);
+        PCModeManager.instance.loadSceneAsyncStatus = LoadSceneAsyncStatus.LoadDone;
+    }
 }

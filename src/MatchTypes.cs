@@ -4,7 +4,7 @@ public enum MatchResult { lose, win, draw }
 /// <summary>One robot of the inspector string npcNames (a JSON list of {"name": ...}).</summary>
 public class RoInfo
 {
-	public string name;
+    public string name;
 }
 
 /// <summary>A track marker's look (PointMSG.Init).</summary>

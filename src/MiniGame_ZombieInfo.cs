@@ -7,13 +7,13 @@ public enum CharacterAction { Idle, Run, Scream, Attack1, Attack2, Hurt, Death }
 /// </summary>
 public struct MiniGame_ZombieInfo
 {
-	public int id;
-	public int targetPow;
-	public float timeOfDuration;
-	public int curAttackIndex;
-	public int hasAttackedCount;
-	public int attackCount;
-	public float curTime;
-	public float nextAttackTime;
-	public float finishTime;
+    public int id;
+    public int targetPow;
+    public float timeOfDuration;
+    public int curAttackIndex;
+    public int hasAttackedCount;
+    public int attackCount;
+    public float curTime;
+    public float nextAttackTime;
+    public float finishTime;
 }

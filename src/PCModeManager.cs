@@ -8,32 +8,32 @@ using UnityEngine.SceneManagement;
 /// </summary>
 public class PCModeManager : MonoBehaviour
 {
-	public static PCModeManager instance;
-	/// <summary>This PC's id at the login server; drawn anew after the sockets reset.</summary>
-	public int uid;
-	public string password;
-	public volatile GameServerSocketStatus _GameServerSocketStatus;
-	public volatile LoadSceneAsyncStatus loadSceneAsyncStatus;
+    public static PCModeManager instance;
+    /// <summary>This PC's id at the login server; drawn anew after the sockets reset.</summary>
+    public int uid;
+    public string password;
+    public volatile GameServerSocketStatus _GameServerSocketStatus;
+    public volatile LoadSceneAsyncStatus loadSceneAsyncStatus;
 
-	void Awake()
-	{
-		instance = this;
-		Global.isPCMode = true;
-		DontDestroyOnLoad(gameObject);
-	}
+    void Awake()
+    {
+        instance = this;
+        Global.isPCMode = true;
+        DontDestroyOnLoad(gameObject);
+    }
 
-	/// <summary>Verifies the code the casting device shows, through the login server and the game server it assigns.</summary>
-	public void StartVerify(string code)
-	{
-		password = code;
-		PlayerPrefs.SetString("password", code);
-		if (uid == 0)
-			uid = Random.Range(1, int.MaxValue);
-		SocketManager.instance.StartLoginServerSocket();
-	}
+    /// <summary>Verifies the code the casting device shows, through the login server and the game server it assigns.</summary>
+    public void StartVerify(string code)
+    {
+        password = code;
+        PlayerPrefs.SetString("password", code);
+        if (uid == 0)
+            uid = Random.Range(1, int.MaxValue);
+        SocketManager.instance.StartLoginServerSocket();
+    }
 
-	public void Reset()
-	{
-		SceneManager.LoadScene("PC_Void");
-	}
+    public void Reset()
+    {
+        SceneManager.LoadScene("PC_Void");
+    }
 }

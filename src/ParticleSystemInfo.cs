@@ -1,5 +1,5 @@
 /// <summary>A particle system's settings that EffectRecoverer restores after Stop.</summary>
 public struct ParticleSystemInfo
 {
-	public bool loop;
+    public bool loop;
 }

@@ -14,29 +14,29 @@ public enum PasswordStatusMessageType { Idle, Invalid, Connecting, Null }
 [Serializable]
 public class SocketPath
 {
-	public string ip;
-	public int port;
+    public string ip;
+    public int port;
 }
 
 /// <summary>The game server the login server assigns: ip@port@name@secret.</summary>
 [Serializable]
 public class GameServerLoginInfo
 {
-	public string ip = "";
-	public int port;
-	public string name = "";
-	public string secret = "";
+    public string ip = "";
+    public int port;
+    public string name = "";
+    public string secret = "";
 }
 
 /// <summary>The version check's answer: {"msg":"success","data":{"version":..,"description":..}}.</summary>
 public class JsonData_VersionMessage
 {
-	public string msg;
-	public VersionData data;
+    public string msg;
+    public VersionData data;
 
-	public class VersionData
-	{
-		public string version;
-		public string description;
-	}
+    public class VersionData
+    {
+        public string version;
+        public string description;
+    }
 }

@@ -4,6 +4,6 @@ using UnityEngine;
 [System.Serializable]
 public class RoadColorInfo
 {
-	public Renderer renderer;
-	public int materialIndex;
+    public Renderer renderer;
+    public int materialIndex;
 }

@@ -5,6 +5,6 @@ public enum RoadMode { Normal, SpeedHump }
 [System.Serializable]
 public struct RoadModeInfo
 {
-	public RoadMode roadMode;
-	public int strength;
+    public RoadMode roadMode;
+    public int strength;
 }

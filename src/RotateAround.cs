@@ -5,17 +5,17 @@ using UnityEngine;
 /// </summary>
 public class RotateAround : MonoBehaviour
 {
-	public Transform CenObj;
+    public Transform CenObj;
 
-	const float speed = 30f;	//度/秒
+    const float speed = 30f;	//度/秒
 
-	void Update()
-	{
-		if (CenObj == null)
-		{
-			return;
-		}
-		transform.position = Mars.Tools.RotateRound(transform.position, CenObj.position, Vector3.up, speed * Time.deltaTime);
-		transform.LookAt(CenObj);
-	}
+    void Update()
+    {
+        if (CenObj == null)
+        {
+            return;
+        }
+        transform.position = Mars.Tools.RotateRound(transform.position, CenObj.position, Vector3.up, speed * Time.deltaTime);
+        transform.LookAt(CenObj);
+    }
 }

@@ -6,17 +6,17 @@ using UnityEngine.SceneManagement;
 /// </summary>
 public class ScenesManager : Singleton<ScenesManager>
 {
-	public static ScenesManager instance { get { return Instance; } }
+    public static ScenesManager instance { get { return Instance; } }
 
-	public void LoadScene(string sceneName)
-	{
-		SceneManager.LoadScene(sceneName);
-	}
+    public void LoadScene(string sceneName)
+    {
+        SceneManager.LoadScene(sceneName);
+    }
 
-	/// <summary>Loads the active game scene again, in recorder mode.</summary>
-	public void ReLoadSceneForRecorderMode(string message)
-	{
-		Global.isRecorderMode = true;
-		SceneManager.LoadScene(SceneManager.GetActiveScene().name);
-	}
+    /// <summary>Loads the active game scene again, in recorder mode.</summary>
+    public void ReLoadSceneForRecorderMode(string message)
+    {
+        Global.isRecorderMode = true;
+        SceneManager.LoadScene(SceneManager.GetActiveScene().name);
+    }
 }

@@ -7,7 +7,7 @@ using UnityEngine;
 [System.Serializable]
 public struct TargetPointInfo
 {
-	public Vector3 position;
-	public float distance;
-	public float time;
+    public Vector3 position;
+    public float distance;
+    public float time;
 }

@@ -10,9 +10,9 @@ public enum TargetModel { TargetModel_2D, TargetModel_3D }
 [System.Serializable]
 public struct TargetTypeInfo
 {
-	public TargetModel targetModel;
-	public Transform target;
-	public Vector3 offset;
-	public float speed;
-	public float delay;
+    public TargetModel targetModel;
+    public Transform target;
+    public Vector3 offset;
+    public float speed;
+    public float delay;
 }

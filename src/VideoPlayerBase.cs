@@ -1,5 +1,8 @@
 using UnityEngine;
 
+public enum ExerciseType { None, Hearthstone, Running, Rowing, Rope_skipping, Training, Cycling, Cycling100, Riding }
+public enum Diraction { None, Left, Right, CheckArea, Backward, Center }
+
 /// <summary>
 /// Base for video-mode characters fed by live data: speed, distance, sweat, and the overtake and
 /// mileage cues.

@@ -7,39 +7,39 @@ using UnityEngine;
 /// </summary>
 public class WeatherSystem : MonoBehaviour
 {
-	public static WeatherSystem instance;
+    public static WeatherSystem instance;
 
-	public bool isNight;
+    public bool isNight;
 
-	void Awake()
-	{
-		instance = this;
-	}
+    void Awake()
+    {
+        instance = this;
+    }
 
-	void Start()
-	{
-		CheckAllStatus();
-	}
+    void Start()
+    {
+        CheckAllStatus();
+    }
 
-	public void SetDayOrNight(bool _isNight)
-	{
-		isNight = _isNight;
-		CheckAllStatus();
-	}
+    public void SetDayOrNight(bool _isNight)
+    {
+        isNight = _isNight;
+        CheckAllStatus();
+    }
 
-	/// <summary>Applies the current state to everything it drives.</summary>
-	public void CheckAllStatus()
-	{
-		foreach (Transform child in transform)
-		{
-			if (child.name == "Day")
-			{
-				child.gameObject.SetActive(!isNight);
-			}
-			else if (child.name == "Night")
-			{
-				child.gameObject.SetActive(isNight);
-			}
-		}
-	}
+    /// <summary>Applies the current state to everything it drives.</summary>
+    public void CheckAllStatus()
+    {
+        foreach (Transform child in transform)
+        {
+            if (child.name == "Day")
+            {
+                child.gameObject.SetActive(!isNight);
+            }
+            else if (child.name == "Night")
+            {
+                child.gameObject.SetActive(isNight);
+            }
+        }
+    }
 }

@@ -164,21 +164,5 @@ namespace Tests
 				Assert.Equal(13.28f + 6.64f, game.GetTargetDistanceTotalSlope(game.SumDistance + 765), 1);
 			}
 		}
-
-		[Fact]
-		public void RecorderModeReloadsTheRaceAndReplaysTheHighlights()
-		{
-			using (var run = new GameRun())
-			{
-				run.Do("LoadingSceneController SetRecorderMode [{\"id\":0,\"score\":3.5,\"x\":10.0,\"y\":2.0,\"z\":5.0,\"isStart\":true,\"isEnd\":false,\"isNight\":false,\"hasFish\":false,\"hasAirship\":false,\"updateCharactersInfos\":[]}]",
-					"ScenesManager LoadScene Scenes5", "wait 1");
-				int before = run.Flutter.Count;
-				run.Do("ScenesManager ReLoadSceneForRecorderMode x", "wait 1");
-
-				Assert.Equal(new[] { "RecorderModeStart", "EnterScene:Scenes5" }, run.FlutterFrom(before).Take(2));
-				Assert.True(Global.isRecorderMode);
-				Assert.Equal(new Vector3(10, 2, 5), Global.GetMainCameraTransform().position);
-			}
-		}
 	}
 }

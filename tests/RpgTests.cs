@@ -1,7 +1,6 @@
 using System;
 using System.Globalization;
 using System.Linq;
-using System.Threading;
 using UnityEngine;
 using Xunit;
 
@@ -20,18 +19,15 @@ namespace Tests
 			return "GameManager UpdateRunAndRid rid@@@brs@@@me#self#" + (second * 0.008).ToString(CultureInfo.InvariantCulture) + "#0#CN#30#0#" + pow + "#0#" + second + "#70#1#" + Style + "@@@brs@@@";
 		}
 
-		/// <summary>Rides a second at a time until done holds; the game API answers in real time, so each second also sleeps a little.</summary>
+		/// <summary>Rides a second at a time until done holds.</summary>
 		void RideUntil(GameRun run, int pow, Func<bool> done, int seconds = 60)
 		{
 			for (int i = 0; i < seconds && !done(); i++)
-			{
 				run.Do(Push(pow), "wait 1");
-				Thread.Sleep(20);
-			}
 			Assert.True(done());
 		}
 
-		string[] Posted(string path) => GameRun.Servers.Http.Received.Where(r => r.Path == "/api/joys/game/" + path && r.Headers["Authorization"] == "Bearer " + token).Select(r => r.BodyText).ToArray();
+		string[] Posted(string path) => GameRun.Servers.Http.Received.Where(r => r.Path.EndsWith("/game/" + path) && r.Headers["Authorization"] == "Bearer " + token).Select(r => r.BodyText).ToArray();
 
 		/// <summary>A new run; the message center is the game's static, so it drops the last run's listeners (a boot destroys objects without OnDisable).</summary>
 		static GameRun NewRun()
@@ -109,7 +105,6 @@ namespace Tests
 			{
 				run.Do("ScenesManager LoadScene Scenes6", "wait 1", "RPGModel GetToken " + token, "RPGModel SetPow 180");
 				RideUntil(run, 120, () => Posted("getItems").Length == 1);
-				Thread.Sleep(300);
 				run.Do(Push(120), "wait 2", "RPGModel GameMode ble");
 				RideUntil(run, 120, () => run.Flutter.Contains("MusicPlay:0"), 30);
 			}

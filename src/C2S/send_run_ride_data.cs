@@ -46,7 +46,7 @@ namespace C2S
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
         public static global::Google.Protobuf.Reflection.MessageDescriptor Descriptor
         {
-            // Index 13 is this message's position among the message types in the C2S reflection
+            // Index 0 is this message's position among the message types in the C2S reflection
             // descriptor. Reordering the messages in the schema changes this index.
             get { return global::C2S.C2SReflection.Descriptor.MessageTypes[0]; }
         }

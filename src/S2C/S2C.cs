@@ -351,7 +351,7 @@ public sealed class send_miracast_data_message : pb::IMessage<send_miracast_data
 
   [global::System.Diagnostics.DebuggerNonUserCode]
   public static pbr::MessageDescriptor Descriptor {
-    // Index 22 must stay in step with the descriptor's message order, just as 21 and 23 do for the
+    // Index 1 must stay in step with the descriptor's message order, just as 0 and 2 do for the
     // neighbouring types.
     get { return global::S2C.S2CReflection.Descriptor.MessageTypes[1]; }
   }

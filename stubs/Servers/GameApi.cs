@@ -17,12 +17,12 @@ namespace Servers
 
 		public static void Register(HttpStandIn http)
 		{
-			http.Route("/api/joys/game/getGameConfigDownloads", req => HttpResponse.Json(File.ReadAllText(Path.Combine(Folder, "config.json"))));
+			http.Route("*/game/getGameConfigDownloads", req => HttpResponse.Json(File.ReadAllText(Path.Combine(Folder, "config.json"))));
 			foreach (string table in new[] { "quest.json", "item.json" })
 				http.Route("/config/" + table, req => HttpResponse.Json(File.ReadAllText(Path.Combine(Folder, table))));
-			http.Route("/api/joys/game/getItems", req => Items(req, null));
-			http.Route("/api/joys/game/costItems", req => Items(req, req["costItems"], -1));
-			http.Route("/api/joys/game/gameResult", req => Items(req, req["win"] == "1" ? req["rewardsItems"] : null));
+			http.Route("*/game/getItems", req => Items(req, null));
+			http.Route("*/game/costItems", req => Items(req, req["costItems"], -1));
+			http.Route("*/game/gameResult", req => Items(req, req["win"] == "1" ? req["rewardsItems"] : null));
 		}
 
 		/// <summary>Adds sign * count for each "id:count" of the list (joined by '|') to the user's items; answers them, in UserDate's shape.</summary>

@@ -5,6 +5,7 @@ using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
@@ -53,7 +54,7 @@ namespace Servers
 			new Thread(Accept) { IsBackground = true, Name = "HttpStandIn" }.Start();
 		}
 
-		/// <summary>Answers requests for this path (any host) with the handler.</summary>
+		/// <summary>Answers requests for this path (any host) with the handler; a path that begins with * answers every path that ends with the rest.</summary>
 		public void Route(string path, Func<HttpRequest, HttpResponse> handler) { lock (routes) routes[path] = handler; }
 
 		void Accept()
@@ -82,7 +83,9 @@ namespace Servers
 					{
 						lock (received) received.Add(request);
 						Func<HttpRequest, HttpResponse> handler;
-						lock (routes) routes.TryGetValue(request.Path, out handler);
+						lock (routes)
+							if (!routes.TryGetValue(request.Path, out handler))
+								handler = routes.FirstOrDefault(r => r.Key.StartsWith("*") && request.Path.EndsWith(r.Key.Substring(1))).Value;
 						HttpResponse response;
 						try { response = handler != null ? handler(request) : HttpResponse.NotFound(); }
 						catch (Exception e) { response = new HttpResponse { Status = 500, ContentType = "text/plain", Body = Encoding.UTF8.GetBytes(e.Message) }; }
