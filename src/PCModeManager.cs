@@ -3,8 +3,8 @@ using UnityEngine.SceneManagement;
 
 /// <summary>
 /// PC mode's state across scenes. Reset (GameUIManager.QuitGame: the quit panel, or a cast feed
-/// silent for too long) leaves the race for PC mode's empty scene "PC_Void", as the game server's
-/// end of a cast does.
+/// silent for too long) leaves the cast: the sockets reset (the game server gets the leave), and
+/// the password panel and PC mode's empty scene "PC_Void" wait for the next code.
 /// </summary>
 public class PCModeManager : MonoBehaviour
 {
@@ -34,6 +34,10 @@ public class PCModeManager : MonoBehaviour
 
     public void Reset()
     {
+        SocketManager.instance.ResetSockets();
+        _GameServerSocketStatus = GameServerSocketStatus.Unconnet;
+        loadSceneAsyncStatus = LoadSceneAsyncStatus.Noload;
+        PCUIManager.instance.SetPanelName(PanelName.PasswordPanel);
         SceneManager.LoadScene("PC_Void");
     }
 }

@@ -99,18 +99,12 @@ public abstract class SocketBase
     {
         try
         {
-            socket.BeginSend(data, 0, data.Length, SocketFlags.None, clientAySend, socket);
+            socket.Send(data);
         }
         catch (System.Exception ex)
         {
             Tools.Log("ClientSend 失败：" + ex.Message);
         }
-    }
-    private void clientAySend(IAsyncResult ar)
-    {
-        socket = ar.AsyncState as Socket;
-        int sendcount = socket.EndSend(ar);
-        Debug.Log(this + "####################  " + sendcount);
     }
 
 

@@ -83,6 +83,22 @@ namespace Tests
 		}
 
 		[Fact]
+		public void QuitInTheRideLeavesTheCastForTheNextCode()
+		{
+			Until(() => Shown("PCUIManager/PasswordPanel"));
+			Type("4071");
+			Until(() => GameObject.Find("CharacterContainer/Rider-0-8") != null);
+			int leaves = game.Received.Count(r => r == "leave");
+			run.Do("key Escape", "click Game/Canvas/GameUIManager/QuitPanel/Quit");
+			Assert.True(Shown("PCUIManager/PasswordPanel"));
+			Assert.Contains("EnterScene:PC_Void", run.Flutter);
+			Until(() => game.Received.Count(r => r == "leave") > leaves, 2);
+
+			Type("4071");
+			Until(() => run.Flutter.Count(m => m == "EnterScene:Scenes5") == 2);
+		}
+
+		[Fact]
 		public void NewerVersionOffersTheUpgrade()
 		{
 			Dispose();
