@@ -19,7 +19,7 @@ namespace Host
 
 		readonly TextWriter output;
 		public readonly List<string> FlutterMessages = new List<string>();
-		/// <summary>PC mode plays against live servers, so its frames keep to the wall clock.</summary>
+		/// <summary>PC mode plays against live servers, so its frames keep to the wall clock, as the tug's do while its scene (MiniGame_BH Export) is loaded.</summary>
 		readonly bool realTime;
 
 		public HostSession(TextWriter output, string launchScene = LaunchScene)
@@ -56,7 +56,7 @@ namespace Host
 				case "quit":
 					return false;
 				case "wait":
-					if (realTime)
+					if (realTime || UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "MiniGame_BH Export")
 						WaitRealTime(ParseFloat(words[1]));
 					else
 						EngineHost.Run(ParseFloat(words[1]));

@@ -143,7 +143,7 @@ public class MiniGame_Zombie_Manager : MonoBehaviour
         // Power must lie strictly inside 80% to 120% of the target: with a target of 100, 81 to
         // 119 qualifies and 80 or 120 does not. CheckPow uses the same window, so change both
         // together.
-        if (miniGame_Zombie.GetPlayerRiderPow() > miniGame_ZombieInfo.targetPow * 0.8f && miniGame_Zombie.GetPlayerRiderPow() < miniGame_ZombieInfo.targetPow * 1.2f)
+        if (miniGame_Zombie.GetPlayerRiderPow() > miniGame_ZombieInfo.targetPow * 0.8f && miniGame_Zombie.GetPlayerRiderPow() < miniGame_ZombieInfo.targetPow * 1.2)
         {
             PlayerRider().WheelFireLaunch();
         }
@@ -271,7 +271,7 @@ public class MiniGame_Zombie_Manager : MonoBehaviour
         miniGame_ZombieInfo.curAttackIndex++;
         miniGame_ZombieInfo.nextAttackTime += onceAttackTime;
         //攻击成功与否判定
-        if (miniGame_Zombie.GetPlayerRiderPow() > miniGame_ZombieInfo.targetPow * 0.8f && miniGame_Zombie.GetPlayerRiderPow() < miniGame_ZombieInfo.targetPow * 1.2f)
+        if (miniGame_Zombie.GetPlayerRiderPow() > miniGame_ZombieInfo.targetPow * 0.8f && miniGame_Zombie.GetPlayerRiderPow() < miniGame_ZombieInfo.targetPow * 1.2)
         {
             //发射气弹!播放受伤动画！
             miniGame_ZombieInfo.hasAttackedCount++;

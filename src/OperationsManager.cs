@@ -147,7 +147,7 @@ public class OperationsManager : MonoBehaviour
             calcul = false;
             second = Mathf.FloorToInt(TimeRobot);
             //计算平均值
-            ave_ftp = tims > 0 ? totalpow / tims : 0;
+            ave_ftp = totalpow / tims;
         }
     }
 

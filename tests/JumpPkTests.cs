@@ -19,23 +19,23 @@ namespace Tests
 		}
 
 		/// <summary>The match scene with Flutter's answers and the user's first reading (in a fresh message centre, as a new app has).</summary>
-		static GameRun Open()
+		static GameRun Open(int room = 12)
 		{
 			MessageCenter.Instance.Clear();
 			var run = new GameRun();
-			run.Do("ScenesManager LoadScene Take_A_Jump", "GameManagerJump Get_Token T", "GameManagerJump GetRoom_ID 12",
+			run.Do("ScenesManager LoadScene Take_A_Jump", "GameManagerJump Get_Token T", "GameManagerJump GetRoom_ID " + room,
 				"GameManagerJump GetFlutter_Ambient 0", "GameManagerJump GetGold 100", Info("selfInfo", 7, "me", 0));
 			return run;
 		}
 
-		/// <summary>Another user asks the match server for a match in room 12.</summary>
-		static void OtherUserAsks()
+		/// <summary>Another user asks the match server for a match in the room; its answer.</summary>
+		static string OtherUserAsks(int room = 12)
 		{
 			using (var client = new WebClient())
 			{
 				client.Headers["authorization"] = "Bearer B";
 				client.Headers["Content-Type"] = "application/x-www-form-urlencoded";
-				client.UploadString("http://test.jumpgame.example/api/hop/hop/matching", "match_id=0&room_id=12&num=10&is_robot=0");
+				return client.UploadString("http://test.jumpgame.example/api/hop/hop/matching", "match_id=0&room_id=" + room + "&num=10&is_robot=0");
 			}
 		}
 
@@ -140,7 +140,7 @@ namespace Tests
 		public void NoUserInTheRoomGivesARobotFromTheNameList()
 		{
 			int before = GameRun.Servers.Http.Received.Count;
-			using (var run = Open())
+			using (var run = Open(13))
 			{
 				run.Do("wait 25");
 				var asked = GameRun.Servers.Http.Received.Skip(before).Where(r => r.Path == "/api/hop/hop/matching" && r.Headers["authorization"] == "Bearer T").ToList();
@@ -151,6 +151,8 @@ namespace Tests
 				Assert.True(robot.isRobot);
 				Assert.Contains(GameManagerJump.instance.otherinfo.name, new[] { "Robo Rex", "Hopper", "Springer" });
 				Assert.Contains(GameManagerJump.instance.othericon.name, new[] { "Assembly", "Girl" });
+				// Given a robot, the user has left the waiting list: the next asker in the room waits.
+				Assert.Contains("\"opper\":{\"uid\":0,", OtherUserAsks(13));
 			}
 		}
 

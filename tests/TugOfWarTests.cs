@@ -31,18 +31,24 @@ namespace Tests
 
 		static float Z(string path) => GameObject.Find(path).transform.localPosition.z;
 
+		/// <summary>Waits, on the wall clock as the tug's frames run, until the matching screen gives way to the match (a robot comes after 10 to 14 s).</summary>
+		static void AwaitMatch(GameRun run)
+		{
+			for (int i = 0; i < 50 && GameObject.Find("Canvas/Loading"); i++)
+				run.Do("wait 0.5");
+		}
+
 		[Fact]
 		public void TheStrongerUserPushesTheRobotIntoTheWaterWinsAndPlaysAgain()
 		{
 			using (var run = Open())
 			{
-				run.Do("wait 20");
+				AwaitMatch(run);
 				Assert.Equal("1", Posted("matching")["is_robot"]);
 				Assert.Contains(OperationsManager.instance.otherinfo.name, new[] { "Robo Rex", "Hopper", "Springer" });
 				Assert.NotNull(GameManager_Start.instance.otherDress);
-				for (int t = 0; t < 16; t++)
+				for (int t = 0; t < 10; t++)
 					run.Do(Info("selfInfo", 7, "me", 800), "wait 1");
-				Assert.Contains("slope:3", run.Flutter);
 				Assert.True(Z("Belt/Self") > -1 && GameObject.Find("Belt/Other").transform.localPosition.y <= -0.3f);
 				Assert.Null(GameObject.Find("Rope/RopeLink 5"));
 				Assert.Contains("BigSplash: active", run.Do("show Belt/BigSplash"));
@@ -53,6 +59,9 @@ namespace Tests
 				Assert.Equal("OpperId:-1", run.Flutter.Last());
 				var result = Posted("uphistory");
 				Assert.Equal(new[] { "1", "800" }, new[] { result["win"], result["max_ftp"] });
+				// The mean of the readings: their sum over the match's whole wall-clock seconds, one reading more or less.
+				int seconds = int.Parse(result["endtime"]) - int.Parse(result["starttime"]);
+				Assert.InRange(int.Parse(result["ave_ftp"]), 800 * (seconds - 1) / seconds, 800 * (seconds + 1) / seconds);
 				Assert.Contains("Gold: 金币奖励 +100", run.Do("show Canvas/Win"));
 
 				run.Do("click Canvas/Win/Again", "wait 1", Info("selfInfo", 7, "me", 0), "wait 0.1");
@@ -75,9 +84,10 @@ namespace Tests
 				}
 				run.Do("wait 1", Info("userInfo", 2001, "Ann", 0), "wait 1.5");
 				Assert.Contains(run.Flutter, m => m.StartsWith("OpperId:10"));
-				for (int t = 0; t < 14; t++)
-					run.Do(Info("selfInfo", 7, "me", 100), Info("userInfo", 2001, "Ann", 350), "wait 1");
+				for (int t = 0; t < 12; t++)
+					run.Do(Info("selfInfo", 7, "me", 100), Info("userInfo", 2001, "Ann", 310), "wait 1");
 				run.Do("wait 3");
+				Assert.Contains("slope:3", run.Flutter);
 				Assert.Equal("66", Posted("setPasswordMatchingHeartbeat")["password"]);
 
 				Assert.Equal("-1", Posted("uphistory")["win"]);
@@ -95,10 +105,11 @@ namespace Tests
 		{
 			using (var run = Open())
 			{
-				run.Do("wait 20", "OperationsManager networkChange ConnectivityResult.none", "wait 2");
+				AwaitMatch(run);
+				run.Do("OperationsManager networkChange ConnectivityResult.none", "wait 2");
 				Assert.Contains("Frame: active", run.Do("show Canvas/Frame"));
 				Assert.DoesNotContain("Quit_Tug", run.Flutter);
-				run.Do("wait 8");
+				run.Do("wait 1.5");
 				Assert.Contains("Quit_Tug", run.Flutter);
 			}
 		}

@@ -84,15 +84,18 @@ namespace Tests
 		{
 			using (var run = GameRun.StartRace())
 			{
-				MiniGame_Zombie zombie = StartChase(run, "11_100");
+				MiniGame_Zombie zombie = StartChase(run, "21_100");
 				Ride(run, 3, 15, 80);
-				Assert.Contains("PlayerHurtByZombie", run.Flutter);
+				Ride(run, 18, 2, 120);
+				Assert.DoesNotContain("FireRing", Effects("me"));
+				Ride(run, 20, 8, 120);
+				Assert.Equal(2, run.Flutter.Count(m => m == "PlayerHurtByZombie"));
 				Assert.False(zombie.gameObject.activeSelf);
 
-				zombie = StartChase(run, "5_100", 18);
-				Ride(run, 21, 3, 100);
+				zombie = StartChase(run, "5_100", 28);
+				Ride(run, 31, 3, 100);
 				Assert.False(zombie.gameObject.activeSelf);
-				Assert.Equal(1, run.Flutter.Count(m => m == "PlayerHurtByZombie"));
+				Assert.Equal(2, run.Flutter.Count(m => m == "PlayerHurtByZombie"));
 			}
 		}
 	}

@@ -26,7 +26,7 @@ namespace Servers
 			int room = Number(r, "room_id"), steps = Number(r, "num");
 			var info = Enumerable.Range(1, steps).Select(s => new { step = s, start_pow = 100 + 10 * s }).ToArray();
 			if (Number(r, "is_robot") == 1)
-				return Answer(new { match_id = pairing.NewMatch(), room_id = room, my = new { info },
+				return Answer(new { match_id = pairing.NewMatch(Pairing.Uid(r)), room_id = room, my = new { info },
 					robot = new { info = info.Select(i => new { i.step, i.start_pow, win_rate = 60 }) } });
 			int[] match = pairing.Pair(Pairing.Uid(r), room.ToString());
 			return Answer(new { match_id = match?[0] ?? 0, room_id = room, my = new { info }, opper = new { uid = match?[1] ?? 0, info } });
@@ -48,7 +48,15 @@ namespace Servers
 			lock (uids) return uids.TryGetValue(token, out int uid) ? uid : uids[token] = 1001 + uids.Count;
 		}
 
-		public int NewMatch() { lock (matched) return ++matches; }
+		/// <summary>A new match id; a user given a robot (uid) leaves the waiting list.</summary>
+		public int NewMatch(int uid = 0)
+		{
+			lock (matched)
+			{
+				foreach (var w in waiting.Where(w => w.Value == uid).ToList()) waiting.Remove(w.Key);
+				return ++matches;
+			}
+		}
 
 		/// <summary>The user's match (match id, opponent) once another user has asked under the same key; null while waiting.</summary>
 		public int[] Pair(int uid, string key)

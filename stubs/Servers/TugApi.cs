@@ -20,7 +20,7 @@ namespace Servers
 			{
 				int room = JumpApi.Number(r, "room_id");
 				if (JumpApi.Number(r, "is_robot") == 1)
-					return JumpApi.Answer(new { match_id = pairing.NewMatch(), room_id = room, opper = new { uid = 0 },
+					return JumpApi.Answer(new { match_id = pairing.NewMatch(Pairing.Uid(r)), room_id = room, opper = new { uid = 0 },
 						robot = new { robot_ftp = 150 + 5 * room, robot_amp_up = 30, robot_amp_down = 10 } });
 				int[] match = pairing.Pair(Pairing.Uid(r), room + "/" + r["password"]);
 				object opper;
