@@ -6,6 +6,4 @@ public class MotionBlur : MonoBehaviour
 {
     /// <summary>How much of the previous frames stays on screen (the effect caps it at 0.92).</summary>
     [Range(0f, 0.92f)] public float blurAmount = 0.8f;
-    /// <summary>Blur the accumulated frames a second time.</summary>
-    public bool extraBlur;
 }

@@ -10,7 +10,6 @@ namespace DG.Tweening
     public delegate void DOSetter<in T>(T pNewValue);
 
     public enum Ease { Linear, InSine, OutSine, InOutSine, InQuad, OutQuad, InOutQuad, InCubic, OutCubic, InOutCubic }
-    public enum LoopType { Restart, Yoyo }
     public enum PathType { Linear, CatmullRom }
     public enum PathMode { Ignore, Full3D }
     /// <summary>Fast: shortest way to the end rotation; FastBeyond360: Euler angles as given (may spin past 360);
@@ -18,29 +17,25 @@ namespace DG.Tweening
     public enum RotateMode { Fast, FastBeyond360, LocalAxisAdd }
 
     /// <summary>
-    /// A timed animation. Its full position runs from 0 to Duration(true); each loop maps the
-    /// position inside it onto an eased 0..1 fraction that the tween applies to its value.
+    /// A timed animation. Its full position runs from 0 to Duration(true) and maps onto an eased
+    /// 0..1 fraction that the tween applies to its value.
     /// </summary>
     public abstract class Tween
     {
         public float timeScale = 1f;
         public object target;
 
-        internal float duration, delay, delayLeft, elapsed;
-        internal int loops = 1;
-        internal LoopType loopType;
+        internal float duration, elapsed;
         internal Ease ease = Ease.OutQuad;
         internal bool active, playing, started, complete, autoKill = true;
-        internal TweenCallback onStart, onUpdate, onComplete;
+        internal TweenCallback onComplete;
 
-        /// <summary>Time position including loops; setting it jumps there (as Goto does).</summary>
+        /// <summary>Time position; setting it jumps there (as Goto does).</summary>
         public float fullPosition
         {
             get => elapsed;
             set => this.Goto(value, playing);
         }
-
-        internal float TotalDuration => loops < 0 ? float.PositiveInfinity : duration * loops;
 
         internal abstract void Startup();
         internal abstract void Apply(float easedFraction);
@@ -53,19 +48,11 @@ namespace DG.Tweening
             {
                 started = true;
                 Startup();
-                onStart?.Invoke();
             }
-            float total = TotalDuration;
-            elapsed = Mathf.Clamp(to, 0f, total);
+            elapsed = Mathf.Clamp(to, 0f, duration);
             bool wasComplete = complete;
-            complete = elapsed >= total;
-            int loop = duration > 0f ? (int)(elapsed / duration) : 0;
-            float inLoop = elapsed - loop * duration;
-            if (complete) { loop = loops - 1; inLoop = duration; }
-            float fraction = duration > 0f ? inLoop / duration : 1f;
-            if (loopType == LoopType.Yoyo && loop % 2 == 1) fraction = 1f - fraction;
-            Apply(Easing.Evaluate(ease, fraction));
-            onUpdate?.Invoke();
+            complete = elapsed >= duration;
+            Apply(Easing.Evaluate(ease, duration > 0f ? elapsed / duration : 1f));
             if (complete && !wasComplete)
             {
                 playing = false;
@@ -77,15 +64,7 @@ namespace DG.Tweening
         internal void Advance(float deltaTime)
         {
             if (!active || !playing) return;
-            deltaTime *= timeScale;
-            if (delayLeft > 0f)
-            {
-                delayLeft -= deltaTime;
-                if (delayLeft > 0f) return;
-                deltaTime = -delayLeft;
-                delayLeft = 0f;
-            }
-            MoveTo(elapsed + deltaTime);
+            MoveTo(elapsed + deltaTime * timeScale);
         }
     }
 
@@ -116,21 +95,6 @@ namespace DG.Tweening
         {
             float from = 0f;
             return Register(new Tweener(() => from = getter(), t => setter(from + (endValue - from) * t), duration));
-        }
-
-        public static Tweener To(DOGetter<Vector3> getter, DOSetter<Vector3> setter, Vector3 endValue, float duration)
-        {
-            Vector3 from = Vector3.zero;
-            return Register(new Tweener(() => from = getter(), t => setter(Vector3.LerpUnclamped(from, endValue, t)), duration));
-        }
-
-        /// <summary>Kills every tween whose target is <paramref name="target"/>; returns how many.</summary>
-        public static int Kill(object target, bool complete = false)
-        {
-            int n = 0;
-            foreach (var t in tweens.ToArray())
-                if (Equals(t.target, target)) { t.Kill(complete); n++; }
-            return n;
         }
 
         public static int KillAll(bool complete = false)
@@ -219,7 +183,7 @@ namespace DG.Tweening
         public static void Kill(this Tween t, bool complete = false)
         {
             if (!t.active) return;
-            if (complete) t.MoveTo(t.TotalDuration);
+            if (complete) t.MoveTo(t.duration);
             t.active = t.playing = false;
             DOTween.Remove(t);
         }
@@ -228,42 +192,27 @@ namespace DG.Tweening
         {
             if (!t.active) return;
             t.complete = false;
-            t.delayLeft = includeDelay ? t.delay : 0f;
             t.MoveTo(0f);
             t.playing = true;
         }
 
-        /// <summary>Jumps to a time position (loops included) and applies it, playing on if andPlay.</summary>
+        /// <summary>Jumps to a time position and applies it, playing on if andPlay.</summary>
         public static void Goto(this Tween t, float to, bool andPlay = false)
         {
             if (!t.active) return;
-            t.delayLeft = 0f;
             t.MoveTo(to);
             t.playing = andPlay && !t.complete;
         }
 
-        public static bool IsActive(this Tween t) => t != null && t.active;
-        public static bool IsPlaying(this Tween t) => t.active && t.playing;
-        public static bool IsComplete(this Tween t) => t.complete;
-        public static float Duration(this Tween t, bool includeLoops = true) => includeLoops ? t.TotalDuration : t.duration;
-        public static float Elapsed(this Tween t, bool includeLoops = true) => includeLoops ? t.elapsed : (t.complete ? t.duration : t.elapsed % Mathf.Max(t.duration, 1e-6f));
+        public static float Duration(this Tween t, bool includeLoops = true) => t.duration;
     }
 
     /// <summary>Settings and callbacks, chained as in DOTween.</summary>
     public static class TweenSettingsExtensions
     {
         public static T SetEase<T>(this T t, Ease ease) where T : Tween { t.ease = ease; return t; }
-        public static T SetLoops<T>(this T t, int loops, LoopType loopType = LoopType.Restart) where T : Tween
-        {
-            t.loops = loops == 0 ? 1 : loops;
-            t.loopType = loopType;
-            return t;
-        }
-        public static T SetDelay<T>(this T t, float delay) where T : Tween { t.delay = t.delayLeft = delay; return t; }
         public static T SetAutoKill<T>(this T t, bool autoKill = true) where T : Tween { t.autoKill = autoKill; return t; }
         public static T SetTarget<T>(this T t, object target) where T : Tween { t.target = target; return t; }
-        public static T OnStart<T>(this T t, TweenCallback action) where T : Tween { t.onStart = action; return t; }
-        public static T OnUpdate<T>(this T t, TweenCallback action) where T : Tween { t.onUpdate = action; return t; }
         public static T OnComplete<T>(this T t, TweenCallback action) where T : Tween { t.onComplete = action; return t; }
     }
 

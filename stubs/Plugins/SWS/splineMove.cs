@@ -7,7 +7,7 @@ namespace SWS
 {
     public class splineMove : MonoBehaviour
     {
-        public enum TimeValue { time, speed }
+        public enum TimeValue { speed = 1 }
         public enum LoopType { none, loop, pingPong }
 
         public PathManager pathContainer;
@@ -42,7 +42,6 @@ namespace SWS
         Vector3[] points;      // walked polyline
         float[] distances;     // distance along the polyline at each point
         int[] pointWaypoint;   // walking-order waypoint index each point lies on or after
-        float originSpeed;
 
         void Start()
         {
@@ -65,7 +64,6 @@ namespace SWS
             CancelInvoke(nameof(Resume));
             if (moveTween != null) moveTween.Kill();
             BuildPath();
-            originSpeed = speed;
             float length = distances[distances.Length - 1];
             float duration = timeValue == TimeValue.speed ? (speed > 0f ? length / speed : 0f) : speed;
             currentPoint = 0;
@@ -169,39 +167,6 @@ namespace SWS
         {
             CancelInvoke(nameof(Resume));
             tween.Play();
-        }
-
-        /// <summary>Ends the walk where it is.</summary>
-        public void Stop()
-        {
-            CancelInvoke(nameof(Resume));
-            tween.Kill();
-        }
-
-        /// <summary>Ends the walk and puts the transform back on the first waypoint.</summary>
-        public void ResetToStart()
-        {
-            Stop();
-            currentPoint = 0;
-            if (pathContainer && pathContainer.waypoints.Length > 0)
-                transform.position = pathContainer.GetWaypoint(reverse ? pathContainer.waypoints.Length - 1 : 0).position;
-        }
-
-        /// <summary>Switches to another path and starts walking it.</summary>
-        public void SetPath(PathManager newPath)
-        {
-            Stop();
-            pathContainer = newPath;
-            StartMove();
-        }
-
-        /// <summary>Changes the speed (or total time) of the running walk without moving it.</summary>
-        public void ChangeSpeed(float value)
-        {
-            if (value <= 0f) return;
-            speed = value;
-            if (!tween.IsActive() || originSpeed <= 0f) return;
-            tween.timeScale = timeValue == TimeValue.speed ? value / originSpeed : originSpeed / value;
         }
     }
 }

@@ -7,7 +7,6 @@ public class iTweenPath : MonoBehaviour
     static readonly Dictionary<string, iTweenPath> paths = new Dictionary<string, iTweenPath>();
 
     public string pathName = "";
-    public Color pathColor = Color.cyan;
     public List<Vector3> nodes = new List<Vector3> { Vector3.zero, Vector3.zero };
 
     void OnEnable()

@@ -5,10 +5,9 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public enum AnimatorControllerParameterType { Float = 1, Int = 3, Bool = 4, Trigger = 9 }
-    public enum AnimatorConditionMode { If = 1, IfNot = 2, Greater = 3, Less = 4, Equals = 6, NotEqual = 7 }
-    public enum AnimatorUpdateMode { Normal = 0, AnimatePhysics = 1, UnscaledTime = 2 }
-    public enum AnimatorCullingMode { AlwaysAnimate = 0, CullUpdateTransforms = 1, CullCompletely = 2 }
+    public enum AnimatorControllerParameterType { Float = 1, Int = 3, Trigger = 9 }
+    public enum AnimatorConditionMode { If = 1, IfNot = 2, Greater = 3, Less = 4, Equals = 6 }
+    public enum AnimatorUpdateMode { Normal = 0, UnscaledTime = 2 }
 
     public class AnimatorControllerParameter
     {
@@ -17,13 +16,12 @@ namespace UnityEngine
         public float defaultFloat;
         public int defaultInt;
         public bool defaultBool;
-        public int nameHash => Animator.StringToHash(name);
     }
 
     /// <summary>One state of a controller: a clip of `length` seconds, looping or not, with events at normalized times.</summary>
     public class AnimatorState
     {
-        public string name, tag = "";
+        public string name;
         public float length = 1f, speed = 1f;
         public bool loop;
         public readonly List<AnimatorEvent> events = new List<AnimatorEvent>();
@@ -92,26 +90,14 @@ namespace UnityEngine
             return this;
         }
         internal AnimatorState Find(string name) => states.FirstOrDefault(s => s.name == name || "Base Layer." + s.name == name);
-        internal AnimatorState Find(int hash) => states.FirstOrDefault(s => Animator.StringToHash(s.name) == hash || Animator.StringToHash("Base Layer." + s.name) == hash);
     }
 
     public struct AnimatorStateInfo
     {
         readonly AnimatorState m_State;
-        readonly float m_Time;
-        internal AnimatorStateInfo(AnimatorState state, float time) { m_State = state; m_Time = time; }
+        internal AnimatorStateInfo(AnimatorState state) { m_State = state; }
         string Name => m_State?.name ?? "";
         public bool IsName(string name) => m_State != null && (name == Name || name == "Base Layer." + Name);
-        public bool IsTag(string tag) => m_State != null && m_State.tag == tag;
-        public float normalizedTime => m_Time;
-        public float length => m_State?.length ?? 0f;
-        public float speed => m_State?.speed ?? 1f;
-        public float speedMultiplier => 1f;
-        public bool loop => m_State?.loop ?? false;
-        public int shortNameHash => Animator.StringToHash(Name);
-        public int fullPathHash => Animator.StringToHash("Base Layer." + Name);
-        public int nameHash => fullPathHash;
-        public int tagHash => Animator.StringToHash(m_State?.tag ?? "");
     }
 
     public class Animator : Behaviour
@@ -125,22 +111,14 @@ namespace UnityEngine
         [NonSerialized] bool m_JustEntered;
 
         public float speed { get; set; } = 1f;
-        public bool applyRootMotion { get; set; }
         public AnimatorUpdateMode updateMode { get; set; }
-        public AnimatorCullingMode cullingMode { get; set; }
         public bool keepAnimatorControllerStateOnDisable { get; set; }
         public bool fireEvents { get; set; } = true;
-        public Avatar avatar { get; set; }
-        public bool isInitialized => m_Controller != null;
-        public bool hasRootMotion => false;
-        public int layerCount => 1;
         public RuntimeAnimatorController runtimeAnimatorController
         {
             get => m_Controller;
             set { m_Controller = value; m_State = null; }
         }
-        public AnimatorControllerParameter[] parameters => m_Controller?.parameters.ToArray() ?? new AnimatorControllerParameter[0];
-        public int parameterCount => parameters.Length;
 
         static readonly Dictionary<string, int> s_Hashes = new Dictionary<string, int>();
         /// <summary>CRC32 of the name, as Unity computes it.</summary>
@@ -171,24 +149,10 @@ namespace UnityEngine
         }
         public void SetTrigger(string name) => SetTrigger(StringToHash(name));
         public void SetTrigger(int id) { var p = P(id, AnimatorControllerParameterType.Trigger, true); p.type = AnimatorControllerParameterType.Trigger; p.b = true; }
-        public void ResetTrigger(string name) => ResetTrigger(StringToHash(name));
-        public void ResetTrigger(int id) { var p = P(id, AnimatorControllerParameterType.Trigger, false); if (p != null) p.b = false; }
-        public void SetBool(string name, bool value) => SetBool(StringToHash(name), value);
-        public void SetBool(int id, bool value) => P(id, AnimatorControllerParameterType.Bool, true).b = value;
-        public bool GetBool(string name) => GetBool(StringToHash(name));
-        public bool GetBool(int id) => P(id, AnimatorControllerParameterType.Bool, false)?.b ?? false;
         public void SetFloat(string name, float value) => SetFloat(StringToHash(name), value);
         public void SetFloat(int id, float value) => P(id, AnimatorControllerParameterType.Float, true).f = value;
-        public void SetFloat(string name, float value, float dampTime, float deltaTime) => SetFloat(name, value);
-        public void SetFloat(int id, float value, float dampTime, float deltaTime) => SetFloat(id, value);
-        public float GetFloat(string name) => GetFloat(StringToHash(name));
-        public float GetFloat(int id) => P(id, AnimatorControllerParameterType.Float, false)?.f ?? 0f;
         public void SetInteger(string name, int value) => SetInteger(StringToHash(name), value);
         public void SetInteger(int id, int value) => P(id, AnimatorControllerParameterType.Int, true).i = value;
-        public int GetInteger(string name) => GetInteger(StringToHash(name));
-        public int GetInteger(int id) => P(id, AnimatorControllerParameterType.Int, false)?.i ?? 0;
-        public bool IsParameterControlledByCurve(string name) => false;
-        public bool IsParameterControlledByCurve(int id) => false;
 
         // ---- states ----
         void Ensure()
@@ -198,31 +162,7 @@ namespace UnityEngine
         }
         void Enter(AnimatorState s, float time) { m_State = s; m_Time = time; m_JustEntered = true; }
 
-        public void Play(string stateName, int layer = -1, float normalizedTime = float.NegativeInfinity) => Go(m_Controller?.Find(stateName), stateName, normalizedTime);
-        public void Play(int stateNameHash, int layer = -1, float normalizedTime = float.NegativeInfinity) => Go(m_Controller?.Find(stateNameHash), stateNameHash.ToString(), normalizedTime);
-        public void PlayInFixedTime(string stateName, int layer = -1, float fixedTime = float.NegativeInfinity) => Play(stateName, layer, fixedTime);
-        public void CrossFade(string stateName, float normalizedTransitionDuration, int layer = -1, float normalizedTimeOffset = float.NegativeInfinity) => Play(stateName, layer, normalizedTimeOffset);
-        public void CrossFade(int stateHashName, float normalizedTransitionDuration, int layer = -1, float normalizedTimeOffset = float.NegativeInfinity) => Play(stateHashName, layer, normalizedTimeOffset);
-        public void CrossFadeInFixedTime(string stateName, float fixedTransitionDuration, int layer = -1, float fixedTimeOffset = 0f) => Play(stateName, layer, fixedTimeOffset);
-        void Go(AnimatorState s, string asked, float normalizedTime)
-        {
-            if (s == null) { Debug.LogWarning("Animator.GotoState: State could not be found (" + asked + ")"); return; }
-            Ensure();
-            if (float.IsNegativeInfinity(normalizedTime) && s == m_State) return;
-            Enter(s, float.IsNegativeInfinity(normalizedTime) ? 0f : normalizedTime);
-        }
-        public bool HasState(int layerIndex, int stateID) => m_Controller?.Find(stateID) != null;
-        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { Ensure(); return new AnimatorStateInfo(m_State, m_Time); }
-        public AnimatorStateInfo GetNextAnimatorStateInfo(int layerIndex) => default;
-        public bool IsInTransition(int layerIndex) => false;
-        public float GetLayerWeight(int layerIndex) => 1f;
-        public void SetLayerWeight(int layerIndex, float weight) { }
-        public string GetLayerName(int layerIndex) => "Base Layer";
-        public int GetLayerIndex(string layerName) => layerName == "Base Layer" ? 0 : -1;
-        public void Rebind() { m_State = null; m_Params.Clear(); }
-        public Transform GetBoneTransform(HumanBodyBones humanBoneId) => null;
-        /// <summary>Advances the state machine by deltaTime (scaled by speed), as the engine does each frame.</summary>
-        public void Update(float deltaTime) => Advance(deltaTime);
+        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { Ensure(); return new AnimatorStateInfo(m_State); }
 
         internal override void EngineUpdate() => Advance(updateMode == AnimatorUpdateMode.UnscaledTime ? Time.unscaledDeltaTime : Time.deltaTime);
         internal override void EngineDisable() { if (!keepAnimatorControllerStateOnDisable) m_State = null; }
@@ -290,7 +230,4 @@ namespace UnityEngine
             }
         }
     }
-
-    public class Avatar : Object { public bool isValid => true; public bool isHuman => false; }
-    public enum HumanBodyBones { Hips = 0, Spine = 7, Chest = 8, Neck = 9, Head = 10, LeftHand = 17, RightHand = 18, LastBone = 55 }
 }

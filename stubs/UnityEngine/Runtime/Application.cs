@@ -13,7 +13,7 @@ namespace UnityEngine
     {
         internal static double s_Time, s_Unscaled, s_LevelLoad;
         internal static int s_Frame;
-        internal static float s_Scale = 1f, s_FixedDelta = 0.02f, s_MaxDelta = 1f / 3f;
+        internal static float s_Scale = 1f, s_FixedDelta = 0.02f;
         internal static bool s_InFixed;
 
         internal static void Reset() { s_Time = s_Unscaled = s_LevelLoad = 0; s_Frame = 0; s_Scale = 1f; s_FixedDelta = 0.02f; s_InFixed = false; }
@@ -21,23 +21,10 @@ namespace UnityEngine
         static float F(string what, double v) { Engine.CheckThread(what); return (float)v; }
 
         public static float time => F("get_time", s_Time);
-        public static double timeAsDouble => F("get_timeAsDouble", s_Time);
         public static float deltaTime => F("get_deltaTime", s_InFixed ? s_FixedDelta : EngineHost.FrameTime * s_Scale);
-        public static float smoothDeltaTime => deltaTime;
-        public static float unscaledTime => F("get_unscaledTime", s_Unscaled);
         public static float unscaledDeltaTime => F("get_unscaledDeltaTime", EngineHost.FrameTime);
-        public static float fixedTime => F("get_fixedTime", s_Time);
-        public static float fixedUnscaledTime => F("get_fixedUnscaledTime", s_Unscaled);
-        public static float fixedUnscaledDeltaTime => F("get_fixedUnscaledDeltaTime", s_FixedDelta);
         public static float fixedDeltaTime { get => F("get_fixedDeltaTime", s_FixedDelta); set { Engine.CheckThread("set_fixedDeltaTime"); s_FixedDelta = Math.Max(0.0001f, value); } }
-        public static float maximumDeltaTime { get => F("get_maximumDeltaTime", s_MaxDelta); set { Engine.CheckThread("set_maximumDeltaTime"); s_MaxDelta = value; } }
-        public static float realtimeSinceStartup => F("get_realtimeSinceStartup", s_Unscaled);
-        public static double realtimeSinceStartupAsDouble => F("get_realtimeSinceStartupAsDouble", s_Unscaled);
         public static float timeSinceLevelLoad => F("get_timeSinceLevelLoad", s_Time - s_LevelLoad);
-        public static int frameCount { get { Engine.CheckThread("get_frameCount"); return s_Frame; } }
-        public static int renderedFrameCount => frameCount;
-        public static bool inFixedTimeStep => s_InFixed;
-        public static int captureFramerate { get; set; }
         public static float timeScale
         {
             get => F("get_timeScale", s_Scale);
@@ -50,14 +37,12 @@ namespace UnityEngine
         }
     }
 
-    public enum LogType { Error = 0, Assert = 1, Warning = 2, Log = 3, Exception = 4 }
+    public enum LogType { Error = 0, Warning = 2, Log = 3, Exception = 4 }
 
     /// <summary>Writes "[log] ", "[warning] " or "[error] " lines to standard error and raises EngineHost.LogMessage.</summary>
     public static class Debug
     {
         static readonly object s_Gate = new object();
-        public static bool isDebugBuild => true;
-        public static bool developerConsoleVisible { get; set; }
 
         internal static void Write(LogType type, object message)
         {
@@ -69,45 +54,11 @@ namespace UnityEngine
         }
 
         public static void Log(object message) => Write(LogType.Log, message);
-        public static void Log(object message, Object context) => Write(LogType.Log, message);
-        public static void LogFormat(string format, params object[] args) => Write(LogType.Log, string.Format(format, args));
-        public static void LogFormat(Object context, string format, params object[] args) => LogFormat(format, args);
         public static void LogWarning(object message) => Write(LogType.Warning, message);
-        public static void LogWarning(object message, Object context) => Write(LogType.Warning, message);
-        public static void LogWarningFormat(string format, params object[] args) => Write(LogType.Warning, string.Format(format, args));
-        public static void LogWarningFormat(Object context, string format, params object[] args) => LogWarningFormat(format, args);
         public static void LogError(object message) => Write(LogType.Error, message);
-        public static void LogError(object message, Object context) => Write(LogType.Error, message);
-        public static void LogErrorFormat(string format, params object[] args) => Write(LogType.Error, string.Format(format, args));
-        public static void LogErrorFormat(Object context, string format, params object[] args) => LogErrorFormat(format, args);
         public static void LogException(Exception exception) => Write(LogType.Exception, exception);
         public static void LogException(Exception exception, Object context) => Write(LogType.Exception, exception);
-        public static void LogAssertion(object message) => Write(LogType.Assert, message);
-        public static void LogAssertion(object message, Object context) => Write(LogType.Assert, message);
-        public static void Assert(bool condition) { if (!condition) Write(LogType.Assert, "Assertion failed"); }
-        public static void Assert(bool condition, object message) { if (!condition) Write(LogType.Assert, message); }
-        public static void Assert(bool condition, string message) { if (!condition) Write(LogType.Assert, message); }
-        public static void Assert(bool condition, object message, Object context) { if (!condition) Write(LogType.Assert, message); }
-        public static void Assert(bool condition, Object context) => Assert(condition);
-        public static void AssertFormat(bool condition, string format, params object[] args) { if (!condition) Write(LogType.Assert, string.Format(format, args)); }
-        public static void DrawLine(Vector3 start, Vector3 end) { }
-        public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
-        public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration) { }
-        public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration, bool depthTest) { }
-        public static void DrawRay(Vector3 start, Vector3 dir) { }
-        public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
-        public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration) { }
-        public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration, bool depthTest) { }
-        public static void Break() { }
-        public static void ClearDeveloperConsole() { }
     }
-
-    public enum RuntimePlatform
-    {
-        OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13, LinuxEditor = 16, WebGLPlayer = 17
-    }
-    public enum NetworkReachability { NotReachable = 0, ReachableViaCarrierDataNetwork = 1, ReachableViaLocalAreaNetwork = 2 }
-    public enum SystemLanguage { Chinese = 6, English = 10, ChineseSimplified = 40, ChineseTraditional = 41, Unknown = 42 }
 
     public static class Application
     {
@@ -116,7 +67,6 @@ namespace UnityEngine
         public static event Action quitting;
         public static event Action<bool> focusChanged;
         internal static string s_Version = "1.0";
-        internal static RuntimePlatform s_Platform = RuntimePlatform.LinuxPlayer;
         internal static bool s_QuitRequested;
 
         internal static void Reset() { quitting = null; focusChanged = null; s_QuitRequested = false; targetFrameRate = -1; }
@@ -126,21 +76,8 @@ namespace UnityEngine
             if (Engine.MainThread == null || System.Threading.Thread.CurrentThread == Engine.MainThread) logMessageReceived?.Invoke(text, "", type);
         }
 
-        public static bool isPlaying => true;
-        public static bool isEditor => false;
-        public static bool isFocused => true;
-        public static bool isMobilePlatform => s_Platform == RuntimePlatform.Android || s_Platform == RuntimePlatform.IPhonePlayer;
-        public static bool isBatchMode => true;
-        public static RuntimePlatform platform => s_Platform;
         public static string version => s_Version;
-        public static string unityVersion => "2019.4.40f1";
-        public static string productName => "Game";
-        public static string companyName => "DefaultCompany";
-        public static string identifier => "com.DefaultCompany.Game";
-        public static SystemLanguage systemLanguage => SystemLanguage.ChineseSimplified;
-        public static NetworkReachability internetReachability => NetworkReachability.ReachableViaLocalAreaNetwork;
         public static int targetFrameRate { get; set; } = -1;
-        public static bool runInBackground { get; set; } = true;
         /// <summary>$UNITY_DATA_PATH, else a folder under the temp dir; created when missing.</summary>
         public static string persistentDataPath
         {
@@ -152,9 +89,6 @@ namespace UnityEngine
                 return p;
             }
         }
-        public static string temporaryCachePath { get { var p = Path.Combine(Path.GetTempPath(), "unity-standin", "cache"); Directory.CreateDirectory(p); return p; } }
-        public static string dataPath => Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data");
-        public static string streamingAssetsPath => Path.Combine(dataPath, "StreamingAssets");
 
         /// <summary>Sends OnApplicationQuit to the scripts, raises quitting; the host ends the run (EngineHost.QuitCalled).</summary>
         public static void Quit() => Quit(0);
@@ -165,13 +99,9 @@ namespace UnityEngine
             try { quitting?.Invoke(); } catch (Exception e) { Debug.LogException(e); }
         }
         public static void OpenURL(string url) => Debug.Log("Application.OpenURL: " + url);
-        public static bool CanStreamedLevelBeLoaded(string levelName) => Engine.SceneBuilds.ContainsKey(levelName);
     }
 
-    public enum ScreenOrientation { Unknown = 0, Portrait = 1, PortraitUpsideDown = 2, LandscapeLeft = 3, LandscapeRight = 4, AutoRotation = 5, Landscape = 3 }
-    public enum FullScreenMode { ExclusiveFullScreen = 0, FullScreenWindow = 1, MaximizedWindow = 2, Windowed = 3 }
-    public sealed class SleepTimeout { public const int NeverSleep = -1; public const int SystemSetting = -2; }
-    public struct Resolution { public int width, height, refreshRate; }
+    public enum ScreenOrientation { Portrait = 1, PortraitUpsideDown = 2, LandscapeLeft = 3, LandscapeRight = 4 }
 
     public static class Screen
     {
@@ -179,7 +109,6 @@ namespace UnityEngine
         internal static void Reset() { s_Width = 1920; s_Height = 1080; orientation = ScreenOrientation.LandscapeLeft; for (int i = 1; i < 5; i++) s_Autorotate[i] = true; }
         public static int width => s_Width;
         public static int height => s_Height;
-        public static float dpi => 96f;
         public static ScreenOrientation orientation { get; set; } = ScreenOrientation.LandscapeLeft;
         static readonly bool[] s_Autorotate = { false, true, true, true, true }; // by ScreenOrientation 1..4
         public static bool autorotateToPortrait { get => s_Autorotate[1]; set => Autorotate(1, value); }
@@ -195,16 +124,6 @@ namespace UnityEngine
             if ((now <= 2) != (to <= 2)) { int w = s_Width; s_Width = s_Height; s_Height = w; }
             orientation = (ScreenOrientation)to;
         }
-        public static int sleepTimeout { get; set; } = SleepTimeout.SystemSetting;
-        public static bool fullScreen { get; set; } = true;
-        public static FullScreenMode fullScreenMode { get; set; } = FullScreenMode.FullScreenWindow;
-        public static float brightness { get; set; } = 1f;
-        public static Rect safeArea => new Rect(0, 0, s_Width, s_Height);
-        public static Resolution currentResolution => new Resolution { width = s_Width, height = s_Height, refreshRate = 60 };
-        public static Resolution[] resolutions => new[] { currentResolution };
-        public static void SetResolution(int width, int height, bool fullscreen) { s_Width = width; s_Height = height; fullScreen = fullscreen; }
-        public static void SetResolution(int width, int height, bool fullscreen, int preferredRefreshRate) => SetResolution(width, height, fullscreen);
-        public static void SetResolution(int width, int height, FullScreenMode mode) { s_Width = width; s_Height = height; fullScreenMode = mode; }
     }
 
     /// <summary>Kept in Application.persistentDataPath/PlayerPrefs.txt, written on every change.</summary>
@@ -251,17 +170,10 @@ namespace UnityEngine
         }
 
         public static void SetInt(string key, int value) => Set(key, value);
-        public static int GetInt(string key, int defaultValue) => Get(key, defaultValue);
         public static int GetInt(string key) => Get(key, 0);
-        public static void SetFloat(string key, float value) => Set(key, value);
-        public static float GetFloat(string key, float defaultValue) => Get(key, defaultValue);
-        public static float GetFloat(string key) => Get(key, 0f);
         public static void SetString(string key, string value) => Set(key, value ?? "");
-        public static string GetString(string key, string defaultValue) => Get(key, defaultValue);
         public static string GetString(string key) => Get(key, "");
         public static bool HasKey(string key) { lock (s_Gate) return Data.ContainsKey(key); }
         public static void DeleteKey(string key) { lock (s_Gate) { if (Data.Remove(key)) Write(); } }
-        public static void DeleteAll() { lock (s_Gate) { Data.Clear(); Write(); } }
-        public static void Save() { lock (s_Gate) Write(); }
     }
 }

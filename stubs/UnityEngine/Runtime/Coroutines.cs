@@ -1,4 +1,4 @@
-// Part of the engine stand-in: coroutines and yield instructions (WaitForSeconds, WaitUntil, AsyncOperation...) and MonoBehaviour.Invoke.
+// Part of the engine stand-in: coroutines and yield instructions (WaitForSeconds, WaitForEndOfFrame, AsyncOperation...) and MonoBehaviour.Invoke.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -25,66 +25,21 @@ namespace UnityEngine
         public bool MoveNext() => keepWaiting;
         public virtual void Reset() { }
     }
-    public sealed class WaitUntil : CustomYieldInstruction
-    {
-        readonly Func<bool> m_Predicate;
-        public WaitUntil(Func<bool> predicate) { m_Predicate = predicate; }
-        public override bool keepWaiting => !m_Predicate();
-    }
-    public sealed class WaitWhile : CustomYieldInstruction
-    {
-        readonly Func<bool> m_Predicate;
-        public WaitWhile(Func<bool> predicate) { m_Predicate = predicate; }
-        public override bool keepWaiting => m_Predicate();
-    }
-    public class WaitForSecondsRealtime : CustomYieldInstruction
-    {
-        double m_Until = -1;
-        public float waitTime { get; set; }
-        public WaitForSecondsRealtime(float time) { waitTime = time; }
-        public override bool keepWaiting
-        {
-            get
-            {
-                if (m_Until < 0) m_Until = Time.s_Unscaled + waitTime;
-                bool wait = Time.s_Unscaled + 1e-4 < m_Until;
-                if (!wait) m_Until = -1;
-                return wait;
-            }
-        }
-        public override void Reset() { m_Until = -1; }
-    }
 
     /// <summary>Base of asynchronous engine work (scene loads, web requests); coroutines wait until isDone.</summary>
     public class AsyncOperation : YieldInstruction
     {
         internal bool m_Done;
-        internal float m_Progress;
-        Action<AsyncOperation> m_Completed;
         public virtual bool isDone => m_Done;
-        public virtual float progress => m_Done ? 1f : m_Progress;
         public bool allowSceneActivation { get; set; } = true;
-        public int priority { get; set; }
-        public event Action<AsyncOperation> completed
-        {
-            add { if (isDone) value?.Invoke(this); else m_Completed += value; }
-            remove { m_Completed -= value; }
-        }
-        /// <summary>Marks the operation done and raises completed (for subclasses such as web requests).</summary>
-        protected internal void Complete()
-        {
-            if (m_Done) return;
-            m_Done = true; m_Progress = 1f;
-            var c = m_Completed; m_Completed = null;
-            try { c?.Invoke(this); } catch (Exception e) { Debug.LogException(e); }
-        }
+        /// <summary>Marks the operation done (for subclasses such as web requests).</summary>
+        protected internal void Complete() => m_Done = true;
     }
 
     public sealed class Coroutine : YieldInstruction
     {
         internal MonoBehaviour m_Owner;
         internal IEnumerator m_Root;
-        internal string m_MethodName;
         internal readonly Stack<IEnumerator> m_Stack = new Stack<IEnumerator>();
         internal bool m_Done;
         internal Scheduler.Kind m_Kind;
@@ -106,7 +61,7 @@ namespace UnityEngine
 
         internal static void Reset() { s_All.Clear(); s_Invokes.Clear(); }
 
-        internal static Coroutine Start(MonoBehaviour owner, IEnumerator routine, string methodName)
+        internal static Coroutine Start(MonoBehaviour owner, IEnumerator routine)
         {
             Engine.CheckThread("StartCoroutine");
             var go = owner.m_GO;
@@ -115,7 +70,7 @@ namespace UnityEngine
                 Debug.LogError("Coroutine couldn't be started because the the game object '" + go.m_Name + "' is inactive!");
                 return null;
             }
-            var c = new Coroutine { m_Owner = owner, m_Root = routine, m_MethodName = methodName };
+            var c = new Coroutine { m_Owner = owner, m_Root = routine };
             c.m_Stack.Push(routine);
             s_All.Add(c);
             Advance(c);

@@ -15,10 +15,10 @@ namespace UnityEngine
     {
         static int s_Handle;
         public readonly string name;
-        public readonly int buildIndex, handle = ++s_Handle;
-        public bool loaded, unloaded;
+        public readonly int handle = ++s_Handle;
+        public bool loaded;
         public readonly List<GameObject> roots = new List<GameObject>();
-        public SceneData(string name, int buildIndex) { this.name = name; this.buildIndex = buildIndex; }
+        public SceneData(string name) { this.name = name; }
     }
 
     internal static class Engine
@@ -29,13 +29,11 @@ namespace UnityEngine
         internal static SceneData Building;   // the scene whose set-up is running: its objects get messages only once it is built
         internal static int AssetMode;        // > 0 while a prefab is built: new GameObjects are assets
         internal static readonly Dictionary<string, Action> SceneBuilds = new Dictionary<string, Action>();
-        internal static readonly List<string> SceneOrder = new List<string>();
 
         static readonly List<MonoBehaviour> Live = new List<MonoBehaviour>();     // awoken scripts, in Awake order
         static readonly List<MonoBehaviour> PendingStart = new List<MonoBehaviour>();
         static readonly List<Component> Updaters = new List<Component>();         // engine components overriding EngineUpdate
         static readonly List<Object> PendingDestroy = new List<Object>();
-        static readonly List<KeyValuePair<Object, double>> TimedDestroy = new List<KeyValuePair<Object, double>>();
         internal static readonly List<(string name, LoadSceneMode mode, AsyncOperation op)> PendingLoads = new List<(string, LoadSceneMode, AsyncOperation)>();
 
         internal static void CheckThread(string what)
@@ -52,10 +50,10 @@ namespace UnityEngine
             foreach (var g in AllSceneObjects().ToList()) MarkDestroyed(g);
             Resources.Reset();
             Loaded.Clear(); Live.Clear(); PendingStart.Clear(); Updaters.Clear();
-            PendingDestroy.Clear(); TimedDestroy.Clear(); PendingLoads.Clear();
+            PendingDestroy.Clear(); PendingLoads.Clear();
             Building = null; AssetMode = 0;
-            DontDestroy = new SceneData("DontDestroyOnLoad", -1) { loaded = true };
-            Active = new SceneData("", -1) { loaded = true };
+            DontDestroy = new SceneData("DontDestroyOnLoad") { loaded = true };
+            Active = new SceneData("") { loaded = true };
             Loaded.Add(Active);
             Scheduler.Reset(); Time.Reset(); Input.Reset(); Physics.Reset();
             SceneManager.Reset(); Screen.Reset(); Application.Reset(); PlayerPrefs.Reset();
@@ -167,7 +165,7 @@ namespace UnityEngine
         {
             try
             {
-                if (m.Invoke(mb, args) is IEnumerator e && !mb.m_Destroyed) Scheduler.Start(mb, e, m.Name);
+                if (m.Invoke(mb, args) is IEnumerator e && !mb.m_Destroyed) Scheduler.Start(mb, e);
             }
             catch (TargetInvocationException ex) { Debug.LogException(ex.InnerException ?? ex, mb); }
             catch (Exception ex) { Debug.LogException(ex, mb); }
@@ -281,13 +279,12 @@ namespace UnityEngine
         // ================= destroy =================
         static bool IsAsset(Object o) => (o as GameObject ?? (o as Component)?.m_GO) is GameObject g && g.m_Scene == null;
 
-        internal static void Destroy(Object obj, float t)
+        internal static void Destroy(Object obj)
         {
             CheckThread("Destroy");
             if (obj is null || obj.m_Destroyed) return;
             if (IsAsset(obj)) { Debug.LogError("Destroying assets is not permitted to avoid data loss."); return; }
-            if (t > 0f) TimedDestroy.Add(new KeyValuePair<Object, double>(obj, Time.s_Time + t));
-            else if (!obj.m_PendingDestroy) { obj.m_PendingDestroy = true; PendingDestroy.Add(obj); }
+            if (!obj.m_PendingDestroy) { obj.m_PendingDestroy = true; PendingDestroy.Add(obj); }
         }
         internal static void DestroyImmediate(Object obj)
         {
@@ -359,7 +356,7 @@ namespace UnityEngine
             if (Active == null) Boot();
             if (mode == LoadSceneMode.Single)
                 foreach (var old in Loaded.ToArray()) UnloadScene(old);
-            var s = new SceneData(name, SceneOrder.IndexOf(name));
+            var s = new SceneData(name);
             Loaded.Add(s);
             var (prevBuilding, prevAsset) = (Building, AssetMode);
             Building = s; AssetMode = 0;
@@ -377,7 +374,7 @@ namespace UnityEngine
         internal static void UnloadScene(SceneData s)
         {
             foreach (var root in s.roots.ToArray()) DestroyNow(root);
-            s.unloaded = true; s.loaded = false;
+            s.loaded = false;
             Loaded.Remove(s);
             SceneManager.RaiseUnloaded(new Scene(s));
         }
@@ -388,7 +385,7 @@ namespace UnityEngine
             PendingLoads.Clear();
             foreach (var (name, mode, op) in list)
             {
-                if (op != null && !op.allowSceneActivation) { op.m_Progress = 0.9f; PendingLoads.Add((name, mode, op)); continue; }
+                if (op != null && !op.allowSceneActivation) { PendingLoads.Add((name, mode, op)); continue; }
                 LoadSceneNow(name, mode);
                 op?.Complete();
             }
@@ -435,13 +432,6 @@ namespace UnityEngine
             Broadcast("Update");
             Scheduler.Resume(Scheduler.Kind.Update);
             Scheduler.RunInvokes();
-            for (int i = TimedDestroy.Count - 1; i >= 0; i--)
-                if (TimedDestroy[i].Value <= Time.s_Time + 1e-4)
-                {
-                    var o = TimedDestroy[i].Key;
-                    TimedDestroy.RemoveAt(i);
-                    if (!o.m_Destroyed && !o.m_PendingDestroy) { o.m_PendingDestroy = true; PendingDestroy.Add(o); }
-                }
             foreach (var c in Updaters.ToArray())
                 if (!c.m_Destroyed && c.m_EnabledCalled)
                     try { c.EngineUpdate(); } catch (Exception e) { Debug.LogException(e, c); }

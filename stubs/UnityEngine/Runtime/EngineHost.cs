@@ -23,13 +23,9 @@ namespace UnityEngine
         /// Registrations (scenes, prefabs, assets) and the host's event subscriptions are kept. Leaves an empty unnamed active scene.</summary>
         public static void Boot() => Engine.Boot();
 
-        /// <summary>Registers a scene set-up: build creates the scene's GameObjects (as a scene file would). Build index = registration order.
+        /// <summary>Registers a scene set-up: build creates the scene's GameObjects (as a scene file would).
         /// Awake/OnEnable run only after build returns, for the whole scene, as a scene load does.</summary>
-        public static void RegisterScene(string name, Action build)
-        {
-            if (!Engine.SceneBuilds.ContainsKey(name)) Engine.SceneOrder.Add(name);
-            Engine.SceneBuilds[name] = build;
-        }
+        public static void RegisterScene(string name, Action build) => Engine.SceneBuilds[name] = build;
 
         /// <summary>Registers a prefab for Resources.Load(path) (path as the game passes it, e.g. "Prefabs/Enemy/Dragon").
         /// build runs once, lazily (again after Boot), in asset mode: the GameObjects it creates belong to no scene and get no messages;
@@ -49,7 +45,7 @@ namespace UnityEngine
         }
 
         /// <summary>Runs one frame: Start for new scripts, FixedUpdate, trigger/collision messages, WaitForFixedUpdate coroutines,
-        /// Update, coroutines (null, WaitForSeconds, WaitUntil, WWW...), Invokes, timed Destroy, Animators (and other engine updates),
+        /// Update, coroutines (null, WaitForSeconds, WWW...), Invokes, Animators (and other engine updates),
         /// LateUpdate, WaitForEndOfFrame coroutines, pending scene loads, then Destroy takes effect.</summary>
         public static void Step() => Engine.Step();
         /// <summary>Runs frames for that much time: round(seconds / FrameTime) frames (unscaled by timeScale).</summary>
@@ -64,8 +60,8 @@ namespace UnityEngine
         public static void KeyDown(KeyCode key) => Input.KeyDown(key);
         /// <summary>Releases a key (GetKeyUp true for one frame).</summary>
         public static void KeyUp(KeyCode key) => Input.KeyUp(key);
-        /// <summary>Parses Unity's KeyCode names ("Space", "A", "Alpha1", "UpArrow") or Input names ("space", "up").</summary>
-        public static KeyCode ParseKey(string name) => Enum.TryParse(name, true, out KeyCode k) && !char.IsDigit(name[0]) ? k : Input.ParseKey(name);
+        /// <summary>Parses Unity's KeyCode names ("Space", "A", "Alpha1", "UpArrow"), in any case.</summary>
+        public static KeyCode ParseKey(string name) => Enum.TryParse(name, true, out KeyCode k) && !char.IsDigit(name[0]) ? k : throw new ArgumentException("Input Key named: " + name + " is unknown");
         /// <summary>Puts one finger on the screen at (x, y) pixels (TouchPhase.Began); also moves the mouse and presses mouse button 0.</summary>
         public static void TouchDown(float x, float y) => Input.FingerDown(new Vector2(x, y));
         /// <summary>Moves the finger (TouchPhase.Moved that frame, Stationary after) and the mouse.</summary>

@@ -2,11 +2,10 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using UnityEngine.SceneManagement;
 
 namespace UnityEngine
 {
-    public enum PrimitiveType { Sphere = 0, Capsule = 1, Cylinder = 2, Cube = 3, Plane = 4, Quad = 5 }
+    public enum PrimitiveType { Sphere = 0, Capsule = 1, Cylinder = 2, Cube = 3 }
 
     public sealed class GameObject : Object
     {
@@ -43,7 +42,6 @@ namespace UnityEngine
 
         public Transform transform { get { Check("get_transform"); return m_Transform; } }
         public GameObject gameObject => this;
-        public Scene scene => new Scene(m_Scene);
         public bool activeSelf { get { Check("get_activeSelf"); return m_ActiveSelf; } }
         public bool activeInHierarchy { get { Check("get_activeInHierarchy"); return ActiveInHierarchy; } }
         internal bool ActiveInHierarchy
@@ -86,32 +84,19 @@ namespace UnityEngine
 
         public T GetComponent<T>() { Check("GetComponent"); return (T)(object)Find(typeof(T)); }
         public Component GetComponent(Type type) { Check("GetComponent"); return Find(type); }
-        public Component GetComponent(string type)
-        {
-            Check("GetComponent");
-            return m_Components.FirstOrDefault(c => !c.m_Destroyed && (c.GetType().Name == type || c.GetType().FullName == type));
-        }
-        public bool TryGetComponent<T>(out T component) { component = GetComponent<T>(); return component != null; }
         internal Component Find(Type type)
         {
             foreach (var c in m_Components) if (!c.m_Destroyed && type.IsInstanceOfType(c)) return c;
             return null;
         }
         public T[] GetComponents<T>() { Check("GetComponents"); return m_Components.Where(c => !c.m_Destroyed && c is T).Cast<T>().ToArray(); }
-        public void GetComponents<T>(List<T> results) { results.Clear(); results.AddRange(GetComponents<T>()); }
-        public Component[] GetComponents(Type type) { Check("GetComponents"); return m_Components.Where(c => !c.m_Destroyed && type.IsInstanceOfType(c)).ToArray(); }
 
         public T GetComponentInChildren<T>(bool includeInactive = false) => (T)(object)GetComponentInChildren(typeof(T), includeInactive);
         public Component GetComponentInChildren(Type type, bool includeInactive = false) { Check("GetComponentInChildren"); return InChildren(type, includeInactive).FirstOrDefault(); }
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) { Check("GetComponentsInChildren"); return InChildren(typeof(T), includeInactive).Cast<T>().ToArray(); }
-        public void GetComponentsInChildren<T>(bool includeInactive, List<T> results) { results.Clear(); results.AddRange(GetComponentsInChildren<T>(includeInactive)); }
-        public void GetComponentsInChildren<T>(List<T> results) => GetComponentsInChildren(false, results);
-        public Component[] GetComponentsInChildren(Type type, bool includeInactive = false) { Check("GetComponentsInChildren"); return InChildren(type, includeInactive).ToArray(); }
 
         public T GetComponentInParent<T>(bool includeInactive = false) => (T)(object)GetComponentInParent(typeof(T), includeInactive);
         public Component GetComponentInParent(Type type, bool includeInactive = false) { Check("GetComponentInParent"); return InParents(type, includeInactive).FirstOrDefault(); }
-        public T[] GetComponentsInParent<T>(bool includeInactive = false) { Check("GetComponentsInParent"); return InParents(typeof(T), includeInactive).Cast<T>().ToArray(); }
-        public Component[] GetComponentsInParent(Type type, bool includeInactive = false) { Check("GetComponentsInParent"); return InParents(type, includeInactive).ToArray(); }
 
         /// <summary>Depth-first, this object first; inactive objects only when asked (assets count as active).</summary>
         internal IEnumerable<Component> InChildren(Type type, bool includeInactive)
@@ -130,16 +115,12 @@ namespace UnityEngine
         }
 
         // ---- messages ----
-        public void SendMessage(string methodName) => SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
-        public void SendMessage(string methodName, object value) => SendMessage(methodName, value, SendMessageOptions.RequireReceiver);
         public void SendMessage(string methodName, SendMessageOptions options) => SendMessage(methodName, null, options);
         public void SendMessage(string methodName, object value, SendMessageOptions options)
         {
             Check("SendMessage");
             Engine.Deliver(new[] { this }, methodName, value, options);
         }
-        public void SendMessageUpwards(string methodName) => SendMessageUpwards(methodName, null, SendMessageOptions.RequireReceiver);
-        public void SendMessageUpwards(string methodName, object value) => SendMessageUpwards(methodName, value, SendMessageOptions.RequireReceiver);
         public void SendMessageUpwards(string methodName, SendMessageOptions options) => SendMessageUpwards(methodName, null, options);
         public void SendMessageUpwards(string methodName, object value, SendMessageOptions options)
         {
@@ -148,19 +129,10 @@ namespace UnityEngine
             for (var t = m_Transform; t != null; t = t.m_Parent) list.Add(t.m_GO);
             Engine.Deliver(list, methodName, value, options);
         }
-        public void BroadcastMessage(string methodName) => BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver);
-        public void BroadcastMessage(string methodName, object parameter) => BroadcastMessage(methodName, parameter, SendMessageOptions.RequireReceiver);
-        public void BroadcastMessage(string methodName, SendMessageOptions options) => BroadcastMessage(methodName, null, options);
-        public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options)
-        {
-            Check("BroadcastMessage");
-            Engine.Deliver(Engine.Tree(this).ToList(), methodName, parameter, options);
-        }
 
         // ---- static finders ----
         /// <summary>Finds an active GameObject by name, or by path ("A/B/C"; a leading '/' anchors at a root).</summary>
         public static GameObject Find(string name) { Engine.CheckThread("Find"); return Engine.FindByPath(name, false); }
-        public static GameObject FindWithTag(string tag) => FindGameObjectWithTag(tag);
         public static GameObject FindGameObjectWithTag(string tag) { Engine.CheckThread("FindGameObjectWithTag"); return FindGameObjectsWithTag(tag).FirstOrDefault(); }
         public static GameObject[] FindGameObjectsWithTag(string tag)
         {

@@ -1,7 +1,6 @@
 // Part of the engine stand-in: Input (keys, mouse, one finger) fed by the host; Down/Up flags last exactly one frame.
 using System;
 using System.Collections.Generic;
-using System.Linq;
 
 namespace UnityEngine
 {
@@ -71,33 +70,9 @@ namespace UnityEngine
         }
 
         // ---- keys ----
-        static readonly Dictionary<string, KeyCode> s_Names = new Dictionary<string, KeyCode>
-        {
-            ["up"] = KeyCode.UpArrow, ["down"] = KeyCode.DownArrow, ["left"] = KeyCode.LeftArrow, ["right"] = KeyCode.RightArrow,
-            ["enter"] = KeyCode.KeypadEnter, ["left shift"] = KeyCode.LeftShift, ["right shift"] = KeyCode.RightShift,
-            ["left ctrl"] = KeyCode.LeftControl, ["right ctrl"] = KeyCode.RightControl, ["left alt"] = KeyCode.LeftAlt, ["right alt"] = KeyCode.RightAlt,
-            ["left cmd"] = KeyCode.LeftCommand, ["right cmd"] = KeyCode.RightCommand, ["page up"] = KeyCode.PageUp, ["page down"] = KeyCode.PageDown,
-        };
-        /// <summary>Unity's key names ("space", "a", "up", "left shift", "1", "[1]", "mouse 0", "f1").</summary>
-        internal static KeyCode ParseKey(string name)
-        {
-            var n = (name ?? "").Trim().ToLowerInvariant();
-            if (s_Names.TryGetValue(n, out var k)) return k;
-            if (n.Length == 1 && char.IsDigit(n[0])) return KeyCode.Alpha0 + (n[0] - '0');
-            if (n.Length == 3 && n[0] == '[' && char.IsDigit(n[1])) return KeyCode.Keypad0 + (n[1] - '0');
-            if (n.StartsWith("mouse ") && int.TryParse(n.Substring(6), out int b)) return KeyCode.Mouse0 + b;
-            if (n != "" && !char.IsDigit(n[0]) && Enum.TryParse(n.Replace(" ", ""), true, out k)) return k;
-            throw new ArgumentException("Input Key named: " + name + " is unknown");
-        }
         public static bool GetKey(KeyCode key) => s_Held.Contains(key);
         public static bool GetKeyDown(KeyCode key) => s_Down.Contains(key);
         public static bool GetKeyUp(KeyCode key) => s_Up.Contains(key);
-        public static bool GetKey(string name) => GetKey(ParseKey(name));
-        public static bool GetKeyDown(string name) => GetKeyDown(ParseKey(name));
-        public static bool GetKeyUp(string name) => GetKeyUp(ParseKey(name));
-        public static bool anyKey => s_Held.Count > 0;
-        public static bool anyKeyDown => s_Down.Count > 0;
-        public static string inputString => "";
 
         // ---- mouse ----
         public static bool GetMouseButton(int button) => GetKey(KeyCode.Mouse0 + button);
@@ -105,45 +80,18 @@ namespace UnityEngine
         public static bool GetMouseButtonUp(int button) => GetKeyUp(KeyCode.Mouse0 + button);
         public static Vector3 mousePosition => s_Mouse;
         public static Vector2 mouseScrollDelta => s_Scroll;
-        public static bool mousePresent => true;
-        public static bool simulateMouseWithTouches { get; set; } = true;
 
-        // ---- axes and buttons ----
-        static float Pair(KeyCode plus, KeyCode plus2, KeyCode minus, KeyCode minus2) =>
-            (GetKey(plus) || GetKey(plus2) ? 1f : 0f) - (GetKey(minus) || GetKey(minus2) ? 1f : 0f);
-        public static float GetAxisRaw(string axisName)
+        // ---- axes (the mouse's, as Unity's default Input Manager) ----
+        public static float GetAxis(string axisName)
         {
             switch (axisName)
             {
-                case "Horizontal": return Pair(KeyCode.RightArrow, KeyCode.D, KeyCode.LeftArrow, KeyCode.A);
-                case "Vertical": return Pair(KeyCode.UpArrow, KeyCode.W, KeyCode.DownArrow, KeyCode.S);
                 case "Mouse X": return s_MouseDelta.x * 0.1f;
                 case "Mouse Y": return s_MouseDelta.y * 0.1f;
                 case "Mouse ScrollWheel": return s_Scroll.y * 0.1f;
-                case "Fire1": case "Fire2": case "Fire3": case "Jump": case "Submit": case "Cancel": return GetButton(axisName) ? 1f : 0f;
                 default: throw new ArgumentException("Input Axis " + axisName + " is not setup.\n To change the input settings use: Edit -> Settings -> Input");
             }
         }
-        public static float GetAxis(string axisName) => GetAxisRaw(axisName);
-        static KeyCode[] ButtonKeys(string name)
-        {
-            switch (name)
-            {
-                case "Fire1": return new[] { KeyCode.LeftControl, KeyCode.Mouse0 };
-                case "Fire2": return new[] { KeyCode.LeftAlt, KeyCode.Mouse1 };
-                case "Fire3": return new[] { KeyCode.LeftShift, KeyCode.Mouse2 };
-                case "Jump": return new[] { KeyCode.Space };
-                case "Submit": return new[] { KeyCode.Return, KeyCode.KeypadEnter, KeyCode.Space };
-                case "Cancel": return new[] { KeyCode.Escape };
-                case "Horizontal": return new[] { KeyCode.LeftArrow, KeyCode.RightArrow, KeyCode.A, KeyCode.D };
-                case "Vertical": return new[] { KeyCode.UpArrow, KeyCode.DownArrow, KeyCode.W, KeyCode.S };
-                default: throw new ArgumentException("Input Button " + name + " is not setup.\n To change the input settings use: Edit -> Settings -> Input");
-            }
-        }
-        public static bool GetButton(string buttonName) => ButtonKeys(buttonName).Any(GetKey);
-        public static bool GetButtonDown(string buttonName) => ButtonKeys(buttonName).Any(GetKeyDown);
-        public static bool GetButtonUp(string buttonName) => ButtonKeys(buttonName).Any(GetKeyUp);
-        public static void ResetInputAxes() { s_Held.Clear(); s_Down.Clear(); s_Up.Clear(); }
 
         // ---- touch ----
         public static int touchCount => s_Touch == null ? 0 : 1;
@@ -153,11 +101,6 @@ namespace UnityEngine
             if (s_Touch == null || index != 0) throw new ArgumentException("Index out of bounds.");
             return s_Touch.Value;
         }
-        public static bool multiTouchEnabled { get; set; } = true;
-        public static bool touchSupported => true;
-        public static bool stylusTouchSupported => false;
-        public static bool touchPressureSupported => false;
         public static Vector3 acceleration => Vector3.zero;
-        public static bool backButtonLeavesApp { get; set; }
     }
 }

@@ -18,7 +18,6 @@ namespace UnityEngine
             get { Engine.CheckThread("get_name"); return this is Component c ? c.m_GO.m_Name : m_Name; }
             set { Engine.CheckThread("set_name"); if (this is Component c) c.m_GO.m_Name = value; else m_Name = value; }
         }
-        public HideFlags hideFlags { get; set; }
         public int GetInstanceID() => m_Id;
         public override int GetHashCode() => m_Id;
         public override bool Equals(object other)
@@ -29,7 +28,6 @@ namespace UnityEngine
         }
         public override string ToString() => m_Destroyed ? "null" : (this is Component c ? c.m_GO.m_Name : m_Name) + " (" + GetType().FullName + ")";
 
-        internal bool IsAlive => !m_Destroyed;
         static bool Compare(Object a, Object b)
         {
             bool an = a is null, bn = b is null;
@@ -47,56 +45,34 @@ namespace UnityEngine
         public static Object Instantiate(Object original, Transform parent) => Cloner.Instantiate(original, parent, false, null, null);
         public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace) => Cloner.Instantiate(original, parent, instantiateInWorldSpace, null, null);
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Cloner.Instantiate(original, null, true, position, rotation);
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent) => Cloner.Instantiate(original, parent, true, position, rotation);
         public static T Instantiate<T>(T original) where T : Object => (T)Instantiate((Object)original);
         public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Instantiate((Object)original, parent);
         public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object => (T)Instantiate((Object)original, parent, worldPositionStays);
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Instantiate((Object)original, position, rotation);
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object => (T)Instantiate((Object)original, position, rotation, parent);
 
         // ---- Destroy ----
-        /// <summary>Destroys at the end of the frame (or after t seconds of game time); until then the object is still != null.</summary>
-        public static void Destroy(Object obj, float t) => Engine.Destroy(obj, t);
-        public static void Destroy(Object obj) => Engine.Destroy(obj, 0f);
-        public static void DestroyImmediate(Object obj, bool allowDestroyingAssets) => Engine.DestroyImmediate(obj);
+        /// <summary>Destroys at the end of the frame; until then the object is still != null.</summary>
+        public static void Destroy(Object obj) => Engine.Destroy(obj);
         public static void DestroyImmediate(Object obj) => Engine.DestroyImmediate(obj);
         public static void DontDestroyOnLoad(Object target) => Engine.DontDestroyOnLoad(target);
 
         // ---- Find ----
         public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T), false);
-        public static T FindObjectOfType<T>(bool includeInactive) where T : Object => (T)FindObjectOfType(typeof(T), includeInactive);
-        public static Object FindObjectOfType(Type type) => FindObjectOfType(type, false);
         public static Object FindObjectOfType(Type type, bool includeInactive) => Engine.FindObjects(type, includeInactive).FirstOrDefault();
         public static T[] FindObjectsOfType<T>() where T : Object => Engine.FindObjects(typeof(T), false).Cast<T>().ToArray();
-        public static T[] FindObjectsOfType<T>(bool includeInactive) where T : Object => Engine.FindObjects(typeof(T), includeInactive).Cast<T>().ToArray();
         public static Object[] FindObjectsOfType(Type type) => Engine.FindObjects(type, false).ToArray();
-        public static Object[] FindObjectsOfType(Type type, bool includeInactive) => Engine.FindObjects(type, includeInactive).ToArray();
     }
-
-    [Flags]
-    public enum HideFlags { None = 0, HideInHierarchy = 1, HideInInspector = 2, DontSaveInEditor = 4, NotEditable = 8, DontSaveInBuild = 16, DontUnloadUnusedAsset = 32, DontSave = 52, HideAndDontSave = 61 }
 
     /// <summary>Thrown, as by Unity, when engine API is called off the main thread.</summary>
     public class UnityException : SystemException
     {
         public UnityException() : base("A Unity Runtime error occurred!") { }
         public UnityException(string message) : base(message) { }
-        public UnityException(string message, Exception inner) : base(message, inner) { }
     }
     public class MissingReferenceException : SystemException
     {
         public MissingReferenceException() { }
         public MissingReferenceException(string message) : base(message) { }
-    }
-    public class MissingComponentException : SystemException
-    {
-        public MissingComponentException() { }
-        public MissingComponentException(string message) : base(message) { }
-    }
-    public class UnassignedReferenceException : SystemException
-    {
-        public UnassignedReferenceException() { }
-        public UnassignedReferenceException(string message) : base(message) { }
     }
 
     [AttributeUsage(AttributeTargets.Field)]

@@ -6,27 +6,17 @@ using UnityEngine.SceneManagement;
 
 namespace UnityEngine.SceneManagement
 {
-    public enum LoadSceneMode { Single = 0, Additive = 1 }
+    public enum LoadSceneMode { Single = 0 }
 
     public struct Scene : IEquatable<Scene>
     {
         internal readonly SceneData m_Data;
         internal Scene(SceneData data) { m_Data = data; }
         public string name => m_Data?.name;
-        public int buildIndex => m_Data?.buildIndex ?? -1;
-        public string path => m_Data == null ? null : "Assets/Scenes/" + m_Data.name + ".unity";
         public int handle => m_Data?.handle ?? 0;
-        public bool isLoaded => m_Data != null && m_Data.loaded;
-        public bool isDirty => false;
-        public int rootCount => m_Data?.roots.Count ?? 0;
-        public bool IsValid() => m_Data != null && !m_Data.unloaded;
-        public GameObject[] GetRootGameObjects() => m_Data == null ? new GameObject[0] : m_Data.roots.Where(g => !g.m_Destroyed).ToArray();
-        public void GetRootGameObjects(List<GameObject> rootGameObjects) { rootGameObjects.Clear(); rootGameObjects.AddRange(GetRootGameObjects()); }
         public bool Equals(Scene other) => m_Data == other.m_Data;
         public override bool Equals(object other) => other is Scene s && Equals(s);
         public override int GetHashCode() => handle;
-        public static bool operator ==(Scene a, Scene b) => a.m_Data == b.m_Data;
-        public static bool operator !=(Scene a, Scene b) => a.m_Data != b.m_Data;
     }
 
     public static class SceneManager
@@ -40,21 +30,7 @@ namespace UnityEngine.SceneManagement
         internal static void RaiseUnloaded(Scene s) { try { sceneUnloaded?.Invoke(s); } catch (Exception e) { Debug.LogException(e); } }
         internal static void RaiseActiveChanged(Scene a, Scene b) { try { activeSceneChanged?.Invoke(a, b); } catch (Exception e) { Debug.LogException(e); } }
 
-        public static int sceneCount { get { Engine.CheckThread("get_sceneCount"); return Engine.Loaded.Count; } }
-        public static int sceneCountInBuildSettings => Engine.SceneOrder.Count;
         public static Scene GetActiveScene() { Engine.CheckThread("GetActiveScene"); return new Scene(Engine.Active); }
-        public static bool SetActiveScene(Scene scene)
-        {
-            Engine.CheckThread("SetActiveScene");
-            if (!scene.isLoaded || !Engine.Loaded.Contains(scene.m_Data)) return false;
-            var prev = Engine.Active; Engine.Active = scene.m_Data;
-            if (prev != scene.m_Data) RaiseActiveChanged(new Scene(prev), scene);
-            return true;
-        }
-        public static Scene GetSceneAt(int index) { Engine.CheckThread("GetSceneAt"); return new Scene(Engine.Loaded[index]); }
-        public static Scene GetSceneByName(string name) { Engine.CheckThread("GetSceneByName"); return new Scene(Engine.Loaded.FirstOrDefault(s => s.name == Clean(name))); }
-        public static Scene GetSceneByBuildIndex(int buildIndex) { Engine.CheckThread("GetSceneByBuildIndex"); return new Scene(Engine.Loaded.FirstOrDefault(s => s.buildIndex == buildIndex)); }
-        public static Scene GetSceneByPath(string scenePath) => GetSceneByName(scenePath);
 
         static string Clean(string name)
         {
@@ -63,70 +39,33 @@ namespace UnityEngine.SceneManagement
             if (name.EndsWith(".unity")) name = name.Substring(0, name.Length - 6);
             return Engine.SceneBuilds.ContainsKey(name) ? name : name.Substring(name.LastIndexOf('/') + 1);
         }
-        /// <summary>The set-up's name, or null (after logging Unity's error) when the host has none of that name/index.</summary>
-        static string Resolve(string name, int index)
+        /// <summary>The set-up's name, or null (after logging Unity's error) when the host has none of that name.</summary>
+        static string Resolve(string name)
         {
             Engine.CheckThread("LoadScene");
-            if (name == null)
-            {
-                if (index >= 0 && index < Engine.SceneOrder.Count) return Engine.SceneOrder[index];
-                Debug.LogError("Scene with build index: " + index + " couldn't be loaded because it has not been added to the build settings.");
-                return null;
-            }
             var n = Clean(name);
-            if (Engine.SceneBuilds.ContainsKey(n)) return n;
+            if (n != null && Engine.SceneBuilds.ContainsKey(n)) return n;
             Debug.LogError("Scene '" + name + "' couldn't be loaded because it has not been added to the build settings or the AssetBundle has not been loaded.");
             return null;
         }
 
         /// <summary>Queues the load; it happens at the end of the current frame, as in Unity.</summary>
         public static void LoadScene(string sceneName) => LoadScene(sceneName, LoadSceneMode.Single);
-        public static void LoadScene(string sceneName, LoadSceneMode mode) { var n = Resolve(sceneName, -1); if (n != null) Engine.PendingLoads.Add((n, mode, null)); }
-        public static void LoadScene(int sceneBuildIndex) => LoadScene(sceneBuildIndex, LoadSceneMode.Single);
-        public static void LoadScene(int sceneBuildIndex, LoadSceneMode mode) { var n = Resolve(null, sceneBuildIndex); if (n != null) Engine.PendingLoads.Add((n, mode, null)); }
+        public static void LoadScene(string sceneName, LoadSceneMode mode) { var n = Resolve(sceneName); if (n != null) Engine.PendingLoads.Add((n, mode, null)); }
         public static AsyncOperation LoadSceneAsync(string sceneName) => LoadSceneAsync(sceneName, LoadSceneMode.Single);
-        public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode) => Queue(Resolve(sceneName, -1), mode);
-        public static AsyncOperation LoadSceneAsync(int sceneBuildIndex) => LoadSceneAsync(sceneBuildIndex, LoadSceneMode.Single);
-        public static AsyncOperation LoadSceneAsync(int sceneBuildIndex, LoadSceneMode mode) => Queue(Resolve(null, sceneBuildIndex), mode);
+        public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode) => Queue(Resolve(sceneName), mode);
         static AsyncOperation Queue(string name, LoadSceneMode mode)
         {
             if (name == null) return null;
-            var op = new AsyncOperation { m_Progress = 0.9f };
+            var op = new AsyncOperation();
             Engine.PendingLoads.Add((name, mode, op));
             return op;
-        }
-
-        public static AsyncOperation UnloadSceneAsync(string sceneName) => UnloadSceneAsync(GetSceneByName(sceneName));
-        public static AsyncOperation UnloadSceneAsync(int sceneBuildIndex) => UnloadSceneAsync(GetSceneByBuildIndex(sceneBuildIndex));
-        public static AsyncOperation UnloadSceneAsync(Scene scene)
-        {
-            Engine.CheckThread("UnloadSceneAsync");
-            if (!scene.isLoaded || Engine.Loaded.Count < 2) return null;
-            Engine.UnloadScene(scene.m_Data);
-            if (Engine.Active == scene.m_Data) Engine.Active = Engine.Loaded[0];
-            var op = new AsyncOperation();
-            op.Complete();
-            return op;
-        }
-        public static void MoveGameObjectToScene(GameObject go, Scene scene)
-        {
-            Engine.CheckThread("MoveGameObjectToScene");
-            if (go == null || !scene.isLoaded || go.m_Transform.m_Parent != null) return;
-            go.m_Scene?.roots.Remove(go);
-            Engine.SetScene(go, scene.m_Data);
-            scene.m_Data.roots.Add(go);
         }
     }
 }
 
 namespace UnityEngine
 {
-    public class ResourceRequest : AsyncOperation
-    {
-        internal Object m_Asset;
-        public Object asset => m_Asset;
-    }
-
     public static class Resources
     {
         internal static readonly Dictionary<string, Func<GameObject>> s_PrefabBuilds = new Dictionary<string, Func<GameObject>>();
@@ -175,26 +114,6 @@ namespace UnityEngine
             blank.m_Name = LastPart(path);
             return s_Blanks[(path, type)] = blank;
         }
-        public static ResourceRequest LoadAsync(string path) => LoadAsync(path, typeof(Object));
-        public static ResourceRequest LoadAsync<T>(string path) where T : Object => LoadAsync(path, typeof(T));
-        public static ResourceRequest LoadAsync(string path, Type type)
-        {
-            var r = new ResourceRequest { m_Asset = Load(path, type) };
-            r.Complete();
-            return r;
-        }
-        public static Object[] LoadAll(string path) => LoadAll(path, typeof(Object));
-        public static T[] LoadAll<T>(string path) where T : Object => LoadAll(path, typeof(T)).Cast<T>().ToArray();
-        /// <summary>The registered prefabs and assets in that folder (and below) that are of the type.</summary>
-        public static Object[] LoadAll(string path, Type systemTypeInstance)
-        {
-            path = Norm(path);
-            bool In(string p) => path == "" || p == path || p.StartsWith(path + "/");
-            return s_PrefabBuilds.Keys.Concat(s_Assets.Keys).Where(In).Distinct().OrderBy(p => p, StringComparer.Ordinal)
-                .Select(p => Load(p, systemTypeInstance)).Where(o => o != null && systemTypeInstance.IsInstanceOfType(o)).ToArray();
-        }
-        public static T GetBuiltinResource<T>(string path) where T : Object => Load<T>(path);
         public static AsyncOperation UnloadUnusedAssets() { var op = new AsyncOperation(); op.Complete(); return op; }
-        public static void UnloadAsset(Object assetToUnload) { }
     }
 }

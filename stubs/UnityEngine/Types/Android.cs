@@ -5,13 +5,8 @@ namespace UnityEngine
 {
     public class AndroidJavaObject : IDisposable
     {
-        public AndroidJavaObject(string className, params object[] args) => throw new UnityException("AndroidJavaObject is only supported on Android (" + className + ")");
         internal AndroidJavaObject() { }
         public T GetStatic<T>(string fieldName) => throw new UnityException("AndroidJavaObject is only supported on Android");
-        public T Call<T>(string methodName, params object[] args) => throw new UnityException("AndroidJavaObject is only supported on Android");
-        public void Call(string methodName, params object[] args) => throw new UnityException("AndroidJavaObject is only supported on Android");
-        public T CallStatic<T>(string methodName, params object[] args) => throw new UnityException("AndroidJavaObject is only supported on Android");
-        public void CallStatic(string methodName, params object[] args) => throw new UnityException("AndroidJavaObject is only supported on Android");
         public void Dispose() { }
     }
 

@@ -1,15 +1,12 @@
 // Part of the engine stand-in: small UnityEngine enums and the Touch struct.
-using System;
-
 namespace UnityEngine
 {
     public enum Space { World = 0, Self = 1 }
     public enum SendMessageOptions { RequireReceiver = 0, DontRequireReceiver = 1 }
     public enum TouchPhase { Began = 0, Moved = 1, Stationary = 2, Ended = 3, Canceled = 4 }
-    public enum CameraClearFlags { Skybox = 1, Color = 2, SolidColor = 2, Depth = 3, Nothing = 4 }
-    public enum RenderMode { ScreenSpaceOverlay = 0, ScreenSpaceCamera = 1, WorldSpace = 2 }
-    public enum CursorLockMode { None = 0, Locked = 1, Confined = 2 }
-    public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
+    public enum CameraClearFlags { Skybox = 1, SolidColor = 2 }
+    public enum RenderMode { ScreenSpaceOverlay = 0, ScreenSpaceCamera = 1 }
+    public enum CursorLockMode { None = 0, Locked = 1 }
 
     public struct Touch
     {
@@ -32,13 +29,10 @@ namespace UnityEngine
     public static class SystemInfo
     {
         public static string deviceModel => "Stand-in PC";
-        public static string deviceName => Environment.MachineName;
-        public static string deviceUniqueIdentifier => "00000000000000000000000000000000";
-        public static string operatingSystem => Environment.OSVersion.ToString();
     }
 }
 
 namespace UnityEngine.Rendering
 {
-    public enum ShadowCastingMode { Off = 0, On = 1, TwoSided = 2, ShadowsOnly = 3 }
+    public enum ShadowCastingMode { Off = 0, On = 1 }
 }

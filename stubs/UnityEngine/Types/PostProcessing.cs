@@ -1,9 +1,5 @@
 // Part of the engine stand-in: UnityEngine.Rendering.PostProcessing, the post-processing layer a camera carries (no effect is drawn).
 namespace UnityEngine.Rendering.PostProcessing
 {
-    public sealed class PostProcessLayer : MonoBehaviour
-    {
-        public Transform volumeTrigger;
-        public LayerMask volumeLayer;
-    }
+    public sealed class PostProcessLayer : MonoBehaviour { }
 }

@@ -1,15 +1,12 @@
 // Part of the engine stand-in: art assets as blank placeholders (Texture, Texture2D, Sprite, Material, Shader, Mesh, AudioClip, TextAsset).
 using System;
 using System.Collections.Generic;
-using System.Text;
 
 namespace UnityEngine
 {
     public class Texture : Object
     {
         [SerializeField] internal int m_Width = 2, m_Height = 2;
-        public int width => m_Width;
-        public int height => m_Height;
     }
 
     public class Texture2D : Texture
@@ -55,30 +52,14 @@ namespace UnityEngine
     public sealed class Sprite : Object
     {
         [SerializeField] Texture2D m_Texture;
-        [SerializeField] Rect m_Rect;
-        [SerializeField] Vector2 m_Pivot;
 
         /// <summary>A blank sprite (as Resources.Load gives) has a blank texture of its own.</summary>
         public Texture2D texture => m_Texture ?? (m_Texture = new Texture2D { name = name });
-        public Rect rect => m_Rect.width > 0 ? m_Rect : new Rect(0, 0, texture.width, texture.height);
-        public Vector2 pivot => m_Pivot;
-
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
-            => new Sprite { m_Texture = texture, m_Rect = rect, m_Pivot = pivot, name = texture ? texture.name : "" };
     }
 
     public sealed class Shader : Object
     {
-        static readonly Dictionary<string, int> ids = new Dictionary<string, int>();
         public static Shader Find(string name) => new Shader { name = name };
-        public static int PropertyToID(string name)
-        {
-            lock (ids)
-            {
-                if (!ids.TryGetValue(name, out int id)) ids[name] = id = ids.Count + 1;
-                return id;
-            }
-        }
     }
 
     /// <summary>Keeps its properties by name; nothing is drawn.</summary>
@@ -101,40 +82,21 @@ namespace UnityEngine
             offsets = new Dictionary<string, Vector2>(source.offsets);
         }
 
-        public Shader shader { get => m_Shader; set => m_Shader = value; }
         public Color color { get => GetColor("_Color"); set => SetColor("_Color", value); }
         public Texture mainTexture { get => GetTexture("_MainTex"); set => SetTexture("_MainTex", value); }
-        public Vector2 mainTextureOffset { get => GetTextureOffset("_MainTex"); set => SetTextureOffset("_MainTex", value); }
 
-        public bool HasProperty(string n) => colors.ContainsKey(n) || floats.ContainsKey(n) || textures.ContainsKey(n);
         public void SetColor(string n, Color v) => colors[n] = v;
         public Color GetColor(string n) => colors.TryGetValue(n, out Color c) ? c : (n == "_Color" ? Color.white : new Color(0, 0, 0, 0));
-        public void SetFloat(string n, float v) => floats[n] = v;
-        public float GetFloat(string n) => floats.TryGetValue(n, out float f) ? f : 0f;
         public void SetTexture(string n, Texture v) => textures[n] = v;
         public Texture GetTexture(string n) => textures.TryGetValue(n, out Texture t) ? t : null;
         public void SetTextureOffset(string n, Vector2 v) => offsets[n] = v;
-        public Vector2 GetTextureOffset(string n) => offsets.TryGetValue(n, out Vector2 v) ? v : Vector2.zero;
     }
 
     public sealed class Mesh : Object
     {
-        [SerializeField] Vector3[] m_Vertices = new Vector3[0];
-        [SerializeField] int[] m_Triangles = new int[0];
         [SerializeField] Bounds m_Bounds;
 
-        public Vector3[] vertices { get => (Vector3[])m_Vertices.Clone(); set { m_Vertices = (Vector3[])(value ?? new Vector3[0]).Clone(); RecalculateBounds(); } }
-        public int[] triangles { get => (int[])m_Triangles.Clone(); set => m_Triangles = (int[])(value ?? new int[0]).Clone(); }
-        public int vertexCount => m_Vertices.Length;
         public Bounds bounds { get => m_Bounds; set => m_Bounds = value; }
-
-        public void RecalculateBounds()
-        {
-            if (m_Vertices.Length == 0) { m_Bounds = new Bounds(); return; }
-            var b = new Bounds(m_Vertices[0], Vector3.zero);
-            foreach (Vector3 v in m_Vertices) b.Encapsulate(v);
-            m_Bounds = b;
-        }
     }
 
     public sealed class AudioClip : Object
@@ -148,9 +110,6 @@ namespace UnityEngine
     {
         [SerializeField] string m_Text = "";
         public TextAsset() { }
-        public TextAsset(string text) { m_Text = text ?? ""; }
-        public string text => m_Text;
-        public byte[] bytes => Encoding.UTF8.GetBytes(m_Text);
         public override string ToString() => m_Text;
     }
 }

@@ -1,20 +1,15 @@
-// Part of the engine stand-in: UnityEngine.AudioSource, silent but keeping its clip, settings and play state.
+// Part of the engine stand-in: UnityEngine.AudioSource, silent but keeping its clip and play state.
 namespace UnityEngine
 {
     public sealed class AudioSource : Behaviour
     {
         [SerializeField] AudioClip m_Clip;
-        [SerializeField] float m_Volume = 1f, m_Pitch = 1f;
-        [SerializeField] bool m_Loop, m_Mute, m_PlayOnAwake = true;
+        [SerializeField] float m_Pitch = 1f;
+        [SerializeField] bool m_Loop, m_PlayOnAwake = true;
         [System.NonSerialized] bool m_Playing, m_Paused;
         [System.NonSerialized] float m_StartTime, m_PausedAt;
 
         public AudioClip clip { get => m_Clip; set => m_Clip = value; }
-        public float volume { get => m_Volume; set => m_Volume = Mathf.Clamp01(value); }
-        public float pitch { get => m_Pitch; set => m_Pitch = value; }
-        public bool loop { get => m_Loop; set => m_Loop = value; }
-        public bool mute { get => m_Mute; set => m_Mute = value; }
-        public bool playOnAwake { get => m_PlayOnAwake; set => m_PlayOnAwake = value; }
 
         /// <summary>Seconds into the clip.</summary>
         public float time => !m_Playing ? 0f : (m_Paused ? m_PausedAt : Time.time - m_StartTime) * m_Pitch;
@@ -41,9 +36,5 @@ namespace UnityEngine
             m_Playing = true; m_Paused = false; m_StartTime = Time.time;
         }
         public void Stop() { m_Playing = false; m_Paused = false; }
-        public void Pause() { if (m_Playing && !m_Paused) { m_PausedAt = Time.time - m_StartTime; m_Paused = true; } }
-        public void UnPause() { if (m_Paused) { m_StartTime = Time.time - m_PausedAt; m_Paused = false; } }
-        public void PlayOneShot(AudioClip clip) { }
-        public void PlayOneShot(AudioClip clip, float volumeScale) { }
     }
 }

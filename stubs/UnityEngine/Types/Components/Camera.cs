@@ -14,15 +14,10 @@ namespace UnityEngine
         [SerializeField] Rect m_Rect = new Rect(0f, 0f, 1f, 1f);
 
         public float fieldOfView { get => m_FieldOfView; set => m_FieldOfView = Mathf.Clamp(value, 0.00001f, 179f); }
-        public float nearClipPlane { get => m_NearClip; set => m_NearClip = value; }
-        public float farClipPlane { get => m_FarClip; set => m_FarClip = value; }
-        public bool orthographic { get => m_Orthographic; set => m_Orthographic = value; }
-        public float orthographicSize { get => m_OrthographicSize; set => m_OrthographicSize = value; }
         public float depth { get => m_Depth; set => m_Depth = value; }
         public int cullingMask { get => m_CullingMask; set => m_CullingMask = value; }
         public CameraClearFlags clearFlags { get => m_ClearFlags; set => m_ClearFlags = value; }
         public Color backgroundColor { get => m_BackGroundColor; set => m_BackGroundColor = value; }
-        public Rect rect { get => m_Rect; set => m_Rect = value; }
         public Rect pixelRect => new Rect(m_Rect.x * Screen.width, m_Rect.y * Screen.height, m_Rect.width * Screen.width, m_Rect.height * Screen.height);
         public float aspect => pixelRect.height > 0f ? pixelRect.width / pixelRect.height : 1f;
 
@@ -50,7 +45,6 @@ namespace UnityEngine
                 return s_Enabled.FindAll(c => c.isActiveAndEnabled).ToArray();
             }
         }
-        public static int allCamerasCount => allCameras.Length;
 
         // Half extents of the view at distance z in front of the camera.
         float HalfHeight(float z) => m_Orthographic ? m_OrthographicSize : (float)Math.Tan(m_FieldOfView * Mathf.Deg2Rad / 2f) * z;
@@ -73,13 +67,6 @@ namespace UnityEngine
         public Vector3 WorldToScreenPoint(Vector3 position) => ViewportToScreenPoint(WorldToViewportPoint(position));
         public Vector3 ScreenToWorldPoint(Vector3 position) => ViewportToWorldPoint(ScreenToViewportPoint(position));
 
-        public Ray ViewportPointToRay(Vector3 p)
-        {
-            Vector3 near = ViewportToWorldPoint(new Vector3(p.x, p.y, m_NearClip));
-            return new Ray(near, m_Orthographic ? transform.forward : near - transform.position);
-        }
-        public Ray ScreenPointToRay(Vector3 p) => ViewportPointToRay(ScreenToViewportPoint(p));
-
         internal bool Sees(Bounds b, int layer)
         {
             if (!isActiveAndEnabled || (m_CullingMask & (1 << layer)) == 0) return false;
@@ -101,11 +88,6 @@ namespace UnityEngine
 
     public static class RenderSettings
     {
-        public static bool fog { get; set; }
-        public static Color fogColor { get; set; } = Color.gray;
-        public static float fogDensity { get; set; } = 0.01f;
-        public static Color ambientLight { get; set; } = new Color(0.2f, 0.2f, 0.2f, 1f);
-        public static Material skybox { get; set; }
         public static float flareStrength { get; set; } = 1f;
     }
 

@@ -97,10 +97,8 @@ namespace UnityEngine
     {
         [SerializeField] Mesh m_Mesh;
         [SerializeField] Transform[] m_Bones = new Transform[0];
-        [SerializeField] Transform m_RootBone;
         public Mesh sharedMesh { get => m_Mesh; set => m_Mesh = value; }
         public Transform[] bones { get => (Transform[])m_Bones.Clone(); set => m_Bones = (Transform[])(value ?? new Transform[0]).Clone(); }
-        public Transform rootBone { get => m_RootBone; set => m_RootBone = value; }
         internal override Mesh BoundsMesh => m_Mesh;
     }
 
@@ -108,14 +106,12 @@ namespace UnityEngine
     {
         [SerializeField] Mesh m_Mesh;
         public Mesh sharedMesh { get => m_Mesh; set => m_Mesh = value; }
-        public Mesh mesh { get => m_Mesh ?? (m_Mesh = new Mesh()); set => m_Mesh = value; }
     }
 
     public sealed class LineRenderer : Renderer
     {
         [SerializeField] Vector3[] m_Positions = new Vector3[0];
         public int positionCount { get => m_Positions.Length; set { var a = new Vector3[Math.Max(0, value)]; Array.Copy(m_Positions, a, Math.Min(a.Length, m_Positions.Length)); m_Positions = a; } }
-        public void SetPosition(int index, Vector3 position) { var a = (Vector3[])m_Positions.Clone(); a[index] = position; m_Positions = a; }
         public void SetPositions(Vector3[] positions) => m_Positions = (Vector3[])positions.Clone();
     }
 

@@ -1,6 +1,4 @@
 // Part of the engine stand-in: UnityEngine.Random, a seeded xorshift128 generator like Unity's (fixed seed, so runs repeat).
-using System;
-
 namespace UnityEngine
 {
     public static class Random
@@ -24,9 +22,6 @@ namespace UnityEngine
             return st.s3;
         }
 
-        public static void InitState(int seed) { Engine.CheckThread("InitState"); st = Seed(seed); }
-        [Obsolete] public static int seed { get => (int)st.s0; set => InitState(value); }
-
         /// <summary>0..1 inclusive.</summary>
         public static float value => (Next() & 0x7FFFFFu) / 8388607f;
         /// <summary>min..max inclusive.</summary>
@@ -43,18 +38,5 @@ namespace UnityEngine
             }
         }
         public static Vector3 insideUnitSphere => onUnitSphere * Mathf.Pow(value, 1f / 3f);
-        public static Vector2 insideUnitCircle
-        {
-            get { float a = Range(0f, 2f * Mathf.PI), r = Mathf.Sqrt(value); return new Vector2(r * Mathf.Cos(a), r * Mathf.Sin(a)); }
-        }
-        public static Quaternion rotation
-        {
-            get
-            {   // uniform (Shoemake)
-                float u1 = value, u2 = Range(0f, 2f * Mathf.PI), u3 = Range(0f, 2f * Mathf.PI);
-                float a = Mathf.Sqrt(1f - u1), b = Mathf.Sqrt(u1);
-                return new Quaternion(a * Mathf.Sin(u2), a * Mathf.Cos(u2), b * Mathf.Sin(u3), b * Mathf.Cos(u3));
-            }
-        }
     }
 }

@@ -17,8 +17,6 @@ namespace UnityEngine.Networking
         public string error;            // set when no HTTP answer came (network error)
         public string statusText = "";
         public bool aborted;
-        public readonly Dictionary<string, string> responseHeaders = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
-        public float downloadProgress;
 
         /// <summary>Starts the request on a worker thread; body null sends none. Header "Content-Type" goes to the content type.</summary>
         public static HttpTransfer Start(string method, string url, byte[] body, IDictionary<string, string> headers, int timeoutSeconds)
@@ -64,7 +62,6 @@ namespace UnityEngine.Networking
                 {
                     responseCode = (long)resp.StatusCode;
                     statusText = resp.StatusDescription;
-                    foreach (string k in resp.Headers.AllKeys) responseHeaders[k] = resp.Headers[k];
                     using (Stream s = resp.GetResponseStream())
                     using (var ms = new MemoryStream())
                     {
@@ -72,7 +69,6 @@ namespace UnityEngine.Networking
                         data = ms.ToArray();
                     }
                 }
-                downloadProgress = 1f;
             }
             catch (WebException we)
             {

@@ -1,14 +1,12 @@
 // Part of the engine stand-in: UnityEngine.Networking.UnityWebRequest and its handlers, real HTTP requests on a worker thread.
 using System;
 using System.Collections.Generic;
-using System.Text;
 
 namespace UnityEngine.Networking
 {
     public class DownloadHandler : IDisposable
     {
         internal byte[] m_Data = new byte[0];
-        public byte[] data => m_Data;
         public string text => WWW.Decode(m_Data);
         public bool isDone { get; internal set; }
         public void Dispose() { }
@@ -22,29 +20,24 @@ namespace UnityEngine.Networking
         public string contentType { get; set; } = "application/octet-stream";
         public void Dispose() { }
     }
-    public sealed class UploadHandlerRaw : UploadHandler { public UploadHandlerRaw(byte[] data) { m_Data = data; } }
 
     /// <summary>Done (and its coroutine resumed) when the request's answer is in.</summary>
     public sealed class UnityWebRequestAsyncOperation : AsyncOperation
     {
         internal UnityWebRequest m_Request;
-        public UnityWebRequest webRequest => m_Request;
         public override bool isDone { get { if (!base.isDone && m_Request.Poll()) Complete(); return base.isDone; } }
-        public override float progress => isDone ? 1f : 0.5f;
     }
 
     public class UnityWebRequest : IDisposable
     {
-        public enum Result { InProgress, Success, ConnectionError, ProtocolError, DataProcessingError }
-        public const string kHttpVerbGET = "GET", kHttpVerbPOST = "POST", kHttpVerbPUT = "PUT";
+        public enum Result { InProgress, Success, ConnectionError, ProtocolError }
+        public const string kHttpVerbGET = "GET";
 
         readonly Dictionary<string, string> m_Headers = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
         HttpTransfer m_Transfer;
         bool m_Finished;
 
         public UnityWebRequest() { }
-        public UnityWebRequest(string url) { this.url = url; }
-        public UnityWebRequest(string url, string method) { this.url = url; this.method = method; }
         public UnityWebRequest(string url, string method, DownloadHandler downloadHandler, UploadHandler uploadHandler)
         { this.url = url; this.method = method; this.downloadHandler = downloadHandler; this.uploadHandler = uploadHandler; }
 
@@ -57,23 +50,6 @@ namespace UnityEngine.Networking
         public bool disposeUploadHandlerOnDispose { get; set; } = true;
 
         public static UnityWebRequest Get(string uri) => new UnityWebRequest(uri, kHttpVerbGET, new DownloadHandlerBuffer(), null);
-        public static UnityWebRequest Put(string uri, byte[] bodyData) => new UnityWebRequest(uri, kHttpVerbPUT, new DownloadHandlerBuffer(), new UploadHandlerRaw(bodyData));
-        public static UnityWebRequest Put(string uri, string bodyData) => Put(uri, Encoding.UTF8.GetBytes(bodyData));
-        /// <summary>The string is sent form-url-encoded, as Unity's Post(string, string).</summary>
-        public static UnityWebRequest Post(string uri, string postData)
-        {
-            byte[] body = string.IsNullOrEmpty(postData) ? null : Encoding.UTF8.GetBytes(WWW.EscapeURL(postData));
-            return new UnityWebRequest(uri, kHttpVerbPOST, new DownloadHandlerBuffer(), new UploadHandlerRaw(body) { contentType = "application/x-www-form-urlencoded" });
-        }
-        public static UnityWebRequest Post(string uri, WWWForm formData)
-        {
-            var r = new UnityWebRequest(uri, kHttpVerbPOST, new DownloadHandlerBuffer(), new UploadHandlerRaw(formData?.data));
-            if (formData != null) foreach (var h in formData.headers) r.SetRequestHeader(h.Key, h.Value);
-            return r;
-        }
-
-        public void SetRequestHeader(string name, string value) => m_Headers[name] = value;
-        public string GetResponseHeader(string name) => isDone && m_Transfer.responseHeaders.TryGetValue(name, out string v) ? v : null;
 
         public UnityWebRequestAsyncOperation SendWebRequest()
         {
@@ -99,12 +75,10 @@ namespace UnityEngine.Networking
         }
 
         public bool isDone => Poll();
-        public long responseCode => isDone ? m_Transfer.responseCode : -1;
         public Result result => !isDone ? Result.InProgress : m_Transfer.error != null ? Result.ConnectionError : m_Transfer.responseCode >= 400 ? Result.ProtocolError : Result.Success;
         public bool isNetworkError => result == Result.ConnectionError;
         public bool isHttpError => result == Result.ProtocolError;
         public string error => result == Result.ConnectionError ? m_Transfer.error : result == Result.ProtocolError ? "HTTP/1.1 " + m_Transfer.responseCode + " " + m_Transfer.statusText : null;
-        public float downloadProgress => isDone ? 1f : m_Transfer == null ? -1f : m_Transfer.downloadProgress;
 
         public void Dispose()
         {

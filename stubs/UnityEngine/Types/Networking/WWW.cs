@@ -11,15 +11,11 @@ namespace UnityEngine
     public class WWW : CustomYieldInstruction, IDisposable
     {
         readonly HttpTransfer m_Transfer;
-        readonly string m_Url;
         Texture2D m_Texture;
 
         public WWW(string url) : this(url, (byte[])null, null) { }
-        public WWW(string url, WWWForm form) : this(url, form.data, form.headers) { }
-        public WWW(string url, byte[] postData) : this(url, postData, null) { }
         public WWW(string url, byte[] postData, Dictionary<string, string> headers)
         {
-            m_Url = url;
             var h = headers != null ? new Dictionary<string, string>(headers) : new Dictionary<string, string>();
             if (postData != null && !ContainsKey(h, "Content-Type")) h["Content-Type"] = "application/x-www-form-urlencoded";
             m_Transfer = HttpTransfer.Start(postData == null ? "GET" : "POST", url, postData, h, 0);
@@ -31,12 +27,9 @@ namespace UnityEngine
         }
 
         public override bool keepWaiting => !m_Transfer.done;
-        public string url => m_Url;
         public bool isDone => m_Transfer.done;
-        public float progress => m_Transfer.done ? 1f : m_Transfer.downloadProgress;
         public byte[] bytes => isDone ? m_Transfer.data : new byte[0];
         public string text => isDone ? Decode(m_Transfer.data) : "";
-        public Dictionary<string, string> responseHeaders => isDone ? new Dictionary<string, string>(m_Transfer.responseHeaders) : new Dictionary<string, string>();
 
         /// <summary>Null on success; the network error, or "CODE Status" for an HTTP error answer, as Unity's.</summary>
         public string error
@@ -97,16 +90,6 @@ namespace UnityEngine
             m_Names.Add(fieldName); m_FileNames.Add(null); m_Types.Add("text/plain; charset=\"" + e.WebName + "\""); m_Data.Add(e.GetBytes(value ?? ""));
         }
         public void AddField(string fieldName, int i) => AddField(fieldName, i.ToString());
-        public void AddBinaryData(string fieldName, byte[] contents, string fileName = null, string mimeType = null)
-        {
-            m_ContainsFiles = true;
-            m_Names.Add(fieldName); m_FileNames.Add(fileName ?? fieldName + ".dat"); m_Types.Add(mimeType ?? "application/octet-stream"); m_Data.Add(contents);
-        }
-
-        public Dictionary<string, string> headers => new Dictionary<string, string>
-        {
-            ["Content-Type"] = m_ContainsFiles ? "multipart/form-data; boundary=\"" + m_Boundary + "\"" : "application/x-www-form-urlencoded"
-        };
 
         public byte[] data
         {

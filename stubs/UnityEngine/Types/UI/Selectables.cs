@@ -8,9 +8,6 @@ namespace UnityEngine.UI
     public class Selectable : UIBehaviour, IPointerEnterHandler, IPointerExitHandler
     {
         [SerializeField] bool m_Interactable = true;
-        [SerializeField] Graphic m_TargetGraphic;
-        public bool interactable { get => m_Interactable; set => m_Interactable = value; }
-        public Graphic targetGraphic { get => m_TargetGraphic; set => m_TargetGraphic = value; }
 
         /// <summary>Interactable, and not inside a CanvasGroup that blocks interaction, as Unity's.</summary>
         public virtual bool IsInteractable()
@@ -25,8 +22,6 @@ namespace UnityEngine.UI
                 }
             return true;
         }
-        public virtual void OnPointerEnter(PointerEventData eventData) { }
-        public virtual void OnPointerExit(PointerEventData eventData) { }
     }
 
     /// <summary>The host's "click" presses a button through OnPointerClick, as a tap does.</summary>
@@ -65,13 +60,6 @@ namespace UnityEngine.UI
             }
             if (notify) onValueChanged.Invoke(m_IsOn);
         }
-
-        public virtual void OnPointerClick(PointerEventData eventData)
-        {
-            if (eventData != null && eventData.button != PointerEventData.InputButton.Left) return;
-            if (!IsActive() || !IsInteractable()) return;
-            isOn = !isOn;
-        }
     }
 
     public class ToggleGroup : UIBehaviour
@@ -86,17 +74,11 @@ namespace UnityEngine.UI
             foreach (Toggle t in Members())
                 if (t != toggle) { if (sendCallback) t.isOn = false; else t.SetIsOnWithoutNotify(false); }
         }
-        public void SetAllTogglesOff(bool sendCallback = true)
-        {
-            bool old = m_AllowSwitchOff; m_AllowSwitchOff = true;
-            foreach (Toggle t in Members()) { if (sendCallback) t.isOn = false; else t.SetIsOnWithoutNotify(false); }
-            m_AllowSwitchOff = old;
-        }
     }
 
     public class Slider : Selectable
     {
-        public enum Direction { LeftToRight, RightToLeft, BottomToTop, TopToBottom }
+        public enum Direction { LeftToRight, RightToLeft }
         [Serializable] public class SliderEvent : UnityEvent<float> { }
 
         [SerializeField] Direction m_Direction = Direction.LeftToRight;
@@ -105,17 +87,8 @@ namespace UnityEngine.UI
         [SerializeField] SliderEvent m_OnValueChanged = new SliderEvent();
 
         public Direction direction { get => m_Direction; set => m_Direction = value; }
-        public float minValue { get => m_MinValue; set { m_MinValue = value; Set(m_Value, true); } }
         public float maxValue { get => m_MaxValue; set { m_MaxValue = value; Set(m_Value, true); } }
-        public bool wholeNumbers { get => m_WholeNumbers; set { m_WholeNumbers = value; Set(m_Value, true); } }
-        public SliderEvent onValueChanged { get => m_OnValueChanged; set => m_OnValueChanged = value; }
         public virtual float value { get => m_WholeNumbers ? Mathf.Round(m_Value) : m_Value; set => Set(value, true); }
-        public float normalizedValue
-        {
-            get => Mathf.Approximately(m_MinValue, m_MaxValue) ? 0f : Mathf.InverseLerp(m_MinValue, m_MaxValue, value);
-            set => this.value = Mathf.Lerp(m_MinValue, m_MaxValue, value);
-        }
-        public virtual void SetValueWithoutNotify(float input) => Set(input, false);
 
         void Set(float input, bool notify)
         {

@@ -4,8 +4,7 @@ using System;
 namespace UnityEngine.Video
 {
     public enum VideoSource { VideoClip = 0, Url = 1 }
-    public enum VideoRenderMode { CameraFarPlane = 0, CameraNearPlane = 1, RenderTexture = 2, MaterialOverride = 3, APIOnly = 4 }
-    public enum VideoAudioOutputMode { None = 0, AudioSource = 1, Direct = 2, APIOnly = 3 }
+    public enum VideoRenderMode { CameraFarPlane = 0, MaterialOverride = 3 }
 
     public sealed class VideoClip : Object
     {
@@ -13,8 +12,6 @@ namespace UnityEngine.Video
         [SerializeField] internal double m_FrameRate = 30.0;
         public double length => m_Length;
         public double frameRate => m_FrameRate;
-        public ulong frameCount => (ulong)(m_Length * m_FrameRate);
-        public string originalPath => name;
     }
 
     public sealed class VideoPlayer : Behaviour
@@ -30,9 +27,8 @@ namespace UnityEngine.Video
         [SerializeField] VideoClip m_VideoClip;
         [SerializeField] string m_Url = "";
         [SerializeField] float m_PlaybackSpeed = 1f;
-        [SerializeField] bool m_Looping, m_PlayOnAwake = true, m_WaitForFirstFrame = true, m_SendFrameReadyEvents;
+        [SerializeField] bool m_Looping, m_PlayOnAwake = true, m_SendFrameReadyEvents;
         [SerializeField] VideoRenderMode m_RenderMode = VideoRenderMode.MaterialOverride;
-        [SerializeField] VideoAudioOutputMode m_AudioOutputMode = VideoAudioOutputMode.Direct;
         [NonSerialized] double m_Time;
         [NonSerialized] bool m_Prepared, m_Playing, m_Paused, m_PreparePending, m_StartPending, m_SeekPending;
         [NonSerialized] long m_LastFrame = -1;
@@ -43,22 +39,13 @@ namespace UnityEngine.Video
 
         public VideoSource source { get => m_DataSource; set { m_DataSource = value; Unprepare(); } }
         public string url { get => m_Url; set { m_Url = value ?? ""; Unprepare(); } }
-        public VideoClip clip { get => m_VideoClip; set { m_VideoClip = value; Unprepare(); } }
         public float playbackSpeed { get => m_PlaybackSpeed; set => m_PlaybackSpeed = value; }
-        public bool isLooping { get => m_Looping; set => m_Looping = value; }
         public bool playOnAwake { get => m_PlayOnAwake; set => m_PlayOnAwake = value; }
-        public bool waitForFirstFrame { get => m_WaitForFirstFrame; set => m_WaitForFirstFrame = value; }
-        public bool sendFrameReadyEvents { get => m_SendFrameReadyEvents; set => m_SendFrameReadyEvents = value; }
         public VideoRenderMode renderMode { get => m_RenderMode; set => m_RenderMode = value; }
-        public VideoAudioOutputMode audioOutputMode { get => m_AudioOutputMode; set => m_AudioOutputMode = value; }
 
-        public bool isPrepared => m_Prepared;
         public bool isPlaying => m_Playing && !m_Paused;
-        public bool isPaused => m_Paused;
-        public bool canSetTime => true;
         public double length => !m_Prepared ? 0.0 : m_DataSource == VideoSource.Url ? UrlVideoLength : m_VideoClip != null ? m_VideoClip.length : 0.0;
         public float frameRate => m_DataSource == VideoSource.VideoClip && m_VideoClip != null ? (float)m_VideoClip.frameRate : 30f;
-        public ulong frameCount => (ulong)(length * frameRate);
         public long frame { get => m_Prepared ? (long)(m_Time * frameRate) : -1; set => time = value / (double)frameRate; }
         public double time
         {
@@ -83,7 +70,6 @@ namespace UnityEngine.Video
             Prepare();
             m_Playing = true; m_StartPending = true;
         }
-        public void Pause() { if (m_Playing) m_Paused = true; else { Prepare(); m_Playing = m_Paused = true; } }
         public void Stop() { m_Playing = m_Paused = m_StartPending = m_PreparePending = false; m_Time = 0; m_Prepared = false; m_LastFrame = -1; }
 
         internal override void EngineEnable() { if (m_PlayOnAwake && HasSource) Play(); }
