@@ -73,6 +73,7 @@ namespace Tests
 				// Inside the missile window the turrets fire missiles until the dragon dies and drops its gold.
 				RideUntil(run, 160, () => Posted("costItems").Contains("costItems=2%3A1"), 10);
 				RideUntil(run, 160, () => run.Flutter.Any(m => m.StartsWith("GameGoldNum:")), 90);
+				run.Do("wait 0.1"); // the result is posted in the message's frame; the next frame waits for its answer
 				Assert.Equal(boss ? "GameGoldNum:200" : "GameGoldNum:50", run.Flutter.Last(m => m.StartsWith("GameGoldNum:")));
 				Assert.Equal(boss ? "rewardsItems=gold%3A200%7C2%3A2%7C3%3A1&win=1" : "rewardsItems=gold%3A50%7C2%3A1&win=1", Posted("gameResult").Single());
 				Assert.Contains(boss ? "Money: 200" : "Money: 50", run.Do("show RPG_UI"));
