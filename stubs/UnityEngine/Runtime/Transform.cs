@@ -173,36 +173,18 @@ namespace UnityEngine
 
     public sealed class RectTransform : Transform
     {
-        internal Vector2 m_AnchorMin = new Vector2(0.5f, 0.5f), m_AnchorMax = new Vector2(0.5f, 0.5f);
-        internal Vector2 m_SizeDelta = new Vector2(100f, 100f), m_Pivot = new Vector2(0.5f, 0.5f);
+        internal Vector2 m_SizeDelta = new Vector2(100f, 100f);
 
         public Vector2 sizeDelta { get => m_SizeDelta; set => m_SizeDelta = value; }
 
-        Vector2 ParentSize => m_Parent is RectTransform p ? p.rect.size : Vector2.zero;
-        /// <summary>The point of the parent's rect (in its local space) that the anchors and this pivot refer to.</summary>
-        Vector2 AnchorReference
-        {
-            get
-            {
-                if (!(m_Parent is RectTransform p)) return Vector2.zero;
-                var pr = p.rect;
-                var lerp = new Vector2(Mathf.Lerp(m_AnchorMin.x, m_AnchorMax.x, m_Pivot.x), Mathf.Lerp(m_AnchorMin.y, m_AnchorMax.y, m_Pivot.y));
-                return pr.position + Vector2.Scale(lerp, pr.size);
-            }
-        }
+        /// <summary>The point of the parent's rect (in its local space) that the anchors refer to: its centre, where Unity's default anchors and pivot sit.</summary>
+        Vector2 AnchorReference => m_Parent is RectTransform p ? p.rect.position + p.rect.size * 0.5f : Vector2.zero;
         public Vector2 anchoredPosition
         {
             get => (Vector2)localPosition - AnchorReference;
             set { var r = AnchorReference; localPosition = new Vector3(value.x + r.x, value.y + r.y, localPosition.z); }
         }
-        public Rect rect
-        {
-            get
-            {
-                var ps = ParentSize;
-                var size = new Vector2(m_SizeDelta.x + (m_AnchorMax.x - m_AnchorMin.x) * ps.x, m_SizeDelta.y + (m_AnchorMax.y - m_AnchorMin.y) * ps.y);
-                return new Rect(-m_Pivot.x * size.x, -m_Pivot.y * size.y, size.x, size.y);
-            }
-        }
+        /// <summary>Centred on the pivot; the anchors meet, so the size is sizeDelta.</summary>
+        public Rect rect => new Rect(-0.5f * m_SizeDelta.x, -0.5f * m_SizeDelta.y, m_SizeDelta.x, m_SizeDelta.y);
     }
 }

@@ -4,49 +4,12 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public class Texture : Object
-    {
-        [SerializeField] internal int m_Width = 2, m_Height = 2;
-    }
+    public class Texture : Object { }
 
     public class Texture2D : Texture
     {
-        [SerializeField] internal byte[] m_Data; // the encoded image it was loaded from, if any
-        public Texture2D() { }
-        public Texture2D(int width, int height) { m_Width = width; m_Height = height; }
-
-        /// <summary>Keeps the bytes (as its data) and takes the size from a PNG or JPEG header; false when it is neither.</summary>
-        public bool LoadImage(byte[] data)
-        {
-            if (!TryReadSize(data, out int w, out int h)) { m_Width = m_Height = 8; return false; }
-            m_Data = data; m_Width = w; m_Height = h;
-            return true;
-        }
-
-        static bool TryReadSize(byte[] d, out int w, out int h)
-        {
-            w = h = 0;
-            if (d == null || d.Length < 24) return false;
-            if (d[0] == 0x89 && d[1] == 'P' && d[2] == 'N' && d[3] == 'G')
-            {
-                w = d[16] << 24 | d[17] << 16 | d[18] << 8 | d[19]; h = d[20] << 24 | d[21] << 16 | d[22] << 8 | d[23];
-                return true;
-            }
-            if (d[0] != 0xFF || d[1] != 0xD8) return false;
-            for (int i = 2; i + 9 < d.Length;)
-            {   // walk JPEG segments to the first start-of-frame
-                if (d[i] != 0xFF) { i++; continue; }
-                byte m = d[i + 1];
-                int len = d[i + 2] << 8 | d[i + 3];
-                if (m >= 0xC0 && m <= 0xCF && m != 0xC4 && m != 0xC8 && m != 0xCC)
-                {
-                    h = d[i + 5] << 8 | d[i + 6]; w = d[i + 7] << 8 | d[i + 8];
-                    return true;
-                }
-                i += 2 + len;
-            }
-            return false;
-        }
+        /// <summary>The image is not decoded; true for a PNG or JPEG.</summary>
+        public bool LoadImage(byte[] data) => data != null && data.Length >= 24 && (data[0] == 0x89 && data[1] == 'P' && data[2] == 'N' && data[3] == 'G' || data[0] == 0xFF && data[1] == 0xD8);
     }
 
     public sealed class Sprite : Object

@@ -4,23 +4,22 @@ namespace UnityEngine
     public sealed class AudioSource : Behaviour
     {
         [SerializeField] AudioClip m_Clip;
-        [SerializeField] float m_Pitch = 1f;
-        [SerializeField] bool m_Loop, m_PlayOnAwake = true;
-        [System.NonSerialized] bool m_Playing, m_Paused;
-        [System.NonSerialized] float m_StartTime, m_PausedAt;
+        [SerializeField] bool m_PlayOnAwake = true;
+        [System.NonSerialized] bool m_Playing;
+        [System.NonSerialized] float m_StartTime;
 
         public AudioClip clip { get => m_Clip; set => m_Clip = value; }
 
         /// <summary>Seconds into the clip.</summary>
-        public float time => !m_Playing ? 0f : (m_Paused ? m_PausedAt : Time.time - m_StartTime) * m_Pitch;
+        public float time => !m_Playing ? 0f : Time.time - m_StartTime;
 
-        /// <summary>True from Play until Stop, or until a clip of known length has run out (unless looping).</summary>
+        /// <summary>True from Play until Stop, or until a clip of known length has run out.</summary>
         public bool isPlaying
         {
             get
             {
-                if (!m_Playing || m_Paused || m_Clip == null) return false;
-                if (!m_Loop && m_Clip.length > 0f && time >= m_Clip.length) m_Playing = false;
+                if (!m_Playing || m_Clip == null) return false;
+                if (m_Clip.length > 0f && time >= m_Clip.length) m_Playing = false;
                 return m_Playing;
             }
         }
@@ -33,8 +32,8 @@ namespace UnityEngine
         {
             Engine.CheckThread("Play");
             if (!isActiveAndEnabled) { Debug.LogWarning("Can not play a disabled audio source"); return; }
-            m_Playing = true; m_Paused = false; m_StartTime = Time.time;
+            m_Playing = true; m_StartTime = Time.time;
         }
-        public void Stop() { m_Playing = false; m_Paused = false; }
+        public void Stop() { m_Playing = false; }
     }
 }

@@ -1,4 +1,4 @@
-// Part of the engine stand-in: UnityEngine.Camera, with Unity's perspective/orthographic projection over Screen.width/height; nothing is drawn.
+// Part of the engine stand-in: UnityEngine.Camera, with Unity's perspective projection over Screen.width/height; nothing is drawn.
 using System;
 using System.Collections.Generic;
 
@@ -6,8 +6,7 @@ namespace UnityEngine
 {
     public sealed class Camera : Behaviour
     {
-        [SerializeField] float m_FieldOfView = 60f, m_NearClip = 0.3f, m_FarClip = 1000f, m_OrthographicSize = 5f, m_Depth;
-        [SerializeField] bool m_Orthographic;
+        [SerializeField] float m_FieldOfView = 60f, m_NearClip = 0.3f, m_FarClip = 1000f, m_Depth;
         [SerializeField] int m_CullingMask = -1;
         [SerializeField] CameraClearFlags m_ClearFlags = CameraClearFlags.Skybox;
         [SerializeField] Color m_BackGroundColor = new Color(0.19215687f, 0.3019608f, 0.4745098f, 0f);
@@ -47,7 +46,7 @@ namespace UnityEngine
         }
 
         // Half extents of the view at distance z in front of the camera.
-        float HalfHeight(float z) => m_Orthographic ? m_OrthographicSize : (float)Math.Tan(m_FieldOfView * Mathf.Deg2Rad / 2f) * z;
+        float HalfHeight(float z) => (float)Math.Tan(m_FieldOfView * Mathf.Deg2Rad / 2f) * z;
 
         /// <summary>Viewport x, y (0..1 across the view) and z = distance in front of the camera.</summary>
         public Vector3 WorldToViewportPoint(Vector3 position)

@@ -1,7 +1,6 @@
 // Part of the engine stand-in: UnityEngine.WWW and WWWForm, real HTTP requests that a coroutine can yield on.
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Text;
 using UnityEngine.Networking;
 
@@ -46,7 +45,7 @@ namespace UnityEngine
         {
             get
             {
-                if (m_Texture == null) { m_Texture = new Texture2D(2, 2); m_Texture.LoadImage(bytes); }
+                if (m_Texture == null) { m_Texture = new Texture2D(); m_Texture.LoadImage(bytes); }
                 return m_Texture;
             }
         }
@@ -77,43 +76,14 @@ namespace UnityEngine
         }
     }
 
+    /// <summary>A form of text fields, sent url-encoded (as Unity's form without files).</summary>
     public class WWWForm
     {
-        readonly List<string> m_Names = new List<string>(), m_FileNames = new List<string>(), m_Types = new List<string>();
-        readonly List<byte[]> m_Data = new List<byte[]>();
-        readonly string m_Boundary = "u" + Guid.NewGuid().ToString("N");
-        bool m_ContainsFiles;
+        readonly List<string> m_Fields = new List<string>();
 
-        public void AddField(string fieldName, string value) => AddField(fieldName, value, Encoding.UTF8);
-        public void AddField(string fieldName, string value, Encoding e)
-        {
-            m_Names.Add(fieldName); m_FileNames.Add(null); m_Types.Add("text/plain; charset=\"" + e.WebName + "\""); m_Data.Add(e.GetBytes(value ?? ""));
-        }
+        public void AddField(string fieldName, string value) => m_Fields.Add(WWW.EscapeURL(fieldName) + "=" + WWW.EscapeURL(value ?? ""));
         public void AddField(string fieldName, int i) => AddField(fieldName, i.ToString());
 
-        public byte[] data
-        {
-            get
-            {
-                var ms = new MemoryStream();
-                void Put(string s) { byte[] b = Encoding.UTF8.GetBytes(s); ms.Write(b, 0, b.Length); }
-                if (!m_ContainsFiles)
-                {
-                    for (int i = 0; i < m_Names.Count; i++)
-                        Put((i > 0 ? "&" : "") + WWW.EscapeURL(m_Names[i]) + "=" + WWW.EscapeURL(Encoding.UTF8.GetString(m_Data[i])));
-                    return ms.ToArray();
-                }
-                for (int i = 0; i < m_Names.Count; i++)
-                {
-                    Put("--" + m_Boundary + "\r\nContent-Type: " + m_Types[i] + "\r\nContent-disposition: form-data; name=\"" + m_Names[i] + "\"");
-                    if (m_FileNames[i] != null) Put("; filename=\"" + m_FileNames[i] + "\"");
-                    Put("\r\n\r\n");
-                    ms.Write(m_Data[i], 0, m_Data[i].Length);
-                    Put("\r\n");
-                }
-                Put("--" + m_Boundary + "--\r\n");
-                return ms.ToArray();
-            }
-        }
+        public byte[] data => Encoding.UTF8.GetBytes(string.Join("&", m_Fields));
     }
 }

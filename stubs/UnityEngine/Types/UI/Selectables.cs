@@ -79,24 +79,13 @@ namespace UnityEngine.UI
     public class Slider : Selectable
     {
         public enum Direction { LeftToRight, RightToLeft }
-        [Serializable] public class SliderEvent : UnityEvent<float> { }
 
         [SerializeField] Direction m_Direction = Direction.LeftToRight;
-        [SerializeField] float m_MinValue, m_MaxValue = 1f, m_Value;
-        [SerializeField] bool m_WholeNumbers;
-        [SerializeField] SliderEvent m_OnValueChanged = new SliderEvent();
+        [SerializeField] float m_MaxValue = 1f, m_Value;
 
         public Direction direction { get => m_Direction; set => m_Direction = value; }
-        public float maxValue { get => m_MaxValue; set { m_MaxValue = value; Set(m_Value, true); } }
-        public virtual float value { get => m_WholeNumbers ? Mathf.Round(m_Value) : m_Value; set => Set(value, true); }
-
-        void Set(float input, bool notify)
-        {
-            float v = Mathf.Clamp(input, Mathf.Min(m_MinValue, m_MaxValue), Mathf.Max(m_MinValue, m_MaxValue));
-            if (m_WholeNumbers) v = Mathf.Round(v);
-            if (m_Value == v) return;
-            m_Value = v;
-            if (notify) m_OnValueChanged.Invoke(v);
-        }
+        public float maxValue { get => m_MaxValue; set { m_MaxValue = value; this.value = m_Value; } }
+        /// <summary>Clamped to the range from 0 to maxValue.</summary>
+        public virtual float value { get => m_Value; set => m_Value = Mathf.Clamp(value, Mathf.Min(0f, m_MaxValue), Mathf.Max(0f, m_MaxValue)); }
     }
 }
