@@ -37,6 +37,7 @@ namespace Tests
 				Assert.Equal(new[] { "GameStart", "EnterScene:VideoScene", "StartPushMessage", "SendCurrentVideoTime:0.00:0.00" }, run.FlutterFrom(2).Take(4));
 
 				// The user rides 36 km/h past the 1 km mark; Ann rides ahead, Bob falls behind, Rui runs beside.
+				float joined = Time.time;
 				for (int t = 0; t < 4; t++)
 					run.Do(Push(Person("me", "0", 0, 0, 980 + 10 * t, kmh: 36), Person("Ann", "1", 14 - 2 * t, 12 - 2 * t, x: 720),
 						Person("Bob", "0", 5 - 2 * t, 3 - 2 * t, x: 1200), Person("Rui", "0", 10, 10, x: 1440, sport: "1", kmh: 10)), "wait 1");
@@ -54,14 +55,14 @@ namespace Tests
 				Assert.Equal("Overtake:1", run.Flutter.Last());
 				Assert.Contains("Text: 1", run.Do("show Canvas/Mileage"));
 
-				// Bob leaves the feed and goes back to the pool; the user drinks within two minutes.
+				// Bob leaves the feed and goes back to the pool; the user drinks 60 to 120 s after joining the feed.
 				run.Do(Push(Person("me", "0", 0, 0, 1030, kmh: 36)), "wait 2");
 				Assert.Contains("inactive", run.Do("show CarContainer/Rider-0-Bob"));
 				var drinking = GameObject.Find("Canvas/Drinking").GetComponent<CanvasGroup>();
-				int waited = 0;
-				while (drinking.alpha == 0 && waited++ < 120)
-					run.Do("wait 1");
-				Assert.InRange(waited, 55, 120);
+				// The popup shows for about 0.9 s, so looking every half second can't miss it.
+				while (drinking.alpha == 0 && Time.time - joined < 122)
+					run.Do("wait 0.5");
+				Assert.InRange(Time.time - joined, 60f, 121f);
 			}
 		}
 
