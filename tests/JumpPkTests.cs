@@ -52,13 +52,13 @@ namespace Tests
 
 		static HttpRequest Posted(string path) => GameRun.Servers.Http.Received.Last(r => r.Path == path);
 
-		/// <summary>Matched with the user Ann, through the matching screen and the countdown to the race.</summary>
-		static GameRun UserMatch()
+		/// <summary>Matched with another user (Ann), through the matching screen and the countdown to the race.</summary>
+		static GameRun UserMatch(string name = "Ann")
 		{
 			var run = Open();
 			run.Do("wait 2");
 			OtherUserAsks();
-			run.Do("wait 1", Info("userInfo", 2001, "Ann", 0), "wait 0.5");
+			run.Do("wait 1", Info("userInfo", 2001, name, 0), "wait 0.5");
 			return run;
 		}
 
@@ -118,7 +118,8 @@ namespace Tests
 		[Fact]
 		public void TheUserReachingTheEndStopsTheClockAndLeavesTheResultToTheHost()
 		{
-			using (var run = UserMatch())
+			// Dao's route with me has 13 points, more than the scene's own routes, whose count the game asks for.
+			using (var run = UserMatch("Dao"))
 			{
 				run.Do("wait 12");
 				int platforms = GameObject.Find("PointList").transform.childCount;

@@ -1,6 +1,7 @@
 // Stand-in for the jump PK match server (/api/hop/hop/*): pairs two users who ask for a match in the
 // same room (users are told apart by their bearer token), or gives a robot when asked; hands out each
-// step's start power (and the robot's win rate) for the platforms the caller counts; takes the results.
+// step's start power (and the robot's win rate) for the platforms the caller counts; a user match gets
+// 50 steps, as the two users' route is built from their names after this answer; takes the results.
 using System.Collections.Generic;
 using System.Linq;
 using System.Web.Script.Serialization;
@@ -23,7 +24,7 @@ namespace Servers
 
 		static HttpResponse Matching(Pairing pairing, HttpRequest r)
 		{
-			int room = Number(r, "room_id"), steps = Number(r, "num");
+			int room = Number(r, "room_id"), steps = Number(r, "is_robot") == 1 ? Number(r, "num") : 50;
 			var info = Enumerable.Range(1, steps).Select(s => new { step = s, start_pow = 100 + 10 * s }).ToArray();
 			if (Number(r, "is_robot") == 1)
 				return Answer(new { match_id = pairing.NewMatch(Pairing.Uid(r)), room_id = room, my = new { info },
