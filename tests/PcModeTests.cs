@@ -19,6 +19,8 @@ namespace Tests
 			Environment.SetEnvironmentVariable("STANDIN_LOGIN_PORT", GameRun.Servers.Login.Port.ToString());
 			PlayerPrefs.DeleteKey("password");
 			PlayerPrefs.DeleteKey("socketIndex");
+			// PC mode's app starts at PC_Start, not through the loading scene that resets these after other tests' modes.
+			Global.isRopeSkippingMode = Global.isRecorderMode = false;
 			game.Code = "4071";
 			game.RideSeconds = 4;
 			game.SilenceSeconds = 4;
