@@ -24,9 +24,10 @@ namespace Servers
 
 		static HttpResponse Matching(Pairing pairing, HttpRequest r)
 		{
-			int room = Number(r, "room_id"), steps = Number(r, "is_robot") == 1 ? Number(r, "num") : 50;
+			bool robot = Number(r, "is_robot") == 1;
+			int room = Number(r, "room_id"), steps = robot ? Number(r, "num") : 50;
 			var info = Enumerable.Range(1, steps).Select(s => new { step = s, start_pow = 100 + 10 * s }).ToArray();
-			if (Number(r, "is_robot") == 1)
+			if (robot)
 				return Answer(new { match_id = pairing.NewMatch(Pairing.Uid(r)), room_id = room, my = new { info },
 					robot = new { info = info.Select(i => new { i.step, i.start_pow, win_rate = 60 }) } });
 			int[] match = pairing.Pair(Pairing.Uid(r), room.ToString());
