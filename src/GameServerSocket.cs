@@ -283,7 +283,11 @@ public class GameServerSocket : SocketBase
             }
             else
             {
-                Tools.Log(this.ToString() + " ping!");
+                // Zero bytes: the server closed the connection.
+                Tools.Log(this.ToString() + " closed by the server");
+                PCModeManager.instance._GameServerSocketStatus = GameServerSocketStatus.Unconnet;
+                CloseSocket();
+                return;
             }
             socket.BeginReceive(readBuff, buffcount, readBuffCount - buffcount, SocketFlags.None, ReciveCallBack, socket);
         }

@@ -41,7 +41,10 @@ public class LoginServerSocket : SocketBase
             }
             else
             {
-                Tools.Log(this.ToString() + " ping!");
+                // Zero bytes: the server closed the connection.
+                Tools.Log(this.ToString() + " closed by the server");
+                CloseSocket();
+                return;
             }
             socket.BeginReceive(readBuff, buffcount, readBuffCount - buffcount, SocketFlags.None, ReciveCallBack, socket);
         }

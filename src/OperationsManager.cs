@@ -147,7 +147,7 @@ public class OperationsManager : MonoBehaviour
             calcul = false;
             second = Mathf.FloorToInt(TimeRobot);
             //计算平均值
-            ave_ftp = totalpow / tims;
+            ave_ftp = totalpow / Mathf.Max(tims, 1);
         }
     }
 
@@ -569,8 +569,9 @@ public class OperationsManager : MonoBehaviour
             InvokeRepeating("CloseGame",1,1);
             CancelInvoke("RandomValue");
             CancelInvoke("RobotChangMsg");
-            RobotChangMsg();
             workFlag = false;
+            if (Robot_Obj != null)
+                RobotChangMsg();
         }
     }
     /// <summary>
@@ -839,7 +840,7 @@ public class OperationsManager : MonoBehaviour
             TestWeb = "http://test.tugapi.example";
             return;
         }
-        TestWeb = "http://api.tugapi.example";
+        TestWeb = "https://api.tugapi.example";
     }
 
     /// <summary>

@@ -81,10 +81,9 @@ public class PCUIManager : MonoBehaviour
             var jsonData = LitJson.JsonMapper.ToObject<JsonData_VersionMessage>(_message);
             version = jsonData.data.version;
             Mars.Tools.Log("NewestVersion json data 解析成功 ： " + version);
-            // Versions compare as floats, so "1.10" parses to 1.1 and counts as older than "1.9";
-            // an empty server version means no upgrade. A non-numeric version throws and lands in
-            // the catch below.
-            if(version == "" || float.Parse(Application.version) >= float.Parse(version))
+            // Versions compare part by part ("1.10" is newer than "1.9"); an empty server version
+            // means no upgrade. A malformed version throws and lands in the catch below.
+            if(version == "" || new System.Version(Application.version) >= new System.Version(version))
             {
                 ChangePanel(PanelName.PasswordPanel);
             }
@@ -192,9 +191,8 @@ public class PCUIManager : MonoBehaviour
 
     private void ChangeBGImage(BGImageStatus _bGImageStatus,Sprite scenePreviewBGSprite = null)
     {
-        // Same status is skipped, so a second ScenePreview with a different scene does not swap
-        // the sprite.
-        if (bGImageStatus == _bGImageStatus)
+        // Same status is skipped, but a ScenePreview always takes the new scene's sprite.
+        if (bGImageStatus == _bGImageStatus && _bGImageStatus != BGImageStatus.ScenePreview)
             return;
         bGImageStatus = _bGImageStatus;
         switch (bGImageStatus)
@@ -247,6 +245,7 @@ public class PCUIManager : MonoBehaviour
     {
         serverIndex = _index;
         serverIndexTextAlphaChangeKey = true;
+        serverIndexText_color = Color.white;
 
 
     }

@@ -22,8 +22,13 @@ public class Rope : MonoBehaviour
         if (!flag)
         {
             ultimateRope.DeleteRope(true,true);
+            StartCoroutine(ShowA());
         }
-        StartCoroutine(ShowA());
+    }
+
+    private void OnDestroy()
+    {
+        MessageCenter.Instance.Remove("QiQiuChange", ChangeQiQiu);
     }
 
 

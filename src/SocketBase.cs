@@ -133,6 +133,7 @@ public abstract class SocketBase
         if (!socket.Connected)
         {
             Tools.Log(this + "~~~~~~~~~~~~~~~~~~~~~~：bbbbbbb");
+            socket.Close();
             return;
         }
         try

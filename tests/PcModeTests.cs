@@ -32,6 +32,7 @@ namespace Tests
 			SocketManager.instance.ResetSockets();
 			Global.isPCMode = false;
 			VersionApi.Newest = "1.0";
+			game.HangUpAtEnd = false;
 			run.Dispose();
 		}
 
@@ -101,10 +102,21 @@ namespace Tests
 		}
 
 		[Fact]
+		public void TheServerHangingUpAtTheEndClosesTheGameSocket()
+		{
+			game.HangUpAtEnd = true;
+			Until(() => Shown("PCUIManager/PasswordPanel"));
+			Type("4071");
+			Until(() => run.Flutter.Contains("EnterScene:PC_Void"), 15);
+			Until(() => PCModeManager.instance._GameServerSocketStatus == GameServerSocketStatus.Unconnet, 2);
+		}
+
+		[Fact]
 		public void NewerVersionOffersTheUpgrade()
 		{
 			Dispose();
-			VersionApi.Newest = "1.1";
+			// A three-part version, compared part by part.
+			VersionApi.Newest = "1.0.1";
 			VersionApi.Description = "faster";
 			run = new GameRun(SceneSetups.PcStart);
 			Until(() => Shown("PCUIManager/VersionUpgradePanel"));

@@ -97,6 +97,10 @@ namespace Tests
 				Assert.Contains("MoneyShort: 金币不足", run.Do("show Canvas/Lose/Again"));
 				run.Do("wait 2");
 				Assert.Equal("Quit_Tug", run.Flutter.Last());
+				// A lost network with a user opponent (no robot) throws nothing.
+				int errors = run.Logs.Count(l => l.StartsWith("Exception"));
+				run.Do("OperationsManager networkChange ConnectivityResult.none");
+				Assert.Equal(errors, run.Logs.Count(l => l.StartsWith("Exception")));
 			}
 		}
 
@@ -106,7 +110,9 @@ namespace Tests
 			using (var run = Open())
 			{
 				AwaitMatch(run);
-				run.Do("OperationsManager networkChange ConnectivityResult.none", "wait 2");
+				run.Do("OperationsManager networkChange ConnectivityResult.none");
+				Assert.False(OperationsManager.instance.IsInvoking("RobotChangMsg"));
+				run.Do("wait 2");
 				Assert.Contains("Frame: active", run.Do("show Canvas/Frame"));
 				Assert.DoesNotContain("Quit_Tug", run.Flutter);
 				run.Do("wait 1.5");

@@ -4,7 +4,7 @@
 // reserved bytes; protobuf bodies): the cast password (1), answered by pc_enter_miracast_resp (2);
 // heartbeats (3); a leave (5). Once the password is right it plays the casting device's ride: a
 // send_miracast_data_message (4) each second of RideSeconds, then the device goes silent for
-// SilenceSeconds, then ends the cast (5).
+// SilenceSeconds, then ends the cast (5) and, if HangUpAtEnd, closes the connection.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -63,6 +63,8 @@ namespace Servers
 		/// <summary>The code the casting device shows, and the race scene (asset id) it rides.</summary>
 		public string Code;
 		public int AssetId = 5, RideSeconds = 8, SilenceSeconds = 5;
+		/// <summary>Whether the server closes the connection once it has ended the cast.</summary>
+		public bool HangUpAtEnd;
 		public int Port => ((IPEndPoint)listener.LocalEndpoint).Port;
 		/// <summary>What the PCs sent: "login ...", "password 1234", "heartbeat 1", "leave".</summary>
 		public List<string> Received { get { lock (received) return new List<string>(received); } }
@@ -176,6 +178,8 @@ namespace Servers
 					Thread.Sleep(100);
 				if (cast.Playing)
 					cast.Send(Quit, Message(w => w(1, password)));
+				if (HangUpAtEnd)
+					cast.Stream.Close();
 			}
 			catch (Exception e) when (e is IOException || e is ObjectDisposedException) { }
 		}
