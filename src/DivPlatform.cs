@@ -89,7 +89,7 @@ public class DivPlatform : MonoBehaviour
 
           ));
            
-        transform.GetChild(2).GetComponent<BoxCollider>().enabled = true;
+        transform.GetChild(1).GetComponent<BoxCollider>().enabled = true;
     }
 
     /// <summary>

@@ -29,6 +29,7 @@ public class Diving_Platform : MonoBehaviour
     public Diving_Platform Other_Platform;
 
     float currRan;
+    System.Random ran = new System.Random();
 
     void Awake()
     {
@@ -265,7 +266,7 @@ public class Diving_Platform : MonoBehaviour
         int maxDistance = maxDisValue;
 
 
-        float randomDistance = new System.Random().Next(minDistance, maxDistance);
+        float randomDistance = ran.Next(minDistance, maxDistance);
 
         if (currRan == 0)
         {

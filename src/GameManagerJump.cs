@@ -135,6 +135,7 @@ public class GameManagerJump : MonoBehaviour
       private bool isjump;
       private int JumpStatus;
       private bool testuser;
+      private readonly Random ran = new Random();
 
       #endregion
 
@@ -314,7 +315,7 @@ public class GameManagerJump : MonoBehaviour
             // otherinfo may still be arriving from the host.
             if (self_Gameplayer == null || other_Gameplayer == null)
             {
-                  if (selfinfo != null)
+                  if (selfinfo != null && self_Gameplayer == null)
                   {
                         self_Gameplayer = Instantiate(Resources.Load<Transform>("Jump/Prefab/Self_Player"), Self_Point,
                               false).GetComponent<Player>();
@@ -324,7 +325,7 @@ public class GameManagerJump : MonoBehaviour
                         _cameraRelativePosition = MainCam.transform.position - self_Gameplayer.transform.position;
                   }
 
-                  if (otherinfo != null)
+                  if (otherinfo != null && other_Gameplayer == null)
                   {
                         other_Gameplayer = Instantiate(Resources.Load<Transform>("Jump/Prefab/Other_Player"),
                               Other_Point, false).GetComponent<Player>();
@@ -420,7 +421,7 @@ public class GameManagerJump : MonoBehaviour
             }
             else
             {
-                  TestWeb = "http://api.jumpgame.example";
+                  TestWeb = "https://api.jumpgame.example";
             }
       }
 
@@ -441,7 +442,7 @@ public IEnumerator SoketLoad(int Url_id, WWWForm _form, string Web, Dictionary<s
     if (!isFinishedSetup)
     {
         SetFlutter();
-        yield break; // 中断协程，等待Token设置完成
+        while (!isFinishedSetup) yield return null; // 等待Token设置完成
     }
 
     // 添加授权头
@@ -525,6 +526,7 @@ public IEnumerator SoketLoad(int Url_id, WWWForm _form, string Web, Dictionary<s
             }
             else
             {
+                  CancelInvoke("CloseGame");
                   UnityMessageManager.Instance.SendMessageToFlutter("Quit_Tug");
             }
       }
@@ -913,6 +915,7 @@ public IEnumerator SoketLoad(int Url_id, WWWForm _form, string Web, Dictionary<s
             // Each opponent message schedules a check two seconds later. If no fresh data has come
             // within 1.9 seconds, the opponent's power and heart rate are zeroed so the rider
             // stops.
+            lastTime = Time.timeSinceLevelLoad;
             Invoke("TimeDetection", 2f);
       }
 
@@ -969,9 +972,7 @@ public IEnumerator SoketLoad(int Url_id, WWWForm _form, string Web, Dictionary<s
       /// <returns></returns>
       public int RandomMsg(int minmsg, int maxmsg)
       {
-            // A new Random is created on each call. When it is seeded from the clock, calls close
-            // together can return the same value.
-            Random ran = new Random();
+            // One generator serves every call, so calls close together still draw different values.
             int value = ran.Next(minmsg, maxmsg);
             return value;
       }

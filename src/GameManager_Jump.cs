@@ -57,6 +57,7 @@ public class GameManager_Jump : MonoBehaviour
     public Camera CamMain;
     [HideInInspector]
     public Vector3[] paths;
+    private System.Random ran = new System.Random();
     // Start is called before the first frame update
     void Start()
     {
@@ -151,11 +152,11 @@ public class GameManager_Jump : MonoBehaviour
     {
         // Next excludes the upper bound, so values run from minAngValue to maxAngValue minus one;
         // it throws if min is greater than max.
-        return new System.Random().Next(minAngValue,maxAngValue);
+        return ran.Next(minAngValue,maxAngValue);
     }
     private float RandomDiving()
     {
-        return new System.Random().Next(minDisValue,maxDisValue);
+        return ran.Next(minDisValue,maxDisValue);
     }
 
     private void LateUpdate()

@@ -47,12 +47,6 @@ public class Jump_Panel : MonoBehaviour
         // The static instance is only set once Start has run, so anything reading it before then
         // gets null.
         instance = this;
-        // These handlers are removed in OnDisable and registered only in Start, so a panel that is
-        // disabled and then re-enabled stops receiving these messages.
-        MessageCenter.Instance.Register(MessageName.MSG_RandomDivPow, ChangDivPow);
-        MessageCenter.Instance.Register(MessageName.MSG_JumpDataUI, InitUIData);
-        MessageCenter.Instance.Register(MessageName.MSG_JumpChangDataUI, ChangDataUI);
-        MessageCenter.Instance.Register(MessageName.MSG_JumpChangDivUI, ChangMSGUI);
         QuitBtn.onClick.AddListener(() =>
         {
             QuitePanel.gameObject.SetActive(true);
@@ -167,7 +161,7 @@ public class Jump_Panel : MonoBehaviour
             MovePoint = myValue.x;
             iTween.MoveTo(BluePoint.gameObject, iTween.Hash(new object[]
                      {
-                        "x", MovePoint, "time", 0.05f,"esayType", iTween.EaseType.spring,"islocal",true,
+                        "x", MovePoint, "time", 0.05f,"easeType", iTween.EaseType.spring,"islocal",true,
                      }));
             // The tip panel follows the self marker only from index 3 up to Count - 3, so it stays
             // fixed near both ends of the track.
@@ -175,12 +169,12 @@ public class Jump_Panel : MonoBehaviour
             {
                 iTween.MoveTo(TipPanel.gameObject, iTween.Hash(new object[]
                      {
-                        "x", MovePoint, "time", 0.05f,"esayType", iTween.EaseType.spring,"islocal",true,
+                        "x", MovePoint, "time", 0.05f,"easeType", iTween.EaseType.spring,"islocal",true,
                      }));
             }
             iTween.MoveTo(CircularImage.gameObject, iTween.Hash(new object[]
                      {
-                        "x", MovePoint, "time", 0.05f,"esayType", iTween.EaseType.spring,"islocal",true,
+                        "x", MovePoint, "time", 0.05f,"easeType", iTween.EaseType.spring,"islocal",true,
                      }));
             Debug.LogError(PointList[GameManagerJump.instance.selfDivNum].name);
             // Reaching the last index (EndPoint) colours the banner with that rider's colour and
@@ -204,7 +198,7 @@ public class Jump_Panel : MonoBehaviour
             MovePoint = myValue.x;
             iTween.MoveTo(RedPoint.gameObject, iTween.Hash(new object[]
                      {
-                        "x", MovePoint, "time", 0.05f,"esayType", iTween.EaseType.spring,"islocal",true,
+                        "x", MovePoint, "time", 0.05f,"easeType", iTween.EaseType.spring,"islocal",true,
                      }));
             if (data.twoInt == PointList.Count - 1)
             {
@@ -227,7 +221,7 @@ public class Jump_Panel : MonoBehaviour
             MovePoint = myValue.x;
             iTween.MoveTo(blend.gameObject, iTween.Hash(new object[]
                      {
-                        "x", MovePoint, "time", 0.05f,"esayType", iTween.EaseType.spring,"islocal",true,
+                        "x", MovePoint, "time", 0.05f,"easeType", iTween.EaseType.spring,"islocal",true,
                      }));
             blend.GetComponent<PointMSG>().numText.text = (data.twoInt + 1).ToString();
         }
@@ -265,6 +259,16 @@ public class Jump_Panel : MonoBehaviour
         {
             TimeRun();
         }
+    }
+
+    private void OnEnable()
+    {
+        // These handlers are removed in OnDisable, so a panel that is disabled and then re-enabled
+        // registers them again.
+        MessageCenter.Instance.Register(MessageName.MSG_RandomDivPow, ChangDivPow);
+        MessageCenter.Instance.Register(MessageName.MSG_JumpDataUI, InitUIData);
+        MessageCenter.Instance.Register(MessageName.MSG_JumpChangDataUI, ChangDataUI);
+        MessageCenter.Instance.Register(MessageName.MSG_JumpChangDivUI, ChangMSGUI);
     }
 
     private void OnDisable()

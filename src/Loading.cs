@@ -101,15 +101,15 @@ public class Loading : MonoBehaviour
         }
         else
         {
-            // If the download failed, texture still holds whatever was loaded before, or null.
+            // If the download failed, texture is null.
             self_icon.texture = texture;
             GameManagerJump.instance.selficon = texture;
         }
         self_name.text = name;
     }
     /// <summary>
-    /// The shared texture field is written by every SoketLoad call, so overlapping self and
-    /// opponent loads can leave either avatar showing the other one's image.
+    /// The shared texture field is written by every SoketLoad call and read as soon as this load
+    /// has finished, before any other load can write it.
     /// </summary>
     public IEnumerator MatchSucceeded(string icon,string name,int sex) 
     {
@@ -144,13 +144,13 @@ public class Loading : MonoBehaviour
         right.anchoredPosition = new Vector2(645f, right.anchoredPosition.y);
         iTween.ValueTo(left.gameObject, iTween.Hash(new object[]
         {           
-            "from", left.anchoredPosition, "to", leftpos, "onupdatetarget", this.gameObject, "onupdate","onupdateL", "time", 1, "esayType", iTween.EaseType.spring
+            "from", left.anchoredPosition, "to", leftpos, "onupdatetarget", this.gameObject, "onupdate","onupdateL", "time", 1, "easeType", iTween.EaseType.spring
         }));
         // Only the right panel's tween reports completion, and that completion starts the
         // one-second delay before CloseUI.
         iTween.ValueTo(right.gameObject, iTween.Hash(new object[]
         {
-            "from", right.anchoredPosition, "to", rightpos, "onupdatetarget", this.gameObject, "onupdate","onupdateR","time", 1,"esayType", iTween.EaseType.spring,"oncomplete", "AnimatorPlay", "oncompletetarget", this.gameObject
+            "from", right.anchoredPosition, "to", rightpos, "onupdatetarget", this.gameObject, "onupdate","onupdateR","time", 1,"easeType", iTween.EaseType.spring,"oncomplete", "AnimatorPlay", "oncompletetarget", this.gameObject
         }));
     }
 
@@ -189,6 +189,7 @@ public class Loading : MonoBehaviour
             {
                 yield return null;   //这里必须执行等待语句来结束本帧，否则会一直在while这个死循环内运行下去
             }
+            texture = null;
 
             if (string.IsNullOrEmpty(www.error))
             {
@@ -238,6 +239,7 @@ public class Loading : MonoBehaviour
                     index = 3;
                     str = "匹配中";
                     MatchText.text = str;
+                    MatchTime = 0;
                 }
                
             }

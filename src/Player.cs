@@ -624,8 +624,9 @@ public class Player : MonoBehaviour
     IEnumerator WaitGameOver()
     {
         yield return new WaitForSeconds(0.5f);
-        // Only a jumper still above -0.3 after half a second ends the game. The host decides the
-        // result for a human, and GameResult runs for the robot.
+        // Only a jumper still above -0.3 after half a second ends the game. The user's own finish is
+        // told to the host, which decides the result (a user rival's device reports its own), and
+        // GameResult runs for the robot.
         if (transform.position.y > -0.3f && !isFail)
         {
             GameManagerJump.instance.isplay = false;
@@ -635,7 +636,7 @@ public class Player : MonoBehaviour
             {
                 GameManagerJump.instance.GameResult();
             }
-            else
+            else if (isPlayer)
             {
                 string roadTime = "ChangDivNum." + currcount.ToString();
                 UnityMessageManager.Instance.SendMessageToFlutter(string.Concat("JumpInfo:", roadTime));

@@ -71,8 +71,10 @@ namespace Tests
 				string loading = run.Do("show Canvas/Loading");
 				Assert.Contains("SelfName: me", loading);
 				Assert.Contains("OtherName: Ann", loading);
-				run.Do("wait 12");
+				// Ann's readings a second apart: the one before the race starts is still live on her card.
+				run.Do(Info("userInfo", 2001, "Ann", 150), "wait 1", Info("userInfo", 2001, "Ann", 150), "wait 11");
 				Assert.Contains("Time: 04:5", run.Do("show Canvas/Jump_Panel/Time"));
+				Assert.Contains("Pow: 150", run.Do("show Canvas/Jump_Panel/Other_UI"));
 
 				int seconds = JumpToNext(run, 0);
 				Assert.Equal(new[] { "JumpInfo:ChangType", "JumpInfo:ChangMSG." + seconds, "JumpInfo:ChangDivNum.1" }, run.Flutter.Where(m => m.StartsWith("JumpInfo:")).Distinct());
@@ -134,6 +136,38 @@ namespace Tests
 				run.Do("GameManagerJump GameResult", "wait 0.1");
 				Assert.Equal("1", Posted("/api/hop/hop/uphistory")["win"]);
 				Assert.Contains("SelfPlatforms: " + platforms, run.Do("show Canvas/WinPanel"));
+			}
+		}
+
+		[Fact]
+		public void TheRivalReachingTheEndIsNotReportedAsTheUser()
+		{
+			using (var run = UserMatch("Dao"))
+			{
+				run.Do("wait 12");
+				int platforms = GameObject.Find("PointList (1)").transform.childCount;
+				for (int i = 0; i <= platforms - 1; i++)
+				{
+					Vector3 from = GameObject.Find("PointList (1)/Point" + i).transform.position + Vector3.up * 4.1f;
+					Vector3 to = i < platforms - 1 ? GameObject.Find("PointList (1)/Point" + (i + 1)).transform.position + Vector3.up * 4.1f : GameObject.Find("EndDiv").transform.position;
+					int seconds = Mathf.RoundToInt(Vector3.Distance(from, to) / 1.5f);
+					run.Do(Info("userInfo", 2001, "Dao", 300, "ChangType"), Info("userInfo", 2001, "Dao", 0, "ChangMSG." + seconds), "wait 5");
+				}
+				Assert.False(GameManagerJump.instance.isplay);
+				Assert.DoesNotContain(run.Flutter, m => m.StartsWith("JumpInfo:ChangDivNum"));
+			}
+		}
+
+		[Fact]
+		public void ALateTokenAndALateFirstReadingStillGiveOneMatchWithOneJumperEach()
+		{
+			MessageCenter.Instance.Clear();
+			using (var run = new GameRun())
+			{
+				run.Do("ScenesManager LoadScene Take_A_Jump", "GameManagerJump GetRoom_ID 15", "GameManagerJump GetFlutter_Ambient 0",
+					"GameManagerJump GetGold 100", "wait 2", "GameManagerJump Get_Token T", "wait 26", Info("selfInfo", 7, "me", 0), "wait 2");
+				Assert.Equal(1, GameObject.Find("OtherPoint").transform.childCount);
+				Assert.Equal(1, GameObject.Find("SelfPoint").transform.childCount);
 			}
 		}
 
