@@ -322,9 +322,9 @@ public class Battery : MonoBehaviour
         {
             LaserInstance.transform.LookAt(RPGModel.instance.enemy.transform.GetChild(0).transform);
         }
-        else
+        else if (LaserInstance != null)
         {
-            Destroy(LaserInstance);
+            Destroy(LaserInstance.gameObject);
         }
         if (flag)
         {
@@ -431,8 +431,8 @@ public class Battery : MonoBehaviour
         }
         if (LaserInstance != null && LaserF != null)
         {
-            Destroy(LaserInstance);
-            Destroy(LaserF);
+            Destroy(LaserInstance.gameObject);
+            Destroy(LaserF.gameObject);
         }
         flag = false;
         Missflag = false;

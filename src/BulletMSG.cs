@@ -40,8 +40,9 @@ public class BulletMSG : MonoBehaviour
             }
             if (transform.tag == "Missile")
             {
-                // A Missile-tagged prefab needs an AudioSource, or this call fails.
-                audio.Play();
+                // A Missile-tagged prefab needs an AudioSource, or this call fails. Its clip plays
+                // from a one-shot object at this point, so the missile's destruction does not cut it off.
+                AudioSource.PlayClipAtPoint(audio.clip, transform.position);
                 MessageCenter.Instance.Send("MSG_EnemyHit", new MessageData(RPGModel.instance.Miss_hurtNum));
                 Destroy(gameObject);
             }

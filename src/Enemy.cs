@@ -24,7 +24,8 @@ public class Enemy : MonoBehaviour
     AudioSource audio;
     private void Start()
     {
-        // Also registered to MSG_EnemyHit, which is removed at death rather than in OnDestroy.
+        // Also registered to MSG_EnemyHit, which is removed at death and, for an enemy that
+        // escapes, in OnDestroy.
         MessageCenter.Instance.Register("MSG_EnemyEscape", EnemyEscape);
         MessageCenter.Instance.Register("MSG_EnemyHit", EnemyHitRun);
         animator = transform.GetComponent<Animator>();
@@ -61,7 +62,7 @@ public class Enemy : MonoBehaviour
     private void OnDestroy()
     {
         MessageCenter.Instance.Remove("MSG_EnemyEscape", EnemyEscape);
-
+        MessageCenter.Instance.Remove("MSG_EnemyHit", EnemyHitRun);
     }
     private void EnemyEscape(MessageData obj)
     {

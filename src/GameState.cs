@@ -54,16 +54,20 @@ public class GameState : MonoBehaviour
     string PropNum;
     private void Awake()
     {
+        LosePanel.gameObject.SetActive(false);
+        WinPanel.gameObject.SetActive(false);
+    }
+    private void OnEnable()
+    {
         MessageCenter.Instance.Register("MSG_GameState", GameStateChang);
     }
     private void Start()
     {
         instance = this;
-        LosePanel.gameObject.SetActive(false);
-        WinPanel.gameObject.SetActive(false);
     }
     /// <summary>
-    /// Registered in Awake, so a result sent before Start is still handled.
+    /// Registered in OnEnable, after Awake has hidden the panels, so a result sent before Start is
+    /// still handled and shown, and again after the object is enabled once more.
     /// </summary>
     private void GameStateChang(MessageData obj)
     {
@@ -110,7 +114,7 @@ public class GameState : MonoBehaviour
         // In the look state the result is never posted.
         if (RPGModel.instance.AppState != AppState.look)
         {
-            StartCoroutine(RPGModel.instance.SoketLoad(form, 0, null, "/api/joys/game/gameResult", RPGModel.instance.headers));
+            StartCoroutine(RPGModel.instance.SoketLoad(form, -1, null, "/api/joys/game/gameResult", RPGModel.instance.headers));
         }
     }
     /// <summary>

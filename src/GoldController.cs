@@ -96,8 +96,8 @@ public class GoldController : MonoBehaviour
         }
 
         // For 3D legs the offset between target and object shrinks toward zero, so the object
-        // keeps following a moving target.
-        deltaOffset = target.position +offset - transform.position;
+        // keeps following a moving target; the first leg starts from the given start position.
+        deltaOffset = target.position +offset - (index == 0 ? startPos : transform.position);
     }
 
     private void onupdate_2D(Vector3 _value)
@@ -183,12 +183,15 @@ public class GoldController : MonoBehaviour
             return;
         }
 
-        // With no delay set, nothing here loads the next target, so the leg keeps following the
-        // one just reached.
+        // With no delay set, the next target is loaded at once.
         if (targetTypeInfos[index-1].delay > 0)
         {
             isLock = true;
             Invoke("ResumeUpdate", targetTypeInfos[index-1].delay);
+        }
+        else
+        {
+            UpdateTargetTypeInfoByIndex();
         }
     }
     private void ResumeUpdate()

@@ -49,7 +49,7 @@ public class MiniGame_Zombie: MonoBehaviour
     {
         Settings();
         // Path setup runs in Awake, before OnEnable calls Init, so the tween exists before
-        // anything sets its position.
+        // anything sets its position; with no path container there is no tween to set.
         InitPath();
     }
 
@@ -98,10 +98,8 @@ public class MiniGame_Zombie: MonoBehaviour
             // driven by fullPosition instead.
             move.StartMove();
             move.Pause(0);
+            move.tween.fullPosition = 0;
         }
-        // Reached even when no path container is assigned, so move.tween must already exist in
-        // that case.
-        move.tween.fullPosition = 0;
     }
 
     private void CheckPathContainer()
@@ -176,7 +174,7 @@ public class MiniGame_Zombie: MonoBehaviour
             "scale"     , Vector3.one * zombieSize,
             "time"      , 1f,
             "delay"     , 0.5f,
-            "esayType"  , iTween.EaseType.easeInOutElastic
+            "easeType"  , iTween.EaseType.easeInOutElastic
             ));
         EffectSystem.instance.LaunchFlash(zombieModel.position + Vector3.up, zombieModel.rotation, zombieModel);
     }

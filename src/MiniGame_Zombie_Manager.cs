@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Text.RegularExpressions;
 using UnityEngine;
 
@@ -69,7 +70,7 @@ public class MiniGame_Zombie_Manager : MonoBehaviour
     public void MiniGame_ZombieInfo(string message)
     {
         string[] strs = Regex.Split(message, "_", Global.regexOptions);
-        StartMiniGame_Zombie(float.Parse(strs[0]), int.Parse(strs[1]));
+        StartMiniGame_Zombie(float.Parse(strs[0], CultureInfo.InvariantCulture), int.Parse(strs[1]));
     }
 
     public void StartMiniGame_Zombie(float _timeOfDuration, int _targetPow)
@@ -94,9 +95,13 @@ public class MiniGame_Zombie_Manager : MonoBehaviour
 
     private void CreateZombie(MiniGame_ZombieInfo _miniGame_ZombieInfo)
     {
-        // The key depends only on the id, so starting a second game with the same id while the
-        // first zombie is still registered makes Dictionary.Add throw.
+        // The key depends only on the id, so a zombie of the same id that is still registered
+        // goes back to the pool first; otherwise Dictionary.Add would throw.
         string key = "Zombie-" + _miniGame_ZombieInfo.id;
+        if (zombies_Dictionary.ContainsKey(key))
+        {
+            RemoveZombie(_miniGame_ZombieInfo.id, key);
+        }
         GameObject gameObject = ObjectPoolMag._instance.Get("MiniGame/MiniGame_Zombie" + _miniGame_ZombieInfo.id, Vector3.zero, Quaternion.identity);
         gameObject.transform.parent = GameManager.instance.CharacterContainer;
         gameObject.name = key;
@@ -293,9 +298,9 @@ public class MiniGame_Zombie_Manager : MonoBehaviour
         {
             //受到攻击！
             miniGame_Zombie.StartAttack();
-            // Random.value lies within 0 to 1 inclusive, so this is true almost always and Attack2
-            // plays only on an exact 0.
-            if (UnityEngine.Random.value > 0)
+            // Random.value lies within 0 to 1 inclusive, so either attack plays about half the
+            // time.
+            if (UnityEngine.Random.value > 0.5f)
             {
                 miniGame_Zombie.SetAnimation(CharacterAction.Attack1);
             }

@@ -2,6 +2,7 @@ using LitJson;
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -139,7 +140,8 @@ public class RPGModel : MonoBehaviour
     }
     /// <summary>
     /// Runs one request and hands the body to handleMsg under id, which must be 0 to 3 to be parsed
-    /// (config, enemies, items, user data). Nothing runs until the first token has arrived. Failed
+    /// (config, enemies, items, user data); the item-cost and game-result posts pass -1, so their
+    /// answers are not parsed. Nothing runs until the first token has arrived. Failed
     /// requests are only logged, so the matching ready flag never gets set.
     /// </summary>
     public IEnumerator SoketLoad(WWWForm _form, int id, string _text, string Web, Dictionary<string, string> headers = null)
@@ -172,12 +174,9 @@ public class RPGModel : MonoBehaviour
         }
         else
         {
-            // Adds the bearer token only once per dictionary. The shared headers dictionary
-            // therefore keeps the first token it was given.
-            if (!headers.ContainsKey("authorization"))
-            {
-                headers.Add("authorization", "Bearer " + token);
-            }
+            // Sets the bearer token on each request, so the shared headers dictionary carries the
+            // newest token that GetToken stored.
+            headers["authorization"] = "Bearer " + token;
             www = new WWW(StringSplicing(Web), (_form == null) ? null : _form.data, headers);
         }
         while (!www.isDone)
@@ -248,7 +247,7 @@ public class RPGModel : MonoBehaviour
     {
         if (date != null)
         {
-            FlutterPow = float.Parse(date);
+            FlutterPow = float.Parse(date, CultureInfo.InvariantCulture);
             FltMsg = true;
         }
         else
@@ -286,10 +285,10 @@ public class RPGModel : MonoBehaviour
         Skill_Missile = GetInitialMsg(initialDates[0]);
 
         //读取技能配置表
-        battery_percentmin = float.Parse(GetSkillMsg("1").ftpmin);
-        miss_percentmax = float.Parse(GetSkillMsg("2").ftpmax);
-        miss_percentmin = float.Parse(GetSkillMsg("2").ftpmin);
-        laser_percentmin = float.Parse(GetSkillMsg("3").ftpmin);
+        battery_percentmin = float.Parse(GetSkillMsg("1").ftpmin, CultureInfo.InvariantCulture);
+        miss_percentmax = float.Parse(GetSkillMsg("2").ftpmax, CultureInfo.InvariantCulture);
+        miss_percentmin = float.Parse(GetSkillMsg("2").ftpmin, CultureInfo.InvariantCulture);
+        laser_percentmin = float.Parse(GetSkillMsg("3").ftpmin, CultureInfo.InvariantCulture);
 
         // Thresholds scale with the power reported by the host. Math.Round rounds midpoints to
         // even, so with ftpmin 0.6 and power 150 the value is 90 + 0.5 = 90.5, which becomes 90.
@@ -408,7 +407,7 @@ public class RPGModel : MonoBehaviour
             if (AppState != AppState.look)
             {
                 _form.AddField("costItems", msg);
-                StartCoroutine(SoketLoad(_form, 0, null, RPGModel.costItemWeb, headers));
+                StartCoroutine(SoketLoad(_form, -1, null, RPGModel.costItemWeb, headers));
             }
 
         }
@@ -623,7 +622,7 @@ public class RPGModel : MonoBehaviour
             if (num < maxValue)
             {
                 var enemyMsg = GetEnemyMsg("2");
-                EnemyTime = float.Parse(enemyMsg.escapetime);
+                EnemyTime = float.Parse(enemyMsg.escapetime, CultureInfo.InvariantCulture);
                 enemyType = EnemyType.ordinary;
                 maxValue -= 10;
                 count++;
@@ -635,7 +634,7 @@ public class RPGModel : MonoBehaviour
             else
             {
                 var enemyMsg = GetEnemyMsg("1");
-                EnemyTime = float.Parse(enemyMsg.escapetime);
+                EnemyTime = float.Parse(enemyMsg.escapetime, CultureInfo.InvariantCulture);
                 enemyType = EnemyType.boss;
                 count = 0;
                 maxValue = 90;
@@ -831,9 +830,9 @@ public class RPGModel : MonoBehaviour
     /// </summary>
     void EnemyCountDown()
     {
-        // Zero means no countdown is running. The value is not clamped, so after it reaches zero
-        // it keeps falling below zero.
-        if (EnemyTime != 0)
+        // Zero or below means no countdown is running. The value is not clamped, so the frame
+        // that takes it to zero or below still sends it, and the countdown then stops.
+        if (EnemyTime > 0)
         {
             EnemyTime -= Time.deltaTime;
             MessageCenter.Instance.Send("MSG_UITimeChang", new MessageData(EnemyTime));

@@ -29,10 +29,6 @@ public class RPG_UI : MonoBehaviour
         instance = this;
         Skill_Missile.gameObject.SetActive(false);
         Skill_Laser.gameObject.SetActive(false);
-        MessageCenter.Instance.Register("MSG_UITimeChang", TimeChang);
-        MessageCenter.Instance.Register("MSG_Reset", ResetStart);
-        MessageCenter.Instance.Register("MSG_CloseFlag", CloseFlag);
-        MessageCenter.Instance.Register("MSG_ChangLaser", ChangLaser);
         // Taken before any reset can turn the count red, so a count that recovers to zero or more
         // gets its original colour back.
         InitColor = Skill_MissileNumText.color;
@@ -381,8 +377,16 @@ public class RPG_UI : MonoBehaviour
         }
     }
 
+    private void OnEnable()
+    {
+        MessageCenter.Instance.Register("MSG_UITimeChang", TimeChang);
+        MessageCenter.Instance.Register("MSG_Reset", ResetStart);
+        MessageCenter.Instance.Register("MSG_CloseFlag", CloseFlag);
+        MessageCenter.Instance.Register("MSG_ChangLaser", ChangLaser);
+    }
+
     /// <summary>
-    /// Removes every handler registered in Awake, so the message center keeps no callbacks into
+    /// Removes every handler registered in OnEnable, so the message center keeps no callbacks into
     /// this disabled object.
     /// </summary>
     private void OnDisable()

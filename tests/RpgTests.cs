@@ -27,7 +27,7 @@ namespace Tests
 			Assert.True(done());
 		}
 
-		string[] Posted(string path) => GameRun.Servers.Http.Received.Where(r => r.Path.EndsWith("/game/" + path) && r.Headers["Authorization"] == "Bearer " + token).Select(r => r.BodyText).ToArray();
+		string[] Posted(string path, string bearer = null) => GameRun.Servers.Http.Received.Where(r => r.Path.EndsWith("/game/" + path) && r.Headers["Authorization"] == "Bearer " + (bearer ?? token)).Select(r => r.BodyText).ToArray();
 
 		/// <summary>A new run; the message center is the game's static, so it drops the last run's listeners (a boot destroys objects without OnDisable).</summary>
 		static GameRun NewRun()
@@ -108,6 +108,19 @@ namespace Tests
 				RideUntil(run, 120, () => Posted("getItems").Length == 1);
 				run.Do(Push(120), "wait 2", "RPGModel GameMode ble");
 				RideUntil(run, 120, () => run.Flutter.Contains("MusicPlay:0"), 30);
+			}
+		}
+
+		[Fact]
+		public void ATokenSentLaterSignsTheRequestsAfterIt()
+		{
+			using (var run = StartRpg("diy"))
+			{
+				RideUntil(run, 120, () => Posted("getItems").Length == 1);
+				string newer = Guid.NewGuid().ToString("N");
+				run.Do("RPGModel GetToken " + newer);
+				RideUntil(run, 200, () => Posted("costItems").Length + Posted("costItems", newer).Length > 0, 40);
+				Assert.Equal(new[] { "costItems=3%3A1" }, Posted("costItems", newer));
 			}
 		}
 	}

@@ -35,5 +35,16 @@ namespace UnityEngine
             m_Playing = true; m_StartTime = Time.time;
         }
         public void Stop() { m_Playing = false; }
+
+        /// <summary>As Unity: plays the clip from a new "One shot audio" object at that point, destroyed once the clip
+        /// has played; the stand-in's clips are blank, of no length, so at the end of the frame.</summary>
+        public static void PlayClipAtPoint(AudioClip clip, Vector3 position)
+        {
+            var source = new GameObject("One shot audio").AddComponent<AudioSource>();
+            source.transform.position = position;
+            source.clip = clip;
+            source.Play();
+            Object.Destroy(source.gameObject);
+        }
     }
 }
