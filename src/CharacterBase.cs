@@ -36,7 +36,7 @@ public class CharacterBase : MonoBehaviour
         Init();
     }
 
-    void OnDisable()
+    protected virtual void OnDisable()
     {
         isPlayer = false;
 

@@ -108,12 +108,12 @@ public class DressUpSystem : MonoBehaviour
 
     void Update()
     {
+        // Input is read every frame, so a press's one-frame button-down is never missed.
+        CheckMouseButton();
     }
     void FixedUpdate()
     {
-        // Input and auto-spin are driven at the fixed timestep, so a press that starts and ends
-        // between two fixed steps may be missed.
-        CheckMouseButton();
+        // Auto-spin is driven at the fixed timestep.
         AutoChangeAngleForRopeSkippingModle();
     }
     void TestInput()

@@ -606,12 +606,12 @@ public class GameManagerForVideoModel : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Removes a figure whose key was missing from the latest message. This is a substring match
-	/// against the joined key list, so a key contained in a longer key is kept.
+	/// Removes a figure whose key was missing from the latest message. The key is matched whole,
+	/// between the list's separators, so a key contained in a longer key is still removed.
 	/// </summary>
 	public void CheckZombie(string _se, string _key, string _sport)
 	{
-		if (this.debugTextCharacters.Contains(_key))
+		if (("｜" + this.debugTextCharacters).Contains("｜" + _key + "｜"))
 		{
 			return;
 		}

@@ -350,9 +350,8 @@ public class Global: MonoBehaviour
 		// again.
 		if (transCamera)
             return transCamera;
-        // Camera.main is dereferenced before the null check, so this line throws when no camera is
-        // tagged MainCamera.
-        var _camera = Camera.main.gameObject;
+        // Null when no camera is tagged MainCamera.
+        var _camera = Camera.main;
         if (_camera == null) return null;
         transCamera = _camera.transform;
 		return transCamera;

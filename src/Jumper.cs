@@ -213,9 +213,9 @@ public class Jumper : CharacterBase
         Init();
     }
 
-    void OnDisable()
+    protected override void OnDisable()
     {
-
+        base.OnDisable();
 
     }
 

@@ -47,8 +47,9 @@ public class LoadingSceneController : MonoBehaviour {
 
 	public void SetRecorderTime(string message)
 	{
-		// Parsed as float and then truncated, so "30.9" gives 30; non-numeric text throws.
-		Global.recorderTime = (int)float.Parse(message);
+		// Parsed as float whatever the device's culture, then truncated, so "30.9" gives 30;
+		// non-numeric text throws.
+		Global.recorderTime = (int)float.Parse(message, System.Globalization.CultureInfo.InvariantCulture);
 	}
 	public void SetRecorderDirection(string message)
 	{

@@ -62,8 +62,8 @@ public class ObjectPoolMag : MonoBehaviour
     /// <param name="position">位置</param>
     public GameObject Get(GameObject prefab, Vector3 position, Quaternion rotation)
     {
-        // Instantiate appends "(Clone)" to the instance name, so Return(go) without a key files it
-        // under a different key than prefab.name and this pool will not reuse it.
+        // Instantiate appends "(Clone)" to the instance name; Return(go) without a key drops it, so
+        // it files the instance under prefab.name again.
         string name = prefab.name;
         GameObject go;
         if (pool.ContainsKey(name) && pool[name].Count > 0)//如果有该prefab对象池&&有该对象
@@ -87,7 +87,7 @@ public class ObjectPoolMag : MonoBehaviour
     /// <param name="go"></param>
     public void Return(GameObject go)
     {
-        string name = go.name;
+        string name = go.name.Replace("(Clone)", "");
         Return(go, name);
     }
 

@@ -34,13 +34,14 @@ public class UGUITextChecker : MonoBehaviour
 
     /// <summary>
     /// Turns escape sequences in the text into real characters; storing the unescaped result stops
-    /// it being processed again every frame.
+    /// it being processed again every frame. A text with an invalid escape is kept as it is.
     /// </summary>
     private void CheckText()
     {
         if (text.text == tex) { return; }
 
-        tex = Regex.Unescape(text.text);
+        try { tex = Regex.Unescape(text.text); }
+        catch (System.ArgumentException) { tex = text.text; }
         text.text = tex;
     }
 }

@@ -123,7 +123,7 @@ public abstract class VideoPlayerBase : MonoBehaviour
     {
         Init();
     }
-    private void OnDisable()
+    protected virtual void OnDisable()
     {
         // isPlayer is cleared on disable, so a pooled object reused later starts as a non-player
         // unless set again.

@@ -262,12 +262,13 @@ public class VideoRider : VideoPlayerBase
         Init();
     }
 
-    private void OnDisable()
+    protected override void OnDisable()
     {
+        base.OnDisable();
         iTween.Stop(gameObject);
     }
     private void OnDestroy()
     {
-        iTween.Stop();
+        iTween.Stop(gameObject);
     }
 }

@@ -90,12 +90,13 @@ public class VideoRunner : VideoPlayerBase
         Init();
     }
 
-    private void OnDisable()
+    protected override void OnDisable()
     {
+        base.OnDisable();
         iTween.Stop(gameObject);
     }
     private void OnDestroy()
     {
-        iTween.Stop();
+        iTween.Stop(gameObject);
     }
 }

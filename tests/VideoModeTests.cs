@@ -71,12 +71,39 @@ namespace Tests
 		{
 			using (var run = StartVideo())
 			{
-				run.Do(Push(Person("me", "0", 0, 0), Person("Ann", "1", 20, 20), Person("Bob", "0", 5, 5)), "wait 1.5");
-				// Bob's absence is noticed half-way through Ann's next leg.
-				run.Do(Push(Person("me", "0", 0, 0), Person("Ann", "1", 20, 10)), "wait 1.5");
+				run.Do(Push(Person("me", "0", 0, 0), Person("Ann", "1", 20, 20), Person("Bob", "0", 5, 5), Person("Bobby", "0", 8, 8)), "wait 1.5");
+				// Bob's absence is noticed half-way through Ann's next leg; Bobby, whose name begins with his, stays.
+				run.Do(Push(Person("me", "0", 0, 0), Person("Ann", "1", 20, 10), Person("Bobby", "0", 8, 8)), "wait 1.5");
 
 				Assert.Contains("inactive", run.Do("show CarContainer/Rider-0-Bob"));
+				Assert.Contains(": active", run.Do("show CarContainer/Rider-0-Bobby"));
 				Assert.Equal(3f, GameRun.Position("CarContainer/Rider-1-Ann").z, 2);
+			}
+		}
+
+		[Fact]
+		public void ARiderBackFromThePoolDrinksOnOneSchedule()
+		{
+			using (var run = StartVideo())
+			{
+				// Ann joins and leaves the feed three times, then stays: her figure comes back from the pool each time.
+				for (int k = 0; k < 3; k++)
+					run.Do(Push(Person("me", "0", 0, 0), Person("Ann", "1", 20, 20)), "wait 1.5", Push(Person("me", "0", 0, 0)), "wait 1.5");
+				run.Do(Push(Person("me", "0", 0, 0), Person("Ann", "1", 20, 20)));
+
+				// A drink (3 s) comes 60 to 120 s after the last one, so within 120 s of joining she drinks once or twice.
+				var animator = GameObject.Find("CarContainer/Rider-1-Ann/Rider_Root").GetComponent<Animator>();
+				int drinks = 0;
+				bool drinking = false;
+				for (int s = 0; s < 240; s++)
+				{
+					run.Do("wait 0.5");
+					bool now = animator.GetCurrentAnimatorStateInfo(0).IsName("drinking_loop");
+					if (now && !drinking)
+						drinks++;
+					drinking = now;
+				}
+				Assert.InRange(drinks, 1, 2);
 			}
 		}
 
