@@ -151,18 +151,15 @@ public class BikeSkinnedMeshRendererBonesManager : MonoBehaviour {
             } else {
                 List<Transform> bones = new List<Transform> ();
 
-                // The order of bones follows dictionary enumeration and paths not found are
-                // dropped, so the array may be shorter than, or ordered unlike, the mesh's
-                // original bones.
+                // The bones follow the recorded order (the dictionary only ever has entries added,
+                // so it enumerates in that order) and a path not found keeps its slot as null, so
+                // each index still matches the mesh's bind pose.
                 foreach (var item in boneInfoDictionary) {
-                    Transform b = _skeletion.Find (boneInfoDictionary[item.Key]);
-                    if (b != null) {
-                        bones.Add (b);
-                    }
+                    bones.Add (_skeletion.Find (boneInfoDictionary[item.Key]));
                 }
                 bones.TrimExcess ();
-                // Returns null rather than an empty array when nothing resolves.
-                if (bones.Count == 0) {
+                // Returns null rather than an array of nulls when nothing resolves.
+                if (!bones.Exists (b => b != null)) {
                     return null;
                 }
                 return bones.ToArray ();

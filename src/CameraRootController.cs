@@ -127,12 +127,12 @@ public class CameraRootController : MonoBehaviour
 
 	void Update () 
 	{
-
+		CheckInput();
 	}
 
 	void FixedUpdate () 
 	{
-		CheckInput();
+
 	}
 
 	private void CheckCameraDistanceWhenAutoChangingAngle()
@@ -178,8 +178,8 @@ public class CameraRootController : MonoBehaviour
 		if(RopeSkippingModle_AutoChangeAngle_StopTime < 0)
 		{
 			// Pitch drifts up for 5 seconds and down for 5 (Time.time % 10), at most 1 degree per
-			// step, within the pitch limits. Yaw turns 18 degrees per second.
-			transform.localEulerAngles = new Vector3(Mathf.MoveTowardsAngle(transform.localEulerAngles.x, Mathf.Clamp(transform.localEulerAngles.x + ((Time.time % 10) > 5 ? 1 : -1) * Time.deltaTime * speedAngleX, portaitRangeDown, portaitRangeUp), 1), transform.localEulerAngles.y + Time.deltaTime * speedAngleY, 0);
+			// frame, within the pitch limits, read signed as they are. Yaw turns 18 degrees per second.
+			transform.localEulerAngles = new Vector3(Mathf.MoveTowardsAngle(transform.localEulerAngles.x, Mathf.Clamp(MakeLocalEulerAnglesValid(transform.localEulerAngles).x + ((Time.time % 10) > 5 ? 1 : -1) * Time.deltaTime * speedAngleX, portaitRangeDown, portaitRangeUp), 1), transform.localEulerAngles.y + Time.deltaTime * speedAngleY, 0);
 		}
     }
 

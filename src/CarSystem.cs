@@ -62,9 +62,9 @@ public class CarSystem : MonoBehaviour {
 	
 	private Transform GetTransformWheel(string wheelName)
 	{
-		// Searches every scene object for the name, keeping only those under this root. A
-		// parentless object with that name throws at transform.parent.
-		GameObject[] FoundGameObjects = FindObjectsOfType(typeof(GameObject)).Select(g => g as GameObject).Where(g => g.name.Equals(wheelName) && g.transform.parent.root == transform).ToArray<GameObject>();
+		// Searches every scene object for the name, keeping only those under this root; a
+		// parentless object with that name is skipped.
+		GameObject[] FoundGameObjects = FindObjectsOfType(typeof(GameObject)).Select(g => g as GameObject).Where(g => g.name.Equals(wheelName) && g.transform.parent != null && g.transform.parent.root == transform).ToArray<GameObject>();
 		
 		if(FoundGameObjects.Length > 0)
 			return FoundGameObjects[0].transform;
@@ -102,6 +102,7 @@ public class CarSystem : MonoBehaviour {
         GameObject center = new GameObject("Center");
         Vector3[] cvector = new Vector3[4];
         Vector3 lossvector = new Vector3(0, 0, 0);
+        int found = 0;
         wheel[0] = wheelsTransforms.frontRight; //Get Wheel GameObject
         wheel[1] = wheelsTransforms.frontLeft;
         wheel[2] = wheelsTransforms.backRight;
@@ -121,10 +122,11 @@ public class CarSystem : MonoBehaviour {
                 // The point is moved down by the wheel radius to the contact patch.
                 cvector[i] = center.transform.localPosition -= new Vector3(0, wCollider[i].radius, 0);
                 lossvector += cvector[i];
+                found++;
             }
         }
-        // Always divides by 4, even when some wheels are missing.
-        shiftCentre = lossvector / 4;
+        // The mean of the wheels found (frontRight and backRight, used above, always are).
+        shiftCentre = lossvector / found;
         DestroyImmediate(center);
     }
 

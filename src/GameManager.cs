@@ -2032,10 +2032,10 @@ public class GameManager : MonoBehaviour
 
             RoleRiderStyle _roleRiderStyle = Global.GetRoleRiderStyle(_curRiderInfo.roleStyleInfo);
 
-            CheckFinishLineType(_curRiderInfo.di);
-
             if (_curRiderInfo.id == "Player")
             {
+                CheckFinishLineType(_curRiderInfo.di);
+
                 player_se = _curRiderInfo.se;
                 player_na = _curRiderInfo.na;
                 player_cc = _curRiderInfo.cc;
@@ -2229,10 +2229,10 @@ public class GameManager : MonoBehaviour
                                                                          _curRunnerInfo.bottomID, _curRunnerInfo.bottomColorID,
                                                                          _curRunnerInfo.socksID, _curRunnerInfo.shoesID);
 
-            CheckFinishLineType(_curRunnerInfo.di);
-
             if (_curRunnerInfo.id == "Player")
             {
+                CheckFinishLineType(_curRunnerInfo.di);
+
                 player_se = _curRunnerInfo.se;
                 player_na = _curRunnerInfo.na;
                 player_cc = _curRunnerInfo.cc;

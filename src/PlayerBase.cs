@@ -72,7 +72,7 @@ public abstract class PlayerBase:MonoBehaviour
             "scale"     , Vector3.one,
             "time"      , 1f,
             "delay"     , 0.5f,
-            "esayType"  , iTween.EaseType.easeInOutElastic
+            "easeType"  , iTween.EaseType.easeInOutElastic
             ));
     }
 

@@ -85,8 +85,10 @@ public class Rider : PlayerBase
         rpm = 77;
         lastWinAnimationDistanceLoop = 0;
         nextMileageDailogDistance    = -1;
-        // Path binding and the repeating timers are set up only on the first enable; later enables
-        // only reset the state above.
+        // The timers, which OnDisable cancels, start on each enable; path binding is set up only
+        // on the first enable.
+        SetDrinking();
+        InvokeRepeating("CheckGetRiderAnimatorControllerSpeed", 0.5f, 0.5f);
         if(startMoveKey)
         {
             return;
@@ -101,8 +103,6 @@ public class Rider : PlayerBase
             move.StartMove();
             move.Pause();
         }
-        SetDrinking();
-        InvokeRepeating("CheckGetRiderAnimatorControllerSpeed", 0.5f, 0.5f);
     }
 
     void SetDrinking()

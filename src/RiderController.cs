@@ -134,8 +134,8 @@ public class RiderController : MonoBehaviour {
             }
 
         }
+        passed_T += _t;
         if (isStartRider) {
-            passed_T += _t;
             // Constant-acceleration step: average of start and end speed times dt. With V0 = 1, A
             // = 2, dt = 0.02, V becomes 1.04 and the distance step is 0.0204.
             float _passed_VT = svta_V0 + svta_A * _t;

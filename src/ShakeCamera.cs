@@ -26,8 +26,9 @@ public class ShakeCamera : MonoBehaviour {
         frameTime = 0.03f;
     }
     public void EndShake() {
-        // Only the position is reset, so the last random tilt stays on localEulerAngles.
+        // The camera returns to its rest pose under the rig: no offset, no tilt.
         transform.localPosition = Vector3.zero;
+        transform.localEulerAngles = Vector3.zero;
         isshakeCamera = false;
     }
     private void Update() {

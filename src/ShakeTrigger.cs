@@ -3,15 +3,15 @@ using UnityEngine;
 public class ShakeTrigger : MonoBehaviour {
     public RoadModeInfo roadModeInfo;
     private void Awake() {
-        // In recorder mode the component is disabled. Trigger callbacks ignore enabled, so the
-        // messages are still sent.
+        // In recorder mode the component is disabled. Trigger callbacks ignore enabled, so they
+        // check it themselves.
         if (Global.isRecorderMode) {
             enabled = false;
         }
     }
     void OnTriggerEnter(Collider other) {
 
-        if (GameManager.instance == null) {
+        if (GameManager.instance == null || !enabled) {
             return;
         }
         if (GameManager.instance.player_exerciseType == ExerciseType.Riding)
@@ -19,7 +19,7 @@ public class ShakeTrigger : MonoBehaviour {
     }
     void OnTriggerExit(Collider other) {
 
-        if (GameManager.instance == null) {
+        if (GameManager.instance == null || !enabled) {
             return;
         }
         if (GameManager.instance.player_exerciseType == ExerciseType.Riding)

@@ -98,6 +98,22 @@ namespace Tests
 		}
 
 		[Fact]
+		public void ARiderTakenAgainFromThePoolTucksDownAtItsOwnSpeed()
+		{
+			using (var run = GameRun.StartRace())
+			{
+				// Ann rides at 18 km/h and leaves; Bea, at 45 km/h, takes her rider from the pool.
+				for (int t = 0; t <= 3; t++)
+					run.Do(Push(Rider("me", "self", 0, 0), Rider("Ann", "7", 10 + 5 * t, 18, "1")), "wait 1");
+				run.Do(Push(Rider("me", "self", 0, 0)), "wait 2");
+				for (int t = 0; t <= 3; t++)
+					run.Do(Push(Rider("me", "self", 0, 0), Rider("Bea", "8", 10 + 12 * t, 45, "1")), "wait 1");
+
+				Assert.True(GameObject.Find("CharacterContainer/Rider-1-8").GetComponentInChildren<RiderAnimatorController>().GetIfAnimatorStateInfo_IsName("keep_down"));
+			}
+		}
+
+		[Fact]
 		public void ThePlayerRidesOnPastTheLastWaypointIntoTheNextLap()
 		{
 			using (var run = GameRun.StartRace())

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -71,6 +72,24 @@ namespace Tests
 				Assert.True(Flashed("Jumper-1-7"));
 				Assert.Equal(50, At("Jumper-1-7").countTarget);
 				Assert.InRange(At("Jumper-1-7").count, 48, 50);
+			}
+		}
+
+		[Fact]
+		public void TheIdleCameraPitchDriftsOnFromBelowLevelWithinItsLimits()
+		{
+			using (var run = Start())
+			{
+				// A drag up lowers the pitch below level; five seconds after it the camera turns by itself.
+				run.Do("touch 960 540 0.5 960 702", "wait 5.5");
+				var pitches = new List<float>();
+				for (int i = 0; i < 20; i++)
+				{
+					run.Do("wait 0.5");
+					pitches.Add(Mathf.DeltaAngle(0, CameraRootController.instance.transform.localEulerAngles.x));
+				}
+				Assert.InRange(pitches.Min(), -20f, -10f);
+				Assert.InRange(pitches.Max(), -20f, 80f);
 			}
 		}
 
