@@ -3,7 +3,7 @@ using UnityEngine;
 namespace Host
 {
 	/// <summary>
-	/// The race's scenery (issue 8): a speed-hump stretch that shakes the camera, the fish under the
+	/// The race's scenery: a speed-hump stretch that shakes the camera, the fish under the
 	/// water with their bubbles and flock, the airships, the road's coloured lights, and the triggers
 	/// along the road that switch them as the player passes.
 	/// </summary>
