@@ -138,7 +138,7 @@ namespace UnityEngine
         }
 
         // ---- parameters ----
-        Param P(int hash, AnimatorControllerParameterType type, bool create)
+        Param GetParam(int hash, AnimatorControllerParameterType type, bool create)
         {
             if (m_Params.TryGetValue(hash, out var p)) return p;
             var decl = m_Controller?.parameters.FirstOrDefault(d => StringToHash(d.name) == hash);
@@ -148,11 +148,11 @@ namespace UnityEngine
             return p;
         }
         public void SetTrigger(string name) => SetTrigger(StringToHash(name));
-        public void SetTrigger(int id) { var p = P(id, AnimatorControllerParameterType.Trigger, true); p.type = AnimatorControllerParameterType.Trigger; p.b = true; }
+        public void SetTrigger(int id) { var p = GetParam(id, AnimatorControllerParameterType.Trigger, true); p.type = AnimatorControllerParameterType.Trigger; p.b = true; }
         public void SetFloat(string name, float value) => SetFloat(StringToHash(name), value);
-        public void SetFloat(int id, float value) => P(id, AnimatorControllerParameterType.Float, true).f = value;
+        public void SetFloat(int id, float value) => GetParam(id, AnimatorControllerParameterType.Float, true).f = value;
         public void SetInteger(string name, int value) => SetInteger(StringToHash(name), value);
-        public void SetInteger(int id, int value) => P(id, AnimatorControllerParameterType.Int, true).i = value;
+        public void SetInteger(int id, int value) => GetParam(id, AnimatorControllerParameterType.Int, true).i = value;
 
         // ---- states ----
         void Ensure()
@@ -217,7 +217,7 @@ namespace UnityEngine
         }
         bool Holds(AnimatorCondition c)
         {
-            var p = P(StringToHash(c.parameter), AnimatorControllerParameterType.Float, false);
+            var p = GetParam(StringToHash(c.parameter), AnimatorControllerParameterType.Float, false);
             float v = p == null ? 0f : p.type == AnimatorControllerParameterType.Int ? p.i : p.f;
             switch (c.mode)
             {

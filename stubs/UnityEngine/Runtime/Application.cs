@@ -18,16 +18,16 @@ namespace UnityEngine
 
         internal static void Reset() { s_Time = s_Unscaled = s_LevelLoad = 0; s_Frame = 0; s_Scale = 1f; s_FixedDelta = 0.02f; s_InFixed = false; }
         internal static void BeginFrame() { s_Frame++; s_Time += EngineHost.FrameTime * s_Scale; s_Unscaled += EngineHost.FrameTime; }
-        static float F(string what, double v) { Engine.CheckThread(what); return (float)v; }
+        static float Read(string what, double v) { Engine.CheckThread(what); return (float)v; }
 
-        public static float time => F("get_time", s_Time);
-        public static float deltaTime => F("get_deltaTime", s_InFixed ? s_FixedDelta : EngineHost.FrameTime * s_Scale);
-        public static float unscaledDeltaTime => F("get_unscaledDeltaTime", EngineHost.FrameTime);
-        public static float fixedDeltaTime { get => F("get_fixedDeltaTime", s_FixedDelta); set { Engine.CheckThread("set_fixedDeltaTime"); s_FixedDelta = Math.Max(0.0001f, value); } }
-        public static float timeSinceLevelLoad => F("get_timeSinceLevelLoad", s_Time - s_LevelLoad);
+        public static float time => Read("get_time", s_Time);
+        public static float deltaTime => Read("get_deltaTime", s_InFixed ? s_FixedDelta : EngineHost.FrameTime * s_Scale);
+        public static float unscaledDeltaTime => Read("get_unscaledDeltaTime", EngineHost.FrameTime);
+        public static float fixedDeltaTime { get => Read("get_fixedDeltaTime", s_FixedDelta); set { Engine.CheckThread("set_fixedDeltaTime"); s_FixedDelta = Math.Max(0.0001f, value); } }
+        public static float timeSinceLevelLoad => Read("get_timeSinceLevelLoad", s_Time - s_LevelLoad);
         public static float timeScale
         {
-            get => F("get_timeScale", s_Scale);
+            get => Read("get_timeScale", s_Scale);
             set
             {
                 Engine.CheckThread("set_timeScale");

@@ -55,7 +55,7 @@ namespace UnityEngine
 
         static GameObject CloneTree(GameObject src, Dictionary<Object, Object> map)
         {
-            var go = new GameObject(src.m_Name, true, src.m_Transform is RectTransform);
+            var go = new GameObject(src.m_Name, src.m_Transform is RectTransform);
             map[src] = go;
             go.m_ActiveSelf = src.m_ActiveSelf; go.m_Tag = src.m_Tag; go.m_Layer = src.m_Layer; go.isStatic = src.isStatic;
             Transform st = src.m_Transform, t = go.m_Transform;
@@ -160,9 +160,8 @@ namespace UnityEngine
             if (t.IsValueType && IsEngineAssembly(t.Assembly)) return v;
             bool deep = engine ? t.IsDefined(typeof(SerializableAttribute), false) && t.Assembly != typeof(object).Assembly : IsSerializableType(t, 1);
             if (!deep) return engine || t.IsValueType ? v : null;
-            object n;
             var ctor = t.IsValueType ? null : t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);
-            n = ctor != null ? ctor.Invoke(null) : FormatterServices.GetUninitializedObject(t);
+            object n = ctor != null ? ctor.Invoke(null) : FormatterServices.GetUninitializedObject(t);
             CopyFields(v, n, t, map, depth + 1);
             return n;
         }

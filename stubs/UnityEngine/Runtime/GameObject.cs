@@ -28,7 +28,7 @@ namespace UnityEngine
             if (components != null) foreach (var t in components) if (t != typeof(Transform) && t != typeof(RectTransform)) AddComponent(t);
         }
         /// <summary>Builds a GameObject without scene, messages or checks (used by Instantiate).</summary>
-        internal GameObject(string name, bool raw, bool rect)
+        internal GameObject(string name, bool rect)
         {
             m_Name = name;
             m_Transform = (Transform)Engine.CreateComponent(this, rect ? typeof(RectTransform) : typeof(Transform));
@@ -82,9 +82,9 @@ namespace UnityEngine
             return c;
         }
 
-        public T GetComponent<T>() { Check("GetComponent"); return (T)(object)Find(typeof(T)); }
-        public Component GetComponent(Type type) { Check("GetComponent"); return Find(type); }
-        internal Component Find(Type type)
+        public T GetComponent<T>() { Check("GetComponent"); return (T)(object)FindComponent(typeof(T)); }
+        public Component GetComponent(Type type) { Check("GetComponent"); return FindComponent(type); }
+        internal Component FindComponent(Type type)
         {
             foreach (var c in m_Components) if (!c.m_Destroyed && type.IsInstanceOfType(c)) return c;
             return null;

@@ -111,14 +111,11 @@ namespace UnityEngine
         public static bool queriesHitTriggers { get; set; } = true;
 
         internal static readonly List<Collider> s_Colliders = new List<Collider>();
-        static readonly bool[,] s_IgnoreLayers = new bool[32, 32];
-        static readonly HashSet<(Collider, Collider)> s_IgnorePairs = new HashSet<(Collider, Collider)>();
         static Dictionary<(Collider, Collider), bool> s_Contacts = new Dictionary<(Collider, Collider), bool>(); // pair -> is trigger
 
         internal static void Reset()
         {
-            s_Colliders.Clear(); s_IgnorePairs.Clear(); s_Contacts.Clear();
-            Array.Clear(s_IgnoreLayers, 0, s_IgnoreLayers.Length);
+            s_Colliders.Clear(); s_Contacts.Clear();
             gravity = new Vector3(0f, -9.81f, 0f); queriesHitTriggers = true;
         }
 
@@ -224,7 +221,6 @@ namespace UnityEngine
                     if (lo[i].x > hi[j].x || hi[i].x < lo[j].x || lo[i].y > hi[j].y || hi[i].y < lo[j].y || lo[i].z > hi[j].z || hi[i].z < lo[j].z) continue;
                     Collider a = live[i], b = live[j];
                     var key = Key(a, b);
-                    if (s_IgnoreLayers[a.m_GO.m_Layer, b.m_GO.m_Layer] || s_IgnorePairs.Contains(key)) continue;
                     bool trigger = a.isTrigger || b.isTrigger;
                     if (!trigger && ra.isKinematic && (rb is null || rb.isKinematic)) continue;
                     if ((a is SphereCollider sa && !SphereTouches(b, sa.WorldCenter, sa.WorldRadius)) || (b is SphereCollider sb && !SphereTouches(a, sb.WorldCenter, sb.WorldRadius))) continue;

@@ -69,7 +69,6 @@ namespace UnityEngine
     public static class Resources
     {
         internal static readonly Dictionary<string, Func<GameObject>> s_PrefabBuilds = new Dictionary<string, Func<GameObject>>();
-        internal static readonly Dictionary<string, Object> s_Assets = new Dictionary<string, Object>();
         internal static readonly Dictionary<string, Type> s_ArtFolders = new Dictionary<string, Type>();
         static readonly Dictionary<string, GameObject> s_Prefabs = new Dictionary<string, GameObject>();
         static readonly Dictionary<(string, Type), Object> s_Blanks = new Dictionary<(string, Type), Object>();
@@ -99,10 +98,9 @@ namespace UnityEngine
         {
             var type = systemTypeInstance ?? typeof(Object);
             path = Norm(path);
-            if (s_Assets.TryGetValue(path, out var asset) && type.IsInstanceOfType(asset)) return asset;
             bool sceneType = type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type) || (type.IsInterface && type != typeof(Object));
             var go = (sceneType || type == typeof(Object)) ? Prefab(path) : null;
-            if (go != null) return type == typeof(GameObject) || type == typeof(Object) ? go : go.Find(type);
+            if (go != null) return type == typeof(GameObject) || type == typeof(Object) ? go : go.FindComponent(type);
             if (type == typeof(Object) && go == null)
                 type = s_ArtFolders.Where(f => path.StartsWith(f.Key + "/")).Select(f => f.Value).FirstOrDefault() ?? type;
             if (type == typeof(Object) || !typeof(Object).IsAssignableFrom(type)) return null;

@@ -14,25 +14,25 @@ namespace UnityEngine
         internal Transform m_Parent;
         internal readonly List<Transform> m_Children = new List<Transform>();
 
-        void K([CallerMemberName] string member = null)
+        void Check([CallerMemberName] string member = null)
         {
             Engine.CheckThread(member);
             if (m_Destroyed) throw new MissingReferenceException("The object of type 'Transform' has been destroyed but you are still trying to access it.");
         }
 
         // ---- local and world placement ----
-        public Vector3 localPosition { get { K(); return m_LocalPosition; } set { K(); m_LocalPosition = value; } }
-        public Quaternion localRotation { get { K(); return m_LocalRotation; } set { K(); m_LocalRotation = value; } }
-        public Vector3 localScale { get { K(); return m_LocalScale; } set { K(); m_LocalScale = value; } }
+        public Vector3 localPosition { get { Check(); return m_LocalPosition; } set { Check(); m_LocalPosition = value; } }
+        public Quaternion localRotation { get { Check(); return m_LocalRotation; } set { Check(); m_LocalRotation = value; } }
+        public Vector3 localScale { get { Check(); return m_LocalScale; } set { Check(); m_LocalScale = value; } }
         public Vector3 position
         {
-            get { K(); return m_Parent == null ? m_LocalPosition : m_Parent.Point(m_LocalPosition); }
-            set { K(); m_LocalPosition = m_Parent == null ? value : m_Parent.InvPoint(value); }
+            get { Check(); return m_Parent == null ? m_LocalPosition : m_Parent.Point(m_LocalPosition); }
+            set { Check(); m_LocalPosition = m_Parent == null ? value : m_Parent.InvPoint(value); }
         }
         public Quaternion rotation
         {
-            get { K(); return WorldRot(); }
-            set { K(); m_LocalRotation = m_Parent == null ? value : Quaternion.Inverse(m_Parent.WorldRot()) * value; }
+            get { Check(); return WorldRot(); }
+            set { Check(); m_LocalRotation = m_Parent == null ? value : Quaternion.Inverse(m_Parent.WorldRot()) * value; }
         }
         public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
         public Vector3 localEulerAngles { get => localRotation.eulerAngles; set => localRotation = Quaternion.Euler(value); }
@@ -56,7 +56,7 @@ namespace UnityEngine
         }
         internal static Vector3 DivScale(Vector3 v, Vector3 s) => new Vector3(s.x == 0 ? 0 : v.x / s.x, s.y == 0 ? 0 : v.y / s.y, s.z == 0 ? 0 : v.z / s.z);
 
-        public Vector3 TransformPoint(Vector3 position) { K(); return Point(position); }
+        public Vector3 TransformPoint(Vector3 position) { Check(); return Point(position); }
         public Vector3 TransformDirection(Vector3 direction) => rotation * direction;
 
         // ---- movement ----
@@ -85,11 +85,11 @@ namespace UnityEngine
         }
 
         // ---- hierarchy ----
-        public Transform parent { get { K(); return m_Parent; } set => SetParent(value, true); }
+        public Transform parent { get { Check(); return m_Parent; } set => SetParent(value, true); }
         public void SetParent(Transform p) => SetParent(p, true);
         public void SetParent(Transform p, bool worldPositionStays)
         {
-            K();
+            Check();
             if (p == m_Parent) return;
             if (p != null && p.IsChildOf(this)) { Debug.LogError("Can't set the parent of " + m_GO.m_Name + ": it would create a cycle in the hierarchy."); return; }
             Vector3 pos = WorldPos(), scale = WorldScale(); Quaternion rot = WorldRot();
@@ -115,24 +115,24 @@ namespace UnityEngine
             m_Parent = null;
         }
 
-        public int childCount { get { K(); return m_Children.Count; } }
+        public int childCount { get { Check(); return m_Children.Count; } }
         public Transform GetChild(int index)
         {
-            K();
+            Check();
             if (index < 0 || index >= m_Children.Count) throw new UnityException("Transform child out of bounds");
             return m_Children[index];
         }
-        public Transform root { get { K(); var t = this; while (t.m_Parent != null) t = t.m_Parent; return t; } }
+        public Transform root { get { Check(); var t = this; while (t.m_Parent != null) t = t.m_Parent; return t; } }
         public bool IsChildOf(Transform parent)
         {
-            K();
+            Check();
             for (var t = this; t != null; t = t.m_Parent) if (t == parent) return true;
             return false;
         }
         /// <summary>Finds a child (inactive ones too) by name or by path ("a/b").</summary>
         public Transform Find(string n)
         {
-            K();
+            Check();
             if (n == null) throw new ArgumentNullException("name");
             var t = this;
             foreach (var part in n.Split('/'))

@@ -71,8 +71,8 @@ namespace UnityEngine
             if (hex.Length <= 4)
             {
                 int sh = hex.Length == 4 ? 4 : 0;
-                byte N(int s) => (byte)(((v >> s) & 0xF) * 17);
-                R = N(8 + sh); G = N(4 + sh); B = N(sh); if (sh > 0) A = N(0);
+                byte Nibble(int s) => (byte)(((v >> s) & 0xF) * 17);
+                R = Nibble(8 + sh); G = Nibble(4 + sh); B = Nibble(sh); if (sh > 0) A = Nibble(0);
             }
             else
             {
