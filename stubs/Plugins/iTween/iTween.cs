@@ -207,7 +207,7 @@ public class iTween : MonoBehaviour
                 value = from is float f0 && to is float f1 ? f0 + (f1 - f0) * e
                     : from is Vector2 a2 && to is Vector2 b2 ? a2 + (b2 - a2) * e
                     : from is Vector3 a3 && to is Vector3 b3 ? Vector3.LerpUnclamped(a3, b3, e)
-                    : from is Color c0 && to is Color c1 ? (object)Color.LerpUnclamped(c0, c1, e)
+                    : from is Color c0 && to is Color c1 ? Color.LerpUnclamped(c0, c1, e)
                     : null;
                 break;
         }

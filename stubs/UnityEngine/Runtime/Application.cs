@@ -50,7 +50,6 @@ namespace UnityEngine
             string prefix = type == LogType.Log ? "[log] " : type == LogType.Warning ? "[warning] " : "[error] ";
             lock (s_Gate) Console.Error.WriteLine(prefix + text);
             EngineHost.RaiseLog(type, text);
-            Application.RaiseLog(text, type);
         }
 
         public static void Log(object message) => Write(LogType.Log, message);
@@ -62,22 +61,12 @@ namespace UnityEngine
 
     public static class Application
     {
-        public delegate void LogCallback(string condition, string stackTrace, LogType type);
-        public static event LogCallback logMessageReceived, logMessageReceivedThreaded;
-        public static event Action quitting;
-        public static event Action<bool> focusChanged;
         internal static string s_Version = "1.0";
         internal static bool s_QuitRequested;
 
-        internal static void Reset() { quitting = null; focusChanged = null; s_QuitRequested = false; targetFrameRate = -1; }
-        internal static void RaiseLog(string text, LogType type)
-        {
-            logMessageReceivedThreaded?.Invoke(text, "", type);
-            if (Engine.MainThread == null || System.Threading.Thread.CurrentThread == Engine.MainThread) logMessageReceived?.Invoke(text, "", type);
-        }
+        internal static void Reset() { s_QuitRequested = false; }
 
         public static string version => s_Version;
-        public static int targetFrameRate { get; set; } = -1;
         /// <summary>$UNITY_DATA_PATH, else a folder under the temp dir; created when missing.</summary>
         public static string persistentDataPath
         {
@@ -90,13 +79,11 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>Sends OnApplicationQuit to the scripts, raises quitting; the host ends the run (EngineHost.QuitCalled).</summary>
-        public static void Quit() => Quit(0);
-        public static void Quit(int exitCode)
+        /// <summary>Sends OnApplicationQuit to the scripts; the host ends the run (EngineHost.QuitCalled).</summary>
+        public static void Quit()
         {
             s_QuitRequested = true;
             Engine.BroadcastAll("OnApplicationQuit", null);
-            try { quitting?.Invoke(); } catch (Exception e) { Debug.LogException(e); }
         }
         public static void OpenURL(string url) => Debug.Log("Application.OpenURL: " + url);
     }

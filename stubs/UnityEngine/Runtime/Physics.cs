@@ -239,8 +239,8 @@ namespace UnityEngine
             var (a, b) = pair;
             Rigidbody ra = a.attachedRigidbody, rb = b.attachedRigidbody;
             string msg = (trigger ? "OnTrigger" : "OnCollision") + phase;
-            SendTo(a, ra, msg, trigger ? (object)b : new Collision { m_Collider = b, m_Rigidbody = rb, relativeVelocity = (rb != null ? rb.velocity : Vector3.zero) - (ra != null ? ra.velocity : Vector3.zero) });
-            SendTo(b, rb, msg, trigger ? (object)a : new Collision { m_Collider = a, m_Rigidbody = ra, relativeVelocity = (ra != null ? ra.velocity : Vector3.zero) - (rb != null ? rb.velocity : Vector3.zero) });
+            SendTo(a, ra, msg, trigger ? b : new Collision { m_Collider = b, m_Rigidbody = rb, relativeVelocity = (rb != null ? rb.velocity : Vector3.zero) - (ra != null ? ra.velocity : Vector3.zero) });
+            SendTo(b, rb, msg, trigger ? a : new Collision { m_Collider = a, m_Rigidbody = ra, relativeVelocity = (ra != null ? ra.velocity : Vector3.zero) - (rb != null ? rb.velocity : Vector3.zero) });
         }
         /// <summary>To every script on the collider's object, and on its rigidbody's object when that is another one.</summary>
         static void SendTo(Collider c, Rigidbody body, string msg, object arg)

@@ -12,7 +12,7 @@ namespace UnityEngine
         readonly HttpTransfer m_Transfer;
         Texture2D m_Texture;
 
-        public WWW(string url) : this(url, (byte[])null, null) { }
+        public WWW(string url) : this(url, null, null) { }
         public WWW(string url, byte[] postData, Dictionary<string, string> headers)
         {
             var h = headers != null ? new Dictionary<string, string>(headers) : new Dictionary<string, string>();
