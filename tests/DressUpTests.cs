@@ -14,7 +14,7 @@ namespace Tests
 			return "DressUpSystem ChangeRoleStyle " + se + ":[" + bike + ",ff112233,ff445566," + body + ",1,red,2," + hair + ",1,blue,1,pink,1," + gloves + ",1,white,1,blue]";
 		}
 
-		static Renderer Part(string model, string slot) { return GameObject.Find(model + "/" + slot).GetComponent<SkinnedMeshRenderer>(); }
+		static SkinnedMeshRenderer Part(string model, string slot) { return GameObject.Find(model + "/" + slot).GetComponent<SkinnedMeshRenderer>(); }
 		static Texture Tex(string model, string slot) { return Part(model, slot).materials.Single(m => m.name.Contains(slot)).mainTexture; }
 		static float Yaw() { return GameObject.Find("RoleRoot").transform.eulerAngles.y; }
 
@@ -34,8 +34,8 @@ namespace Tests
 				run.Do(Style("0"), "wait 0.5");
 
 				Assert.Contains(Model + ": active, position (0.00, 0.00, 0.00)", run.Do("show " + Model));
-				Assert.Equal("rider0_zb_body_lod1", ((SkinnedMeshRenderer)Part(Model, "body")).sharedMesh.name);
-				Assert.Equal("rider0_zb_hair2_lod1", ((SkinnedMeshRenderer)Part(Model, "hair")).sharedMesh.name);
+				Assert.Equal("rider0_zb_body_lod1", Part(Model, "body").sharedMesh.name);
+				Assert.Equal("rider0_zb_hair2_lod1", Part(Model, "hair").sharedMesh.name);
 				Assert.Equal("black", Tex(Model, "hair").name);
 				Assert.Equal("red", Tex(Model, "top").name);
 				var bike = GameObject.Find(Model + "/trek(Clone)/bike").GetComponent<SkinnedMeshRenderer>();
@@ -60,7 +60,7 @@ namespace Tests
 
 				// The other sex: that sex's meshes, and the bike of the new name.
 				run.Do(Style("1", body: "jp", bike: "base"), "wait 0.1");
-				Assert.Equal("rider1_jp_body_lod1", ((SkinnedMeshRenderer)Part(Model, "body")).sharedMesh.name);
+				Assert.Equal("rider1_jp_body_lod1", Part(Model, "body").sharedMesh.name);
 				Assert.NotNull(GameObject.Find(Model + "/base(Clone)"));
 				Assert.Null(GameObject.Find(Model + "/trek(Clone)"));
 			}
@@ -90,11 +90,11 @@ namespace Tests
 				run.Do("DressUpSystem ChangeRoleRunStyle 1:[jp,6,8,4,1,3,2,1,1]", "wait 0.1");
 				const string runner = "RoleRoot/DressUp_Runner_1(Clone)";
 				Assert.Contains(runner + ": active, position (0.00, -1.50, -8.00)", run.Do("show " + runner));
-				Assert.Equal("runner1_jp_top6_lod1", ((SkinnedMeshRenderer)Part(runner, "top")).sharedMesh.name);
+				Assert.Equal("runner1_jp_top6_lod1", Part(runner, "top").sharedMesh.name);
 				Assert.Equal("red", Tex(runner, "top").name);
-				Assert.Equal("runner1_jp_bottom4_lod1", ((SkinnedMeshRenderer)Part(runner, "bottom")).sharedMesh.name);
+				Assert.Equal("runner1_jp_bottom4_lod1", Part(runner, "bottom").sharedMesh.name);
 				Assert.Equal("yellow", Tex(runner, "bottom").name);
-				Assert.Equal("runner1_jp_hair3_lod1", ((SkinnedMeshRenderer)Part(runner, "hair")).sharedMesh.name);
+				Assert.Equal("runner1_jp_hair3_lod1", Part(runner, "hair").sharedMesh.name);
 				Assert.Equal("2", Tex(runner, "hair").name);
 			}
 		}

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -72,9 +73,9 @@ namespace Host
 			meshes.riderMaleMeshes = RiderMeshes("0");
 			meshes.riderFemaleMeshes = RiderMeshes("1");
 			Create<ObjectPoolMag>("ObjectPoolMag");
-			Create<BikeSkinnedMeshRendererBonesManager>("BikeSkinnedMeshRendererBonesManager").bikeSkinnedMeshRendererBonesInfoList = new System.Collections.Generic.List<BikeSkinnedMeshRendererBonesInfo>
+			Create<BikeSkinnedMeshRendererBonesManager>("BikeSkinnedMeshRendererBonesManager").bikeSkinnedMeshRendererBonesInfoList = new List<BikeSkinnedMeshRendererBonesInfo>
 			{
-				new BikeSkinnedMeshRendererBonesInfo { skinnedMeshRendererName = "bike", boneInfoList = new System.Collections.Generic.List<BoneInfo> { new BoneInfo { boneName = "Bike", boneTransformPath = "Bike" } } },
+				new BikeSkinnedMeshRendererBonesInfo { skinnedMeshRendererName = "bike", boneInfoList = new List<BoneInfo> { new BoneInfo { boneName = "Bike", boneTransformPath = "Bike" } } },
 			};
 		}
 
