@@ -11,13 +11,13 @@ namespace UnityEngine
     /// <summary>Each frame advances by EngineHost.FrameTime (scaled by timeScale for game time).</summary>
     public static class Time
     {
-        internal static double s_Time, s_Unscaled, s_LevelLoad;
+        internal static double s_Time, s_LevelLoad;
         internal static int s_Frame;
-        internal static float s_Scale = 1f, s_FixedDelta = 0.02f;
+        internal static float s_Scale = 1f, s_FixedDelta = EngineHost.FrameTime;
         internal static bool s_InFixed;
 
-        internal static void Reset() { s_Time = s_Unscaled = s_LevelLoad = 0; s_Frame = 0; s_Scale = 1f; s_FixedDelta = 0.02f; s_InFixed = false; }
-        internal static void BeginFrame() { s_Frame++; s_Time += EngineHost.FrameTime * s_Scale; s_Unscaled += EngineHost.FrameTime; }
+        internal static void Reset() { s_Time = s_LevelLoad = 0; s_Frame = 0; s_Scale = 1f; s_FixedDelta = EngineHost.FrameTime; s_InFixed = false; }
+        internal static void BeginFrame() { s_Frame++; s_Time += EngineHost.FrameTime * s_Scale; }
         static float Read(string what, double v) { Engine.CheckThread(what); return (float)v; }
 
         public static float time => Read("get_time", s_Time);
