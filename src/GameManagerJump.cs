@@ -203,8 +203,7 @@ public class GameManagerJump : MonoBehaviour
             string pattern = "#";
             // "#" has no special meaning in a regex, so this is a plain split on '#'. Empty fields
             // are kept in place, so field positions stay fixed.
-            string[] Parsing = Regex.Split(msg, pattern, RegexOptions.IgnoreCase);
-            return Parsing;
+            return Regex.Split(msg, pattern, RegexOptions.IgnoreCase);
       }
 
       /// <summary>
@@ -621,11 +620,10 @@ public IEnumerator SoketLoad(int Url_id, WWWForm _form, string Web, Dictionary<s
             otherinfo.id = 1;
             // The upper bound is exclusive, so the index is always valid. An empty name list
             // throws.
-            int a = RandomMsg(0, Names.Count);
-            otherinfo.name = Names[a];
+            int nameIndex = RandomMsg(0, Names.Count);
+            otherinfo.name = Names[nameIndex];
             // Sex is 0 or 1 and picks one of the two avatar resources.
-            int ran = RandomMsg(0, 2);
-            otherinfo.sex = ran;
+            otherinfo.sex = RandomMsg(0, 2);
             if (otherinfo.sex == 0)
             {
                   otherinfo.avatar = "Picture/Assembly";
@@ -650,7 +648,7 @@ public IEnumerator SoketLoad(int Url_id, WWWForm _form, string Web, Dictionary<s
       /// <summary>
       /// 游戏结果
       /// </summary>
-      public void ResultsCompetition(int count)
+      public void ResultsCompetition(int win)
       {
             // This is an integer percentage that rounds down. For example, 7 wins in 9 jumps gives
             // 700 / 9 = 77. With no jumps it is 0, so there is no division by zero.
@@ -665,7 +663,7 @@ public IEnumerator SoketLoad(int Url_id, WWWForm _form, string Web, Dictionary<s
             //当前对方无姓名和称号，后面若是添加这种不是空的
             _form.AddField("name", "");
             _form.AddField("img_url", "");
-            _form.AddField("win", count);
+            _form.AddField("win", win);
             _form.AddField("starttime", starttime);
             _form.AddField("endtime", endtime);
             _form.AddField("time", time);
@@ -973,7 +971,6 @@ public IEnumerator SoketLoad(int Url_id, WWWForm _form, string Web, Dictionary<s
       public int RandomMsg(int minmsg, int maxmsg)
       {
             // One generator serves every call, so calls close together still draw different values.
-            int value = ran.Next(minmsg, maxmsg);
-            return value;
+            return ran.Next(minmsg, maxmsg);
       }
 }

@@ -49,10 +49,10 @@ public class OperationsManager : MonoBehaviour
 
     [HideInInspector] public bool IsFriend;//判断是否是匹配赛
 
-    private float d = 0.005f;
+    private float powerToSpeed = 0.005f;
     public Transform Frame;
     public Transform Draw;
-    private float num;
+    private float pullSpeed;
     public bool playBtn;
     //计时器
     public float TimeRobot;
@@ -157,14 +157,14 @@ public class OperationsManager : MonoBehaviour
     private void Change_Self_Messager() //改变玩家的值
     {
         //获取差速
-        num = Mathf.Abs(Self_power - Other_power) * d;
+        pullSpeed = Mathf.Abs(Self_power - Other_power) * powerToSpeed;
         if (Self_power - Other_power < 0)
         {
-            MessageCenter.Instance.Send("Move", new MessageData(PlayerType.right, num));
+            MessageCenter.Instance.Send("Move", new MessageData(PlayerType.right, pullSpeed));
         }
         else
         {
-            MessageCenter.Instance.Send("Move", new MessageData(PlayerType.left, num));
+            MessageCenter.Instance.Send("Move", new MessageData(PlayerType.left, pullSpeed));
         }
     }
     //机器人对象赋值
@@ -176,8 +176,8 @@ public class OperationsManager : MonoBehaviour
         Robot_Obj = new Date_mes();
         Robot_Obj.power_num = 0;
         //名字
-        int numbel = new System.Random().Next(0, Names.Count);
-        Robot_Obj.name = Names[numbel];
+        int nameIndex = new System.Random().Next(0, Names.Count);
+        Robot_Obj.name = Names[nameIndex];
         otherinfo.name = Robot_Obj.name;
         otherinfo.id = 0;
         int Robot_sex = new System.Random().Next(0, 2);
@@ -263,7 +263,6 @@ public class OperationsManager : MonoBehaviour
         {
             Fluctuate = Robot_Obj.power_num - amplifier;
         }
-        Fluctuate =  Fluctuate;
         if (Fluctuate < 0)
         {
             Fluctuate = 0;
@@ -312,7 +311,7 @@ public class OperationsManager : MonoBehaviour
         Invoke("CheckGameMode",1);
     }
 
-    public void ResultsCompetition(int count)
+    public void ResultsCompetition(int win)
     {
         WWWForm form = new WWWForm();
         form.AddField("room_id", room_id);
@@ -322,7 +321,7 @@ public class OperationsManager : MonoBehaviour
         form.AddField("opp_avatar", otherinfo.avatar);
         form.AddField("name", "");
         form.AddField("img_url", "");
-        form.AddField("win", count);
+        form.AddField("win", win);
         form.AddField("starttime", starttime);
         form.AddField("endtime", endtime);
         form.AddField("time", second);
@@ -554,8 +553,7 @@ public class OperationsManager : MonoBehaviour
     private int RandomTime()
     {
         System.Random rd = new System.Random();
-        int RandomMsg = rd.Next(10, 15);
-        return RandomMsg;
+        return rd.Next(10, 15);
     }
 
     /// <summary>
@@ -723,8 +721,8 @@ public class OperationsManager : MonoBehaviour
 
         MessageCenter.Instance.Send("Date", new MessageData(0, selfdate));
 
-        count++;
-        if (count >= 1)
+        selfInfoCount++;
+        if (selfInfoCount >= 1)
         {
             if (selfflag)
             {
@@ -780,8 +778,8 @@ public class OperationsManager : MonoBehaviour
 
         MessageCenter.Instance.Send("Date", new MessageData(1, otherdate));
 
-        count1++;
-        if (count1 >= 1)
+        otherInfoCount++;
+        if (otherInfoCount >= 1)
         {
             if (otherflag)
             {
@@ -797,8 +795,8 @@ public class OperationsManager : MonoBehaviour
     }
 
     
-    private int count;
-    private int count1;
+    private int selfInfoCount;
+    private int otherInfoCount;
     private int totalpow;
     public UserInfo GetInfoMsg(UserInfo info)
     {
@@ -874,7 +872,6 @@ public class OperationsManager : MonoBehaviour
     public int RandomMsg(int minmsg,int maxmsg)
     {
         System.Random rd = new System.Random();
-        int HartMsg = rd.Next(minmsg, maxmsg);
-        return HartMsg;
+        return rd.Next(minmsg, maxmsg);
     }
 }
