@@ -17,7 +17,7 @@ public class Player : MonoBehaviour
     public bool isRobot;//是否AI
     [HideInInspector] public Diving_Platform _Platform;//平台
     private Quaternion InitRoa;
-    private float globalddd = 1.5f;//全局参数
+    private float globalScale = 1.5f;//全局参数
     private Transform playObj;//odel
 
     public GravityController Gravity;
@@ -30,7 +30,7 @@ public class Player : MonoBehaviour
     private const float Propor = 1;//此参数，用于成绩评判距离是参数的1倍
     private GameObject StagePre;
     private Transform EndDivPre;
-    private bool flag;
+    private bool isCharged;
     //-------------
     public float SelfJumpTime;//跳跃时间
     public float OtherJumpTime;//跳跃时间
@@ -219,7 +219,7 @@ public class Player : MonoBehaviour
     }
     private void SendToFlutter()//发送数据
     {
-        string roadTime = string.Concat("ChangType");
+        string roadTime = "ChangType";
         UnityMessageManager.Instance.SendMessageToFlutter(string.Concat("JumpInfo:", roadTime));
     }
     private void AgainGame()
@@ -338,69 +338,69 @@ public class Player : MonoBehaviour
     public void OnJump(float Jumptime)
     {
         GameManagerJump.instance.JumpCount++;
-        // flag is set only by DivElasticity, so a jump fires only after charging. Clearing it
+        // isCharged is set only by DivElasticity, so a jump fires only after charging. Clearing it
         // afterwards stops a second launch.
-        if (flag && JumpStatus == JumpStatus.JumpCheck)
+        if (isCharged && JumpStatus == JumpStatus.JumpCheck)
         {
             isFail = false;
             JumpLock = true;
             if (currcount < _Platform.DivObjList.Count - 1)
             {
-                Vector3 vector = new Vector3(_Platform.DivObjList[currcount + 1].transform.position.x, _Platform.DivObjList[currcount + 1].transform.position.y + 4.1f, _Platform.DivObjList[currcount + 1].transform.position.z);
-                transform.LookAt(vector);
+                Vector3 nextStand = new Vector3(_Platform.DivObjList[currcount + 1].transform.position.x, _Platform.DivObjList[currcount + 1].transform.position.y + 4.1f, _Platform.DivObjList[currcount + 1].transform.position.z);
+                transform.LookAt(nextStand);
             }
             else
             {
                 transform.LookAt(_Platform.End_Div);
             }
             StartCoroutine(JumpWaitTime(Jumptime));
-            flag = false;
+            isCharged = false;
         }
     }
     /// <summary>
     /// 圆条件
     /// </summary>
-    /// <param name="num"></param>
+    /// <param name="tolerance"></param>
     /// <param name="pos"></param>
     /// <param name="startJumppoint"></param>
-    private void IsJumpDiv(float num, Vector3 pos, float time, float startJumppoint, bool flag)
+    private void IsJumpDiv(float tolerance, Vector3 pos, float time, float startJumppoint, bool toEnd)
     {
-        // A landing counts as a hit when the jump distance falls within num of the distance to the
-        // target. For example, with a target of 10 and num 1.5, any distance strictly between 8.5
-        // and 11.5 hits.
-        if (EndJumppoint - num < startJumppoint && startJumppoint < EndJumppoint + num)
+        // A landing counts as a hit when the jump distance falls within tolerance of the distance
+        // to the target. For example, with a target of 10 and tolerance 1.5, any distance strictly
+        // between 8.5 and 11.5 hits.
+        if (EndJumppoint - tolerance < startJumppoint && startJumppoint < EndJumppoint + tolerance)
         {
             Debug.Log(name + "   in" + transform.position);
             yesjump = true;
-            Vector3 vector;
+            Vector3 landing;
             // A hit is pulled one unit toward the target so the jumper lands on the platform
             // rather than at its edge.
-            if (startJumppoint > EndJumppoint) vector = transform.position + (transform.rotation * (Tools.RotateRound(Vector3.forward * (startJumppoint - 1), Vector3.zero, Vector3.up, 0)));
-            else if (startJumppoint < EndJumppoint) vector = transform.position + (transform.rotation * (Tools.RotateRound(Vector3.forward * (startJumppoint + 1), Vector3.zero, Vector3.up, 0)));
-            else vector = pos;
-            if (flag)
+            if (startJumppoint > EndJumppoint) landing = transform.position + (transform.rotation * (Tools.RotateRound(Vector3.forward * (startJumppoint - 1), Vector3.zero, Vector3.up, 0)));
+            else if (startJumppoint < EndJumppoint) landing = transform.position + (transform.rotation * (Tools.RotateRound(Vector3.forward * (startJumppoint + 1), Vector3.zero, Vector3.up, 0)));
+            else landing = pos;
+            if (toEnd)
             {
-                vector.y = 2;
-                iTween.MoveTo(gameObject, iTween.Hash("position", vector, "time", time, "easetype", iTween.EaseType.linear));
+                landing.y = 2;
+                iTween.MoveTo(gameObject, iTween.Hash("position", landing, "time", time, "easetype", iTween.EaseType.linear));
             }
             else
             {
-                iTween.MoveTo(gameObject, iTween.Hash("position", vector, "time", time, "easetype", iTween.EaseType.linear));
+                iTween.MoveTo(gameObject, iTween.Hash("position", landing, "time", time, "easetype", iTween.EaseType.linear));
             }
             GameManagerJump.instance.WinJumpCount++;
         }
-        else if (startJumppoint < EndJumppoint - num)
+        else if (startJumppoint < EndJumppoint - tolerance)
         {
             Debug.Log(name + "   near");
             pos.y = 1;
             iTween.MoveTo(gameObject, iTween.Hash("position", pos, "time", time, "easetype", iTween.EaseType.linear));
         }
-        else if (startJumppoint > EndJumppoint + num)
+        else if (startJumppoint > EndJumppoint + tolerance)
         {
             Debug.Log(name + "   far" + pos);
-            Vector3 vector = pos + (transform.rotation * (Tools.RotateRound(Vector3.forward * 6, Vector3.zero, Vector3.up, 0)));
-            vector.y = 0;
-            iTween.MoveTo(gameObject, iTween.Hash("position", vector, "time", time, "easetype", iTween.EaseType.linear));
+            Vector3 landing = pos + (transform.rotation * (Tools.RotateRound(Vector3.forward * 6, Vector3.zero, Vector3.up, 0)));
+            landing.y = 0;
+            iTween.MoveTo(gameObject, iTween.Hash("position", landing, "time", time, "easetype", iTween.EaseType.linear));
         }
     }
     private IEnumerator JumpWaitTime(float Jumptime)
@@ -411,15 +411,15 @@ public class Player : MonoBehaviour
         yield return new WaitForFixedUpdate();
         transform.position = new Vector3(_Platform.DivObjList[currcount].transform.position.x, _Platform.DivObjList[currcount].transform.position.y + 4.1f, _Platform.DivObjList[currcount].transform.position.z);
         #region 控制跳跃时间不同
-        float Allglobald = globalddd * Factor;
-        Debug.Log(name + "   " + Allglobald * Jumptime + "高度");
+        float scale = globalScale * Factor;
+        Debug.Log(name + "   " + scale * Jumptime + "高度");
         // Launch speed comes in three bands of 1.5 × Jumptime: below 10, from 10 up to 18, and
         // from 18 up. For example, 8 s gives 12, which falls in the middle band, so V0 is 18.
-        if (Allglobald * Jumptime < 10)
+        if (scale * Jumptime < 10)
         {
             V0 = 10;
         }
-        else if (Allglobald * Jumptime >= 10 && Allglobald * Jumptime < 18)
+        else if (scale * Jumptime >= 10 && scale * Jumptime < 18)
         {
             V0 = 18;
         }
@@ -445,7 +445,7 @@ public class Player : MonoBehaviour
         }
         Debug.Log(name + "   " + distance + "距离");
         // A full flip plays only on long jumps.
-        if (distance > 6 && Allglobald * Jumptime > 10)
+        if (distance > 6 && scale * Jumptime > 10)
         {
             Gravity.gameObject.transform.DOLocalRotate(new Vector3(360, 0, 0), time, RotateMode.LocalAxisAdd);
         }
@@ -477,7 +477,7 @@ public class Player : MonoBehaviour
     private Vector3 JumpDistance(float Jumptime)
     {
         // For example, 3 s gives 4.5, which is raised to the 6 minimum. The cap is 30.
-        distance = Jumptime * Factor * globalddd;//最小6米
+        distance = Jumptime * Factor * globalScale;//最小6米
         if (distance < 6)
         {
             distance = 6;
@@ -495,7 +495,7 @@ public class Player : MonoBehaviour
     private bool isDivElasticity = false;
     public void DivElasticity()//跳板弹性处理
     {
-        flag = true;
+        isCharged = true;
         gameObject.GetComponent<Rigidbody>().constraints = RigidbodyConstraints.None;
         isDivElasticity = true;
     }
@@ -663,10 +663,10 @@ public class Player : MonoBehaviour
         if (other.tag == "Water" && IsOnTrigger)
         {
             IsOnTrigger = false;
-            Vector3 vector = other.ClosestPointOnBounds(transform.position);
+            Vector3 splashPoint = other.ClosestPointOnBounds(transform.position);
             if (currcount < _Platform.DivObjList.Count - 1)
             {
-                GameManagerJump.instance.ChangCamera(vector);
+                GameManagerJump.instance.ChangCamera(splashPoint);
             }
             StartCoroutine(WaitTimeAgin());
         }
