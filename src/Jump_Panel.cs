@@ -38,7 +38,7 @@ public class Jump_Panel : MonoBehaviour
     public Image BannerImage;
     private Color TextColor;
     private Vector3 myValue;
-    private bool flag;
+    private bool sameStep;
     private bool Isleft;
     private float MovePoint;
     // Start is called before the first frame update
@@ -100,7 +100,7 @@ public class Jump_Panel : MonoBehaviour
         // well, but every marker keeps StartPoint's y.
         float Distance = Vector2.Distance(StartPoint.position,EndPoint.position);
         Debug.Log(Distance + "长度");
-        float num = Distance / count;
+        float spacing = Distance / count;
         for (int i = 0; i < count; i++)
         {
             GameObject temp = Instantiate(PointMSG.gameObject, DistanceImage.transform);
@@ -111,7 +111,7 @@ public class Jump_Panel : MonoBehaviour
             else 
             {
                 Vector2 VX = StartPoint.position;
-                float _x = VX.x + num * i;
+                float _x = VX.x + spacing * i;
                 Vector2 a = new Vector2(_x, VX.y);
                 temp.GetComponent<RectTransform>().position = a;
             }
@@ -154,7 +154,7 @@ public class Jump_Panel : MonoBehaviour
     {
         if (data.valueInt == 0)
         {
-            flag = false;
+            sameStep = false;
             Isleft = true;
             // The step index must lie within the range of PointList, or this indexing throws.
             myValue.x = PointList[GameManagerJump.instance.selfDivNum].localPosition.x;
@@ -192,7 +192,7 @@ public class Jump_Panel : MonoBehaviour
         }
         else
         {
-            flag = false;
+            sameStep = false;
             Isleft = false;
             myValue.x = PointList[GameManagerJump.instance.otherDivNum].localPosition.x;
             MovePoint = myValue.x;
@@ -212,11 +212,11 @@ public class Jump_Panel : MonoBehaviour
         }
 
         // When both riders are on the same point, a single merged marker replaces the red and blue
-        // ones. flag is reset at the start of every call, so the split markers come back as soon
-        // as the steps differ.
+        // ones. sameStep is reset at the start of every call, so the split markers come back as
+        // soon as the steps differ.
         if (GameManagerJump.instance.selfDivNum == GameManagerJump.instance.otherDivNum)
         {
-            flag = true;
+            sameStep = true;
             myValue.x = PointList[GameManagerJump.instance.selfDivNum].localPosition.x;
             MovePoint = myValue.x;
             iTween.MoveTo(blend.gameObject, iTween.Hash(new object[]
@@ -225,9 +225,9 @@ public class Jump_Panel : MonoBehaviour
                      }));
             blend.GetComponent<PointMSG>().numText.text = (data.twoInt + 1).ToString();
         }
-        blend.gameObject.SetActive(flag);
-        RedPoint.gameObject.SetActive(!flag);
-        BluePoint.gameObject.SetActive(!flag);
+        blend.gameObject.SetActive(sameStep);
+        RedPoint.gameObject.SetActive(!sameStep);
+        BluePoint.gameObject.SetActive(!sameStep);
     }
 
     /// <summary>

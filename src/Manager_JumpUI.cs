@@ -89,25 +89,25 @@ public class Manager_JumpUI : MonoBehaviour
     /// Heart-rate zones: up to 55 white, 56–75 wathet, 76–90 blue, 91–105 cyan, 106–120 orange,
     /// above 120 red. A negative "no reading" value falls into white.
     /// </summary>
-    private void Power_Chang(int num)
+    private void Power_Chang(int bpm)
     {
-        if (num <= 55)
+        if (bpm <= 55)
         {
             _BpmIcon.sprite = Resources.Load<Sprite>("Picture/矩形备份 white");
         }
-        else if (num >= 56 && num <= 75)
+        else if (bpm >= 56 && bpm <= 75)
         {
             _BpmIcon.sprite = Resources.Load<Sprite>("Picture/矩形备份 wathet");
         }
-        else if (num >= 76 && num <= 90)
+        else if (bpm >= 76 && bpm <= 90)
         {
             _BpmIcon.sprite = Resources.Load<Sprite>("Picture/矩形备份 blue");
         }
-        else if (num >= 91 && num <= 105)
+        else if (bpm >= 91 && bpm <= 105)
         {
             _BpmIcon.sprite = Resources.Load<Sprite>("Picture/矩形备份 cyan");
         }
-        else if (num >= 106 && num <= 120)
+        else if (bpm >= 106 && bpm <= 120)
         {
             _BpmIcon.sprite = Resources.Load<Sprite>("Picture/矩形备份 orange");
         }
