@@ -276,11 +276,11 @@ public class Belt : MonoBehaviour
         }
     }
 
-    bool flag = true;
+    bool awaitingResult = true;
 
     public void Ganper_Resultado()
     {
-        if (flag)
+        if (awaitingResult)
         {
             // A rider dropping to y -0.3 or lower ends the match. If both drop in the same frame,
             // both branches run.
@@ -304,8 +304,8 @@ public class Belt : MonoBehaviour
                 MessageCenter.Instance.Send("MSG_PlayBtn", new MessageData(false));
                 offStart = false;
                 BigSplash.SetActive(true);
-                // flag is only ever cleared, so this instance reports one result.
-                flag = false;
+                // awaitingResult is only ever cleared, so this instance reports one result.
+                awaitingResult = false;
                 rope.DeleteRope(false, true);
                 
                 MessageCenter.Instance.Send("QiQiuChange", new MessageData(false));

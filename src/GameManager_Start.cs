@@ -77,11 +77,11 @@ public class GameManager_Start : MonoBehaviour
         return false;
     }
 
-    IEnumerator TimeRun(int f, Action action)
+    IEnumerator TimeRun(int seconds, Action action)
     {
-        yield return new WaitForSeconds(f);
+        yield return new WaitForSeconds(seconds);
         action?.Invoke();
-        StopCoroutine(TimeRun(f, action));
+        StopCoroutine(TimeRun(seconds, action));
     }
 
     // Start is called before the first frame update

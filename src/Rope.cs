@@ -8,7 +8,7 @@ public class Rope : MonoBehaviour
     private Transform Canzao;
     private Vector3 pos;
     public UltimateRope ultimateRope;
-    private bool flag = true;
+    private bool following = true;
     private void Awake()
     {
         MessageCenter.Instance.Register("QiQiuChange",ChangeQiQiu);
@@ -18,11 +18,11 @@ public class Rope : MonoBehaviour
 
     private void ChangeQiQiu(MessageData obj)
     {
-        flag = obj.valueBool;
-        if (!flag)
+        following = obj.valueBool;
+        if (!following)
         {
             ultimateRope.DeleteRope(true,true);
-            StartCoroutine(ShowA());
+            StartCoroutine(DestroyQiQiuLater());
         }
     }
 
@@ -32,7 +32,7 @@ public class Rope : MonoBehaviour
     }
 
 
-    IEnumerator ShowA()
+    IEnumerator DestroyQiQiuLater()
     {
         MessageCenter.Instance.Remove("QiQiuChange", ChangeQiQiu);
         yield return new WaitForSeconds(6);
@@ -40,7 +40,7 @@ public class Rope : MonoBehaviour
         {
             Destroy(qiqiu.gameObject);
         }
-        StopCoroutine(ShowA());
+        StopCoroutine(DestroyQiQiuLater());
         yield break;
     }
 
@@ -58,7 +58,7 @@ public class Rope : MonoBehaviour
     // Update is called once per frame
     private void LateUpdate()
     {//与粳稻人物同步数据
-        if (flag)
+        if (following)
         {
             pos = Canzao.position;
             QiQiuFollow();
