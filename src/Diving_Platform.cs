@@ -168,14 +168,14 @@ public class Diving_Platform : MonoBehaviour
                 float per = (per1 + per2) / 2;
                 // Example: per1 0.2 and per2 0.6 give 0.4. With min 4 and max 10 the gap is 4 + 6
                 // * 0.4 = 6.4.
-                float minus = minDisValue + deltaDisValue * per;      //根据 两个玩家的百分比做平均值  得出平均值
+                float gap = minDisValue + deltaDisValue * per;      //根据 两个玩家的百分比做平均值  得出平均值
 
 
-                child.transform.position = PointList[count - 1].transform.position + PointList[count - 1].transform.rotation * Mars.Tools.RotateRound(Vector3.forward * minus,
+                child.transform.position = PointList[count - 1].transform.position + PointList[count - 1].transform.rotation * Mars.Tools.RotateRound(Vector3.forward * gap,
                                                                                                                                                       Vector3.zero, Vector3.up, 0);
 
                 Debug.Log("===================  跳台玩家数据  ====================" + GameManagerJump.instance.selfinfo.name + "###数量" + count + "###" + GameManagerJump.instance.otherinfo.name + "###数量" + count);
-                Debug.Log("===================  跳台数据  ====================" + this.name + "###" + per1 + "###" + per2 + "###" + per + "###" + minus + "###跳台下一个距离点" + child.transform.position);
+                Debug.Log("===================  跳台数据  ====================" + this.name + "###" + per1 + "###" + per2 + "###" + per + "###" + gap + "###跳台下一个距离点" + child.transform.position);
                
             }
             PointList.Add(child.transform);
@@ -202,7 +202,7 @@ public class Diving_Platform : MonoBehaviour
 
     public void CreatDiv()
     {
-        GameObject gg = null;
+        GameObject platform = null;
 
         for (int i = 0; i < Route_Game.Count; i++)
         {
@@ -212,38 +212,38 @@ public class Diving_Platform : MonoBehaviour
                 {
                     // Only index 0 keeps its point's height. All later platforms spawn 10 lower
                     // and are raised by SwitchingPlatform.
-                    gg = Instantiate(Resources.Load<GameObject>("Jump/Prefab/SelfStartPre"), Route_Game[i], false);
+                    platform = Instantiate(Resources.Load<GameObject>("Jump/Prefab/SelfStartPre"), Route_Game[i], false);
                 }
                 else
                 {
-                    gg = Instantiate(Resources.Load<GameObject>("Jump/Prefab/otherStartPre"), Route_Game[i], false);
+                    platform = Instantiate(Resources.Load<GameObject>("Jump/Prefab/otherStartPre"), Route_Game[i], false);
                 }
 
-                gg.AddComponent<DivPlatform>().Init(i);
-                gg.transform.position = new Vector3(gg.transform.position.x, gg.transform.position.y, gg.transform.position.z);
+                platform.AddComponent<DivPlatform>().Init(i);
+                platform.transform.position = new Vector3(platform.transform.position.x, platform.transform.position.y, platform.transform.position.z);
                 // Yaw is set relative to the parent route point.
-                gg.transform.localEulerAngles = new Vector3(0, 178f, 0);
+                platform.transform.localEulerAngles = new Vector3(0, 178f, 0);
             }
             else
             {
                 if (IsMain)
                 {
-                    gg = Instantiate(Resources.Load<GameObject>("Jump/Prefab/selfDiv"), Route_Game[i], false);
+                    platform = Instantiate(Resources.Load<GameObject>("Jump/Prefab/selfDiv"), Route_Game[i], false);
                 }
                 else
                 {
-                    gg = Instantiate(Resources.Load<GameObject>("Jump/Prefab/otherDiv"), Route_Game[i], false);
+                    platform = Instantiate(Resources.Load<GameObject>("Jump/Prefab/otherDiv"), Route_Game[i], false);
                 }
 
-                gg.AddComponent<DivPlatform>().Init(i);
-                gg.transform.position = new Vector3(gg.transform.position.x, gg.transform.position.y - 10f, gg.transform.position.z);
+                platform.AddComponent<DivPlatform>().Init(i);
+                platform.transform.position = new Vector3(platform.transform.position.x, platform.transform.position.y - 10f, platform.transform.position.z);
                 // The Mesa collider stays off while the platform is sunk.
-                gg.transform.GetChild(1).GetComponent<BoxCollider>().enabled = false;
-                gg.transform.localEulerAngles = new Vector3(0, 178f, 0);
+                platform.transform.GetChild(1).GetComponent<BoxCollider>().enabled = false;
+                platform.transform.localEulerAngles = new Vector3(0, 178f, 0);
             }
 
 
-            DivObjList.Add(gg.GetComponent<DivPlatform>());
+            DivObjList.Add(platform.GetComponent<DivPlatform>());
         }
 
 
@@ -262,11 +262,7 @@ public class Diving_Platform : MonoBehaviour
     /// </summary>
     float RandomDiving()
     {
-        int minDistance = minDisValue;
-        int maxDistance = maxDisValue;
-
-
-        float randomDistance = ran.Next(minDistance, maxDistance);
+        float randomDistance = ran.Next(minDisValue, maxDisValue);
 
         if (currRan == 0)
         {
