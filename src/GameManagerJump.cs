@@ -718,24 +718,18 @@ public IEnumerator SoketLoad(int Url_id, WWWForm _form, string Web, Dictionary<s
                                     // The lose panel shows the stake taken from this player and
                                     // given to the opponent. The win panel reverses the signs, and
                                     // a draw shows a plus on both sides.
-                                    var addmoney = "-" + ticket;
-                                    var reducemoney = "+" + ticket;
-                                    LosePanel.GetComponent<GameResultPanel>().ResultUI(selfinfo.name,selfDivNum,addmoney,Mathf.FloorToInt(selfsweat),
-                                          otherinfo.name,otherDivNum,reducemoney,Mathf.FloorToInt(othersweat));
+                                    LosePanel.GetComponent<GameResultPanel>().ResultUI(selfinfo.name,selfDivNum,"-" + ticket,Mathf.FloorToInt(selfsweat),
+                                          otherinfo.name,otherDivNum,"+" + ticket,Mathf.FloorToInt(othersweat));
                                     break;
                               case MatchResult.win:
                                     WinPanel.gameObject.SetActive(true);
-                                    var addmoney1 = "+" +ticket;
-                                    var reducemoney1 = "-" + ticket;
-                                    WinPanel.GetComponent<GameResultPanel>().ResultUI(selfinfo.name,selfDivNum,addmoney1,Mathf.FloorToInt(selfsweat),
-                                          otherinfo.name,otherDivNum,reducemoney1,Mathf.FloorToInt(othersweat));
+                                    WinPanel.GetComponent<GameResultPanel>().ResultUI(selfinfo.name,selfDivNum,"+" + ticket,Mathf.FloorToInt(selfsweat),
+                                          otherinfo.name,otherDivNum,"-" + ticket,Mathf.FloorToInt(othersweat));
                                     break;
                               case MatchResult.draw:
                                     DrawPanel.gameObject.SetActive(true);
-                                    var addmoney2 = "+" + ticket;
-                                    var reducemoney2 = "+" + ticket;
-                                    DrawPanel.GetComponent<GameResultPanel>().ResultUI(selfinfo.name,selfDivNum,addmoney2,Mathf.FloorToInt(selfsweat),
-                                          otherinfo.name,otherDivNum,reducemoney2,Mathf.FloorToInt(othersweat));
+                                    DrawPanel.GetComponent<GameResultPanel>().ResultUI(selfinfo.name,selfDivNum,"+" + ticket,Mathf.FloorToInt(selfsweat),
+                                          otherinfo.name,otherDivNum,"+" + ticket,Mathf.FloorToInt(othersweat));
                                     break;
                         }
 
