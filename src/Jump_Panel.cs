@@ -112,8 +112,8 @@ public class Jump_Panel : MonoBehaviour
             {
                 Vector2 VX = StartPoint.position;
                 float _x = VX.x + spacing * i;
-                Vector2 a = new Vector2(_x, VX.y);
-                temp.GetComponent<RectTransform>().position = a;
+                Vector2 markerPos = new Vector2(_x, VX.y);
+                temp.GetComponent<RectTransform>().position = markerPos;
             }
             temp.GetComponent<PointMSG>().Init(PointType.grey, i);
             PointList.Add(temp.GetComponent<RectTransform>());
