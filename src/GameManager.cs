@@ -1323,10 +1323,10 @@ public class GameManager : MonoBehaviour
 
         // The product's sign tells whether the two angles share a direction (positive), cross zero
         // (negative) or one of them is zero.
-        var _2angle = _lastAngle * _tran_eulerAngles_x;
+        var _angleProduct = _lastAngle * _tran_eulerAngles_x;
 
         //用相乘判断如果等于0，就说明有一个角度为0 不等于0内部就有两种可能 同正同负
-        if (_2angle > 0)
+        if (_angleProduct > 0)
         {
             //同正
             if (Mathf.Abs(_lastAngle - _tran_eulerAngles_x) > 0.1f)
@@ -1338,7 +1338,7 @@ public class GameManager : MonoBehaviour
 
         else
         {
-            if (_2angle < 0)
+            if (_angleProduct < 0)
             {
                 //异负 坡度转折
                 UpdateSlope_dataString(_distance, _lastAngle);
@@ -1980,13 +1980,13 @@ public class GameManager : MonoBehaviour
 
         // When the tag is "rid" the rider block comes first; otherwise the runner block comes
         // first, and is read first, so that the user's own record makes the player.
-        bool _ifRun = MessageArray[0].ToLower() == "rid";
+        bool _isRidFirst = MessageArray[0].ToLower() == "rid";
 
-        if (!_ifRun) { UpdateRunnersInfo(MessageArray[1]); }
+        if (!_isRidFirst) { UpdateRunnersInfo(MessageArray[1]); }
 
-        UpdateRidersInfo(MessageArray[_ifRun ? 1 : 2]);
+        UpdateRidersInfo(MessageArray[_isRidFirst ? 1 : 2]);
 
-        if (_ifRun) { UpdateRunnersInfo(MessageArray[2]); }
+        if (_isRidFirst) { UpdateRunnersInfo(MessageArray[2]); }
     }
 
     public void UpdateRidersInfo(string message)
@@ -2193,7 +2193,7 @@ public class GameManager : MonoBehaviour
         string[] RunnerMessageArray = Regex.Split(message, Global.messageSplit, Global.regexOptions);
         RunnerInfo _curRunnerInfo = new RunnerInfo();
 
-        string _curRiderCount = RunnerMessageArray.Length.ToString();
+        string _curRunnerCount = RunnerMessageArray.Length.ToString();
 
         debugTextRunners = "";
         int _index_0 = 0, _index_1 = 0;
@@ -2352,9 +2352,9 @@ public class GameManager : MonoBehaviour
         }
         if (isShowDebugText)
         {
-            _curRiderCount = _curRiderCount + " # " + runner_0_Dictionary.Count + "(" + _index_0 + ") + " + runner_1_Dictionary.Count + "(" + _index_1 +
+            _curRunnerCount = _curRunnerCount + " # " + runner_0_Dictionary.Count + "(" + _index_0 + ") + " + runner_1_Dictionary.Count + "(" + _index_1 +
                              ") = " + runners_Dictionary.Count + " @ " + debugTextRunners;
-            textMesh.text = _curRiderCount;
+            textMesh.text = _curRunnerCount;
         }
     }
 
@@ -2653,7 +2653,7 @@ public class GameManager : MonoBehaviour
         {
             _distanceWithPlayerLoop -= instance.SumDistance;
         }
-        else if (_distanceWithPlayerLoop < -(float)instance.SumDistance / 2f)
+        else if (_distanceWithPlayerLoop < -instance.SumDistance / 2f)
         {
             _distanceWithPlayerLoop += instance.SumDistance;
         }
