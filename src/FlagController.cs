@@ -93,7 +93,7 @@ public class FlagController : MonoBehaviour
         {
             // Only a parent whose name contains "Player" counts as the local player, whose flag
             // stays enabled when faded.
-            isPlayer = playerBase.name.Contains("Player") ? true : false;
+            isPlayer = playerBase.name.Contains("Player");
             gameMode = GameMode.GM_3D_Moving;
         }
         else if (transform.GetComponentInParent<Jumper>())

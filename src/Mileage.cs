@@ -71,7 +71,7 @@ public class Mileage : MonoBehaviour
 
 	public void StartAnimation(int _mileage)
 	{
-		textMesh.text = "" + _mileage.ToString();
+		textMesh.text = _mileage.ToString();
 		alpha = 1;
 		canvasGroup.alpha = 1;
 		transform.localPosition = Vector3.up * 0f;

@@ -28,7 +28,7 @@ public class Overtake : MonoBehaviour
 	void Settings()
 	{
 		canvasGroup = gameObject.GetComponent<CanvasGroup>();
-		transStar = transform.Find("Star").transform;
+		transStar = transform.Find("Star");
 		textMesh = gameObject.GetComponentInChildren<TMP_Text>();
 	}
 
@@ -135,7 +135,7 @@ public class Overtake : MonoBehaviour
     {
 		// Maps FOV 60 to 1 and 140 to 0; narrower than 60 gives more than 1, so the popup grows as
 		// the camera zooms in.
-		float _mainCameraFieldOfView = (Camera.main.fieldOfView - 60f) / 80f;
-		return 1 - _mainCameraFieldOfView;
+		float _fieldOfViewPercent = (Camera.main.fieldOfView - 60f) / 80f;
+		return 1 - _fieldOfViewPercent;
     }
 }

@@ -182,7 +182,7 @@ public abstract class PlayerBase:MonoBehaviour
             return;
         }
         // Positive dot product means the player is ahead of this runner.
-        bool targetForward = CheckTargetForwardOrBack(playerPosition) > 0 ? true : false;
+        bool targetForward = CheckTargetForwardOrBack(playerPosition) > 0;
         if (isCanShowStarAnimation)
         {
             if (targetForward)

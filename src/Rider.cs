@@ -153,7 +153,7 @@ public class Rider : PlayerBase
 
     void CheckPathContainer()
     {
-        isHadPath = GameManager.instance.pathManager == null ? false : true;
+        isHadPath = GameManager.instance.pathManager != null;
         if(isHadPath)
         {
             move.pathContainer = GameManager.instance.pathManager;
@@ -272,18 +272,18 @@ public class Rider : PlayerBase
     void WheelFireTireMarkLaunch()
     {
         if(fireTireMarks.Length == 0) { return; }
-        foreach(var wheel in fireTireMarks)
+        foreach(var fireTireMark in fireTireMarks)
         {
-            wheel.FireLaunch();
+            fireTireMark.FireLaunch();
         }
     }
 
     void WheelFireTireMarkQuench()
     {
         if(fireTireMarks.Length == 0) { return; }
-        foreach(var wheel in fireTireMarks)
+        foreach(var fireTireMark in fireTireMarks)
         {
-            wheel.FireQuench();
+            fireTireMark.FireQuench();
         }
     }
 

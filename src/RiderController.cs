@@ -178,12 +178,12 @@ public class RiderController : MonoBehaviour {
     /// <param name="_targetDistance"></param>
     internal void UpdateTargetPoint(float _targetDistance) {
         targetDistance = _targetDistance;
-        float _curDistance = _targetDistance - curDistance;
+        float _remainingDistance = _targetDistance - curDistance;
         // Solves s = v0*t + a*t²/2 for a, taking t = 1: a = (s - v0) * 2. With s = 5 and v0 = 1, a
         // = 8.
-        svta_A = (_curDistance - svta_V0 * 1) * 2f / 1;
+        svta_A = (_remainingDistance - svta_V0 * 1) * 2f / 1;
         // The target speed is 60% of the remaining distance, so 5 units left gives 3.
-        svta_V = _curDistance * .6f;
+        svta_V = _remainingDistance * .6f;
         // Reset the index before the array is replaced, so it stays within the new array.
         targetPointInfosIndex = 0;
 

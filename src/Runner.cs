@@ -80,7 +80,7 @@ public class Runner : PlayerBase
     }
     private void CheckPathContainer()
     {
-        isHadPath = GameManager.instance.pathManager == null ? false : true;
+        isHadPath = GameManager.instance.pathManager != null;
         if (isHadPath) { move.pathContainer = GameManager.instance.pathManager; }
     }
     private void Init()

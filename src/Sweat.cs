@@ -37,7 +37,7 @@ public class Sweat : MonoBehaviour {
         if (alpha > .5f) {
             canvasGroup.alpha = 1;
         } else {
-            canvasGroup.alpha = (alpha) * 2f;
+            canvasGroup.alpha = alpha * 2f;
         }
     }
     public void StartAnimation() {
@@ -52,7 +52,7 @@ public class Sweat : MonoBehaviour {
         }
         alpha = 1f;
         canvasGroup.alpha = 1f;
-        transform.localPosition = Vector3.up * (0);
+        transform.localPosition = Vector3.up * 0;
     }
     void Reset() {
         canvasGroup.alpha = 0f;
