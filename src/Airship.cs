@@ -110,7 +110,7 @@ public class Airship : NPCBase
 
             if (AirshipManager.instance.switchAirships)
             {
-                float rr = Random.value > 0.5f ?
+                float spawnAngle = Random.value > 0.5f ?
 
                     Random.Range(-60f, -30f) :
 
@@ -118,9 +118,9 @@ public class Airship : NPCBase
 
                 Vector3 pos = TranPlayer().transform.position + TranPlayer().rotation * Tools.RotateRound(
 
-                    new Vector3(0, Random.Range(10f, 50f), (130 - Mathf.Abs(rr)) * hideDistance / 100 * 0.8f),
+                    new Vector3(0, Random.Range(10f, 50f), (130 - Mathf.Abs(spawnAngle)) * hideDistance / 100 * 0.8f),
 
-                    Vector3.zero, Vector3.up, rr);
+                    Vector3.zero, Vector3.up, spawnAngle);
 
 
                 pos.y = Mathf.Clamp(pos.y, AirshipManager.instance.minHeight, AirshipManager.instance.maxHeight);
@@ -130,7 +130,7 @@ public class Airship : NPCBase
 
                 float angle = TranPlayer().transform.eulerAngles.y;
 
-                if (rr < 0)
+                if (spawnAngle < 0)
                 {
                     angle += Random.Range(45f, 135f);
                 }

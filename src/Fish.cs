@@ -174,7 +174,7 @@ public class Fish : NPCBase
 
             if (FishManager.instance.switchFishes)
             {
-                float rr = Random.value > 0.5f ?
+                float spawnAngle = Random.value > 0.5f ?
 
                     Random.Range(-60f, -30f) :
 
@@ -184,11 +184,11 @@ public class Fish : NPCBase
 
                 Vector3 pos = TranPlayer().transform.position + TranPlayer().rotation * Tools.RotateRound(
 
-                    new Vector3(0, Random.Range(10f, 50f), (130 - Mathf.Abs(rr)) * hideDistance / 100 * 0.8f * speedBysize),
+                    new Vector3(0, Random.Range(10f, 50f), (130 - Mathf.Abs(spawnAngle)) * hideDistance / 100 * 0.8f * speedBysize),
 
 
 
-                    Vector3.zero, Vector3.up, rr);
+                    Vector3.zero, Vector3.up, spawnAngle);
 
                 pos.y = Random.Range(FishManager.instance.minHeight, FishManager.instance.maxHeight);
 
@@ -196,7 +196,7 @@ public class Fish : NPCBase
 
                 float angle = TranPlayer().transform.eulerAngles.y;
 
-                if (rr < 0)
+                if (spawnAngle < 0)
                 {
                     angle += Random.Range(45f, 135f);
 
