@@ -44,14 +44,14 @@ public class ShakeCamera : MonoBehaviour {
                 return;
             }
             // 利用fps帧率随机生成-1到1的偏移量  
-            float _TheShakeFps = fps * Mathf.Clamp(speed, 0, speedMax) / speedMax;
+            float curShakeFps = fps * Mathf.Clamp(speed, 0, speedMax) / speedMax;
             frameTime += Time.deltaTime;
-            if (frameTime > 1 / _TheShakeFps) {
+            if (frameTime > 1 / curShakeFps) {
                 frameTime = 0;
                 // The offset amplitude also grows with the effective fps. At 50 it is up to 0.005
                 // units, and the angle is up to 0.25 degrees.
-                transform.localPosition = new Vector3(Random.Range(-1f, 1f), Random.Range(-1f, 1f), 0f) * shakeDelta * shakeLevel * _TheShakeFps;
-                transform.localEulerAngles = new Vector3(Random.Range(-1f, 1f), Random.Range(-1f, 1f), 0f) * shakeDelta * 50 * shakeLevel * _TheShakeFps;
+                transform.localPosition = new Vector3(Random.Range(-1f, 1f), Random.Range(-1f, 1f), 0f) * shakeDelta * shakeLevel * curShakeFps;
+                transform.localEulerAngles = new Vector3(Random.Range(-1f, 1f), Random.Range(-1f, 1f), 0f) * shakeDelta * 50 * shakeLevel * curShakeFps;
             }
         }
     }
