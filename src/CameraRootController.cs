@@ -226,22 +226,22 @@ public class CameraRootController : MonoBehaviour
         }
 		else if(Input.touchCount == 2)
 		{
-			float fieldOfView = 0;
+			float spread = 0;
 			// Fingers are ordered left to right: spreading apart adds each finger's travel and
 			// pinching subtracts it. A larger spread lowers field of view (zoom in).
 			if (Input.GetTouch(0).position.x < Input.GetTouch(1).position.x)
 			{
-				fieldOfView += (Input.GetTouch(0).deltaPosition.x < 0 ? Input.GetTouch(0).deltaPosition.magnitude : -Input.GetTouch(0).deltaPosition.magnitude);
-				fieldOfView += (Input.GetTouch(1).deltaPosition.x > 0 ? Input.GetTouch(1).deltaPosition.magnitude : -Input.GetTouch(1).deltaPosition.magnitude);
+				spread += (Input.GetTouch(0).deltaPosition.x < 0 ? Input.GetTouch(0).deltaPosition.magnitude : -Input.GetTouch(0).deltaPosition.magnitude);
+				spread += (Input.GetTouch(1).deltaPosition.x > 0 ? Input.GetTouch(1).deltaPosition.magnitude : -Input.GetTouch(1).deltaPosition.magnitude);
 			}
 			else
 			{
-				fieldOfView += (Input.GetTouch(0).deltaPosition.x > 0 ? Input.GetTouch(0).deltaPosition.magnitude : -Input.GetTouch(0).deltaPosition.magnitude);
-				fieldOfView += (Input.GetTouch(1).deltaPosition.x < 0 ? Input.GetTouch(1).deltaPosition.magnitude : -Input.GetTouch(1).deltaPosition.magnitude);
+				spread += (Input.GetTouch(0).deltaPosition.x > 0 ? Input.GetTouch(0).deltaPosition.magnitude : -Input.GetTouch(0).deltaPosition.magnitude);
+				spread += (Input.GetTouch(1).deltaPosition.x < 0 ? Input.GetTouch(1).deltaPosition.magnitude : -Input.GetTouch(1).deltaPosition.magnitude);
 			}
 			// Spread pixels convert to field of view at 80 degrees per screen height, clamped to
 			// 20..100.
-			Camera.main.fieldOfView = Mathf.Clamp(Camera.main.fieldOfView - fieldOfView * Camera_main_fieldOfViewDelta / Screen.height, Camera_main_fieldOfViewMin, Camera_main_fieldOfViewMax);
+			Camera.main.fieldOfView = Mathf.Clamp(Camera.main.fieldOfView - spread * Camera_main_fieldOfViewDelta / Screen.height, Camera_main_fieldOfViewMin, Camera_main_fieldOfViewMax);
         }
         if(Input.touchCount > 0)
         {
