@@ -30,7 +30,7 @@ public class CameraRootController : MonoBehaviour
 
 	private const float timeAutoChangeAngle = 30f;// 30
 	private bool isAutoChangingAngle = false;
-	private float RopeSkippingModle_AutoChangeAngle_StopTime = 5f;
+	private float RopeSkippingModle_AutoChangeAngle_StopTime = RopeSkippingModle_AutoChangeAngle_MaxStopTime;
 	private const float RopeSkippingModle_AutoChangeAngle_MaxStopTime = 5f;
 	private const float speedAngleX = 5f, speedAngleY = 18f;
 	
@@ -356,7 +356,7 @@ public class CameraRootController : MonoBehaviour
 		// Integer math snaps yaw to the next multiple of 45, or skips one when past the midpoint:
 		// 100 gives 90+45=135, and 120 gives 90+90=180.
 		_LocalEulerAngles_y = _LocalEulerAngles_y / 45 * 45 + ((_LocalEulerAngles_y % 45) > 23 ? 90 : 45);
-		SetItweenAnimation(_LocalEulerAngles_y, 0.5f);
+		SetItweenAnimation(_LocalEulerAngles_y, rotateTime);
     }
 	
 	private void SetItweenAnimation(int _LocalEulerAngles_y, float _time)
