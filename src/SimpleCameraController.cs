@@ -193,7 +193,7 @@ public class SimpleCameraController : MonoBehaviour {
         }
 
         if (Input.GetMouseButton(1)) {
-            // This value is in pixels per second.
+            // The mouse movement this frame, times the axis sensitivity.
             Vector2 mouseinputdelta = new Vector2(Input.GetAxis("Mouse X"), Input.GetAxis("Mouse Y") * (invertY ? 1 : -1));
 
             float mouseSensitivityFactor = mouseSensitivityCurve.Evaluate(mouseinputdelta.magnitude);
