@@ -30,7 +30,7 @@ public class CameraRootController : MonoBehaviour
 
 	private const float timeAutoChangeAngle = 30f;// 30
 	private bool isAutoChangingAngle = false;
-	private float RopeSkippingModle_AutoChangeAngle_StopTime = 5f;
+	private float RopeSkippingModle_AutoChangeAngle_StopTime = RopeSkippingModle_AutoChangeAngle_MaxStopTime;
 	private const float RopeSkippingModle_AutoChangeAngle_MaxStopTime = 5f;
 	private const float speedAngleX = 5f, speedAngleY = 18f;
 	
@@ -226,22 +226,22 @@ public class CameraRootController : MonoBehaviour
         }
 		else if(Input.touchCount == 2)
 		{
-			float fieldOfView = 0;
+			float spread = 0;
 			// Fingers are ordered left to right: spreading apart adds each finger's travel and
 			// pinching subtracts it. A larger spread lowers field of view (zoom in).
 			if (Input.GetTouch(0).position.x < Input.GetTouch(1).position.x)
 			{
-				fieldOfView += (Input.GetTouch(0).deltaPosition.x < 0 ? Input.GetTouch(0).deltaPosition.magnitude : -Input.GetTouch(0).deltaPosition.magnitude);
-				fieldOfView += (Input.GetTouch(1).deltaPosition.x > 0 ? Input.GetTouch(1).deltaPosition.magnitude : -Input.GetTouch(1).deltaPosition.magnitude);
+				spread += (Input.GetTouch(0).deltaPosition.x < 0 ? Input.GetTouch(0).deltaPosition.magnitude : -Input.GetTouch(0).deltaPosition.magnitude);
+				spread += (Input.GetTouch(1).deltaPosition.x > 0 ? Input.GetTouch(1).deltaPosition.magnitude : -Input.GetTouch(1).deltaPosition.magnitude);
 			}
 			else
 			{
-				fieldOfView += (Input.GetTouch(0).deltaPosition.x > 0 ? Input.GetTouch(0).deltaPosition.magnitude : -Input.GetTouch(0).deltaPosition.magnitude);
-				fieldOfView += (Input.GetTouch(1).deltaPosition.x < 0 ? Input.GetTouch(1).deltaPosition.magnitude : -Input.GetTouch(1).deltaPosition.magnitude);
+				spread += (Input.GetTouch(0).deltaPosition.x > 0 ? Input.GetTouch(0).deltaPosition.magnitude : -Input.GetTouch(0).deltaPosition.magnitude);
+				spread += (Input.GetTouch(1).deltaPosition.x < 0 ? Input.GetTouch(1).deltaPosition.magnitude : -Input.GetTouch(1).deltaPosition.magnitude);
 			}
 			// Spread pixels convert to field of view at 80 degrees per screen height, clamped to
 			// 20..100.
-			Camera.main.fieldOfView = Mathf.Clamp(Camera.main.fieldOfView - fieldOfView * Camera_main_fieldOfViewDelta / Screen.height, Camera_main_fieldOfViewMin, Camera_main_fieldOfViewMax);
+			Camera.main.fieldOfView = Mathf.Clamp(Camera.main.fieldOfView - spread * Camera_main_fieldOfViewDelta / Screen.height, Camera_main_fieldOfViewMin, Camera_main_fieldOfViewMax);
         }
         if(Input.touchCount > 0)
         {
@@ -356,7 +356,7 @@ public class CameraRootController : MonoBehaviour
 		// Integer math snaps yaw to the next multiple of 45, or skips one when past the midpoint:
 		// 100 gives 90+45=135, and 120 gives 90+90=180.
 		_LocalEulerAngles_y = _LocalEulerAngles_y / 45 * 45 + ((_LocalEulerAngles_y % 45) > 23 ? 90 : 45);
-		SetItweenAnimation(_LocalEulerAngles_y, 0.5f);
+		SetItweenAnimation(_LocalEulerAngles_y, rotateTime);
     }
 	
 	private void SetItweenAnimation(int _LocalEulerAngles_y, float _time)
