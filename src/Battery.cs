@@ -74,9 +74,9 @@ public class Battery : MonoBehaviour
     public static bool LaunchChange;
     private Transform LaserInstance;
     private Transform LaserF;
-    private bool flag;
+    private bool laserFiring;
     private Transform rocketInstance;
-    private Transform zd;
+    private Transform flare;
 
     /// <summary>
     /// 生成炮台数组
@@ -148,7 +148,7 @@ public class Battery : MonoBehaviour
             {
                 Destroy(LaserInstance.gameObject);
             }
-            flag = false;
+            laserFiring = false;
             Missflag = false;
         }
         // Sent every frame, including -1 while the type is nothing.
@@ -248,7 +248,7 @@ public class Battery : MonoBehaviour
             LaserF = Instantiate(bombList[bombType].muzzleflare, Batport.position, Batport.rotation).transform;
             LaserF.transform.parent = TranPlayer();
             LaserInstance.transform.parent = transform;
-            flag = true;
+            laserFiring = true;
         }
         Batteryflag = false;
     }
@@ -261,7 +261,7 @@ public class Battery : MonoBehaviour
         MissTime = RPGModel.instance.MissContinueTime;
         Missflag = false;
         timelaserCD = RPGModel.instance.LaserContinueTime;
-        flag = false;
+        laserFiring = false;
     }
     /// <summary>
     /// 导弹计时器
@@ -304,7 +304,7 @@ public class Battery : MonoBehaviour
                 Batteryflag = true;
                 flagtype = BatteryType.nothing;
                 MissTime = RPGModel.instance.MissContinueTime;
-                flag = false;
+                laserFiring = false;
             }
         }
     }
@@ -326,7 +326,7 @@ public class Battery : MonoBehaviour
         {
             Destroy(LaserInstance.gameObject);
         }
-        if (flag)
+        if (laserFiring)
         {
             MessageCenter.Instance.Send("MSG_CloseFlag", new MessageData(false));
             time += Time.deltaTime;
@@ -353,7 +353,7 @@ public class Battery : MonoBehaviour
                     Batteryflag = true;
                     flagtype = BatteryType.nothing;
                     timelaserCD = RPGModel.instance.LaserContinueTime;
-                    flag = false;
+                    laserFiring = false;
                 }
             }
         }
@@ -368,7 +368,7 @@ public class Battery : MonoBehaviour
             Batteryflag = true;
             flagtype = BatteryType.nothing;
             timelaserCD = RPGModel.instance.LaserContinueTime;
-            flag = false;
+            laserFiring = false;
         }
     }
     public void CreatBattery()
@@ -385,31 +385,31 @@ public class Battery : MonoBehaviour
     /// <summary>
     /// 发射弹药
     /// </summary>
-    /// <param name="num"></param>
-    public void Launch(int num)
+    /// <param name="type"></param>
+    public void Launch(int type)
     {
-        bombType = num;
+        bombType = type;
         if (Target != null)
         {
             locator.LookAt(Target);
             Batport.LookAt(Target);
             rocketInstance = Instantiate(bombList[bombType].bombPrefab, locator.position, locator.rotation);
-            zd = Instantiate(bombList[bombType].muzzleflare, Batport.position, Batport.rotation).transform;
+            flare = Instantiate(bombList[bombType].muzzleflare, Batport.position, Batport.rotation).transform;
             // Shell and flare follow the rider. If no rider is found, TranPlayer returns null and
             // they sit at the scene root.
             rocketInstance.transform.parent = TranPlayer();
-            zd.transform.parent = TranPlayer();
+            flare.transform.parent = TranPlayer();
             rocketInstance.gameObject.AddComponent<BulletMSG>();
             // Clearing flagtype lets the next type check resend MSG_PropNum, except during a
             // missile run.
             flagtype = BatteryType.nothing;
-            if (Missflag && num ==1)
+            if (Missflag && type ==1)
             {
                 flagtype = BatteryType.Missile;
             }
             // Recorded so OnDisable can remove any shells still in flight.
             BatteryList.Add(rocketInstance.gameObject);
-            BatteryList.Add(zd.gameObject);
+            BatteryList.Add(flare.gameObject);
         }
     }
     /// <summary>
@@ -434,7 +434,7 @@ public class Battery : MonoBehaviour
             Destroy(LaserInstance.gameObject);
             Destroy(LaserF.gameObject);
         }
-        flag = false;
+        laserFiring = false;
         Missflag = false;
         // Leaves reclassification blocked after disable until ResetLaser sets Batteryflag again.
         Batteryflag = false;
