@@ -99,9 +99,9 @@ public class RPGModel : MonoBehaviour
     {
         SetFlutter();
     }
-    private void handleMsg(int cont, string msg)
+    private void handleMsg(int id, string msg)
     {
-        switch (cont)
+        switch (id)
         {
             case 0:
                 gameConfig = JsonMapper.ToObject<GameConfigDownloads>(msg);
@@ -366,15 +366,15 @@ public class RPGModel : MonoBehaviour
     /// <returns></returns>
     PropJsonDate GetSkillMsg(string id)
     {
-        PropJsonDate MissileJson = new PropJsonDate();
+        PropJsonDate skillJson = new PropJsonDate();
         foreach (PropJsonDate skill in SkilljsonDates)
         {
             if (id == skill.id)
             {
-                MissileJson = skill;
+                skillJson = skill;
             }
         }
-        return MissileJson;
+        return skillJson;
     }
     void OnDestroy()
     {
@@ -387,8 +387,8 @@ public class RPGModel : MonoBehaviour
     /// <param name="temp"></param>
     void PropNum(MessageData temp)
     {
-        num++;
-        if (num % 2 == 0)
+        propNumCount++;
+        if (propNumCount % 2 == 0)
         {
             WWWForm _form = new WWWForm();
             string msg = "";
@@ -445,11 +445,11 @@ public class RPGModel : MonoBehaviour
             RidingModeStart();
         }
     }
-    int num;
+    int propNumCount;
     Rider rider;
     [HideInInspector]
     public int pow;
-    bool flag;
+    bool battleStarted;
     /// <summary>
     /// 获取轮子转速，详见Rider脚本
     /// </summary>
@@ -487,17 +487,17 @@ public class RPGModel : MonoBehaviour
                 Settings();
                 Establish();
                 HitCanvas.gameObject.SetActive(false);
-                flag = true;
+                battleStarted = true;
             }
             if (TotalTime == HitTime)
             {
                 EnemyHit();
             }
 
-            if (flag && enemy == null)
+            if (battleStarted && enemy == null)
             {
                 TimeRun();
-                flag = false;
+                battleStarted = false;
             }
             yield return new WaitForSeconds(1f);
         }
@@ -616,10 +616,10 @@ public class RPGModel : MonoBehaviour
             // The chance of an ordinary enemy starts at 90 percent and drops by 10 percent after
             // each ordinary spawn: 90, 80, 70 and so on. After nine ordinary enemies maxValue is
             // 0, so the next spawn is always the boss. A boss resets the chance to 90.
-            int num = new System.Random().Next(0, 100);
+            int roll = new System.Random().Next(0, 100);
             EnemyTime = 0;
             int enemyHp, type;
-            if (num < maxValue)
+            if (roll < maxValue)
             {
                 var enemyMsg = GetEnemyMsg("2");
                 EnemyTime = float.Parse(enemyMsg.escapetime, CultureInfo.InvariantCulture);
@@ -654,9 +654,9 @@ public class RPGModel : MonoBehaviour
                 // facing the rider.
                 enemy.transform.localPosition = new Vector3(0f, 2f, 10f);
                 enemy.transform.LookAt(TranPlayer());
-                enemy.transform.gameObject.GetComponent<Enemy>().HP = enemyHp;
-                enemy.transform.transform.GetComponent<Enemy>().enemyType = (EnemyType)type;
-                enemy.transform.transform.GetComponent<Enemy>().EnemyTime = EnemyTime;
+                enemy.GetComponent<Enemy>().HP = enemyHp;
+                enemy.GetComponent<Enemy>().enemyType = (EnemyType)type;
+                enemy.GetComponent<Enemy>().EnemyTime = EnemyTime;
             }
         }
         if (enemyType == EnemyType.boss)
