@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Tower-defence HUD. It refreshes skill counts, money and time from messages, and while flag is
+/// Tower-defence HUD. It refreshes skill counts, money and time from messages, and while charging is
 /// set it runs the missile and laser charge icons every frame.
 /// </summary>
 public class RPG_UI : MonoBehaviour
@@ -18,7 +18,7 @@ public class RPG_UI : MonoBehaviour
     public Text Skill_LaserNumText;
     public Toggle MissileSelect, LaserSelect, GenSelecct, NoSelect;
     public Text TimeText;
-    int num = 0;
+    int mode = 0;
     public Text Skill_MissText, Skill_LaserText, Skill_BatteryText;
     public Image Skill_MissImage, Skill_LaserImage;
     Color InitColor;
@@ -64,21 +64,21 @@ public class RPG_UI : MonoBehaviour
 
     private void ChangLaser(MessageData obj)
     {
-        flag = obj.valueBool;
+        charging = obj.valueBool;
     }
 
     private void CloseFlag(MessageData obj)
     {
-        flag = obj.valueBool;
+        charging = obj.valueBool;
     }
 
     private void ResetStart(MessageData obj)
     {
-        num = obj.valueInt;
+        mode = obj.valueInt;
 
         // valueInt picks the mode: 0 general, 1 missile, 2 laser, -1 none. Any other value leaves
         // the toggles as they are, but the texts below still refresh.
-        switch (num)
+        switch (mode)
         {
             case 0:
                 GenSelecct.isOn = true;
@@ -211,7 +211,7 @@ public class RPG_UI : MonoBehaviour
     int LaserTime;
     float LaserSleep;
     bool missBool, laserBool;
-    bool flag;
+    bool charging;
 
     /// <summary>
     /// 更新攻击图标控制
@@ -246,15 +246,15 @@ public class RPG_UI : MonoBehaviour
             }
         }
 
-        // 0.9 counts as a full charge. The laser resets, clears flag and fires from every battery
+        // 0.9 counts as a full charge. The laser resets, clears charging and fires from every battery
         // in the same frame.
         if (Skill_Laser.fillAmount >= 0.9f)
         {
             Skill_Laser.fillAmount = 0;
             Skill_Laser.gameObject.SetActive(false);
-            num = 0;
+            mode = 0;
             laserBool = false;
-            flag = false;
+            charging = false;
             foreach (Transform tran in RPGModel.instance.BatteryList)
             {
                 tran.GetComponent<Battery>().BatteryLaser();
@@ -265,7 +265,7 @@ public class RPG_UI : MonoBehaviour
         {
             Skill_Missile.fillAmount = 0;
             Skill_Missile.gameObject.SetActive(false);
-            num = 0;
+            mode = 0;
             missBool = false;
             // Missile completion does not fire here. It only sets Missflag on each battery.
             foreach (Transform tran in RPGModel.instance.BatteryList)
@@ -291,7 +291,7 @@ public class RPG_UI : MonoBehaviour
                 MissSleep = 0;
                 MissTime++;
 
-                targetFillAmount = (float)MissTime / (float)RPGModel.instance.MissReleTime;
+                targetFillAmount = (float)MissTime / RPGModel.instance.MissReleTime;
             }
 
             // With no enemy, charging is cancelled every frame, so the icon stays empty until an
@@ -326,7 +326,7 @@ public class RPG_UI : MonoBehaviour
                 LaserSleep = 0;
                 LaserTime++;
 
-                targetFillAmount = (float)LaserTime / (float)RPGModel.instance.LaserReleTime;
+                targetFillAmount = (float)LaserTime / RPGModel.instance.LaserReleTime;
             }
 
             if (RPGModel.instance.enemy == null)
@@ -338,11 +338,11 @@ public class RPG_UI : MonoBehaviour
                 Skill_Laser.gameObject.SetActive(false);
             }
 
-            // During the first second LaserTime is still 0, so flag clears and Update stops
+            // During the first second LaserTime is still 0, so charging clears and Update stops
             // ticking until a MSG_ChangLaser or MSG_CloseFlag message sets it again.
             if (LaserTime == 0)
             {
-                flag = false;
+                charging = false;
             }
         }
         else
@@ -368,7 +368,7 @@ public class RPG_UI : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        if (flag)
+        if (charging)
         {
             // The fill runs before BatteryUIChang, so it eases toward the target set in the
             // previous frame.
