@@ -104,7 +104,7 @@ public class MiniGame_Zombie: MonoBehaviour
 
     private void CheckPathContainer()
     {
-        isHadPath = GameManager.instance.pathManager == null ? false : true;
+        isHadPath = GameManager.instance.pathManager != null;
         if (isHadPath)
         {
             move.pathContainer = GameManager.instance.pathManager;
@@ -228,15 +228,14 @@ public class MiniGame_Zombie: MonoBehaviour
     //Hitting
     private void UpdateHitPointToGround()
     {
-        Vector3 playerPosition = Root().position;
-        playerPosition.y += 10f;
+        Vector3 rayOrigin = Root().position;
+        rayOrigin.y += 10f;
 
         // Casts 20 units down from 10 above the root, so ground up to 10 units above or below the
         // root is found on Road or SpeedHump layers.
-        if (Physics.Raycast(playerPosition, Vector3.down, out hit, 20f, LayerMask.GetMask("Road", "SpeedHump")))
+        if (Physics.Raycast(rayOrigin, Vector3.down, out hit, 20f, LayerMask.GetMask("Road", "SpeedHump")))
         {
-            Vector3 hitPoint = hit.point;
-            Root().position = hitPoint;
+            Root().position = hit.point;
         }
     }
 

@@ -84,12 +84,12 @@ public class MiniGame_Zombie_Manager : MonoBehaviour
         miniGame_ZombieInfo.hasAttackedCount = 0;
         // Attacks that fit wholly in the duration, truncated: 21 seconds at 10 per attack gives 2
         // attacks; a duration under 10 gives 0.
-        miniGame_ZombieInfo.attackCount = (int)((float)miniGame_ZombieInfo.timeOfDuration / (float)onceAttackTime);
+        miniGame_ZombieInfo.attackCount = (int)(miniGame_ZombieInfo.timeOfDuration / onceAttackTime);
         miniGame_ZombieInfo.curTime = Time.time;
         // The first attack is due one interval after the start, and each CheckPow pushes it back
         // by another interval.
         miniGame_ZombieInfo.nextAttackTime = miniGame_ZombieInfo.curTime + onceAttackTime;
-        miniGame_ZombieInfo.finishTime = miniGame_ZombieInfo.curTime + (float)miniGame_ZombieInfo.timeOfDuration;
+        miniGame_ZombieInfo.finishTime = miniGame_ZombieInfo.curTime + miniGame_ZombieInfo.timeOfDuration;
         CreateZombie(miniGame_ZombieInfo);
     }
 
@@ -102,35 +102,35 @@ public class MiniGame_Zombie_Manager : MonoBehaviour
         {
             RemoveZombie(_miniGame_ZombieInfo.id, key);
         }
-        GameObject gameObject = ObjectPoolMag._instance.Get("MiniGame/MiniGame_Zombie" + _miniGame_ZombieInfo.id, Vector3.zero, Quaternion.identity);
-        gameObject.transform.parent = GameManager.instance.CharacterContainer;
-        gameObject.name = key;
+        GameObject zombie = ObjectPoolMag._instance.Get("MiniGame/MiniGame_Zombie" + _miniGame_ZombieInfo.id, Vector3.zero, Quaternion.identity);
+        zombie.transform.parent = GameManager.instance.CharacterContainer;
+        zombie.name = key;
         switch (_miniGame_ZombieInfo.id)
         {
             case 1:
-                zombie_1_Dictionary.Add(key, gameObject);
+                zombie_1_Dictionary.Add(key, zombie);
                 break;
             case 2:
-                zombie_2_Dictionary.Add(key, gameObject);
+                zombie_2_Dictionary.Add(key, zombie);
                 break;
             case 3:
-                zombie_3_Dictionary.Add(key, gameObject);
+                zombie_3_Dictionary.Add(key, zombie);
                 break;
             case 4:
-                zombie_4_Dictionary.Add(key, gameObject);
+                zombie_4_Dictionary.Add(key, zombie);
                 break;
             case 5:
-                zombie_5_Dictionary.Add(key, gameObject);
+                zombie_5_Dictionary.Add(key, zombie);
                 break;
             case 6:
-                zombie_6_Dictionary.Add(key, gameObject);
+                zombie_6_Dictionary.Add(key, zombie);
                 break;
             default:
                 break;
         }
-        zombies_Dictionary.Add(key, gameObject);
+        zombies_Dictionary.Add(key, zombie);
 
-        miniGame_Zombie = gameObject.GetComponent<MiniGame_Zombie>();
+        miniGame_Zombie = zombie.GetComponent<MiniGame_Zombie>();
         miniGame_Zombie.id = _miniGame_ZombieInfo.id;
         miniGame_Zombie.SetStartPosition();
 
