@@ -70,7 +70,7 @@ public abstract class VideoPlayerBase : MonoBehaviour
 
         if (transform.position.z > 5) { return; }
 
-        bool _isCanMeetDailog = transform.position.z <= 0 ? true : false;
+        bool _isCanMeetDailog = transform.position.z <= 0;
 
         if (isCanShowStarAnimation)
         {
@@ -79,7 +79,7 @@ public abstract class VideoPlayerBase : MonoBehaviour
                 Overtake.instance.StartAnimation();
             }
         }
-        isCanShowStarAnimation = _isCanMeetDailog ? false : true;
+        isCanShowStarAnimation = !_isCanMeetDailog;
     }
 
     protected virtual void Update()
@@ -90,7 +90,7 @@ public abstract class VideoPlayerBase : MonoBehaviour
         speedPerHour = (int)_sp;
         // Converts km/h to m/s, e.g. 18 km/h gives 5 m/s; speedPerHour keeps only the truncated
         // whole number.
-        velocityMagnitude = (float)_sp * 1000 / 3600;
+        velocityMagnitude = _sp * 1000 / 3600;
     }
     public void UpdateSe(string _se)
     {
@@ -102,7 +102,7 @@ public abstract class VideoPlayerBase : MonoBehaviour
     }
     public void UpdateDistance(float _distance)
     {
-        curDistance = (float)_distance;
+        curDistance = _distance;
         CheckMileageDailog();
     }
     public void UpdateSweat(int _sweat)
@@ -113,7 +113,7 @@ public abstract class VideoPlayerBase : MonoBehaviour
         // more than 300.
         if (sweat > nextSweat)
         {
-            GameManagerForVideoModel.instance.sweatSum = (int)(sweat / sweatSumLoop) * sweatSumLoop;
+            GameManagerForVideoModel.instance.sweatSum = sweat / sweatSumLoop * sweatSumLoop;
             nextSweat = GameManagerForVideoModel.instance.sweatSum + sweatSumLoop;
             Sweat.instance.StartAnimation();
         }

@@ -64,7 +64,7 @@ public class VideoRider : VideoPlayerBase
 
         // The player drinks every 600 s; others at a random 60 to 120 s, rescheduled after each
         // drink.
-        base.Invoke("RamdomRiderDrinking", isPlayer ? playerDrinkingTimeLoop : Random.value * 60 + 60);
+        Invoke("RamdomRiderDrinking", isPlayer ? playerDrinkingTimeLoop : Random.value * 60 + 60);
     }
     private void RamdomRiderDrinking()
     {
@@ -78,7 +78,7 @@ public class VideoRider : VideoPlayerBase
             Drinking.instance.StartAnimation();
         }
 
-        base.Invoke("RamdomRiderDrinking", isPlayer ? playerDrinkingTimeLoop : Random.value * 60 + 60);
+        Invoke("RamdomRiderDrinking", isPlayer ? playerDrinkingTimeLoop : Random.value * 60 + 60);
     }
 
 
