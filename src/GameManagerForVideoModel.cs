@@ -654,7 +654,7 @@ public class GameManagerForVideoModel : MonoBehaviour
 	/// </summary>
 	void CreateTestCharacterInfos()
 	{
-		int outsetY = (int)(UnityEngine.Random.Range(0.4f, 0.5f) * screenSize.x);
+		int midx = (int)(UnityEngine.Random.Range(0.4f, 0.5f) * screenSize.x);
 		testRiderInfos = new VideoCharacterInfo[testRiderInfosNum];
 		for (int i = 0; i < testRiderInfos.Length; i++)
 		{
@@ -681,7 +681,7 @@ public class GameManagerForVideoModel : MonoBehaviour
 				testRiderInfos[i].x = GetScreenX_ByPercent(UnityEngine.Random.Range(0.2f, 0.6f));
 			else
 				testRiderInfos[i].x = GetScreenX_ByPercent(0.5f);
-			testRiderInfos[i].midx = outsetY;
+			testRiderInfos[i].midx = midx;
 			testRiderInfos[i].outsetY = 0;
 			testRiderInfos[i]._visible_distance = maxShowDistance;
 			testRiderInfos[i].clothesDataList = testRiderInfos[i].sport == "0" ? Global.RandomRiderRoleStyleInfoStr(testRiderInfos[i].se) : Global.RandomRunnerRoleStyleInfoStr(testRiderInfos[i].se);
@@ -698,7 +698,7 @@ public class GameManagerForVideoModel : MonoBehaviour
 	{
 		string result = "";
 		float _playerDi = 0;
-		int outsetY = (int)(UnityEngine.Random.Range(0.4f, 0.5f) * screenSize.x);
+		int midx = (int)(UnityEngine.Random.Range(0.4f, 0.5f) * screenSize.x);
 		for (int i = 0; i < testRiderInfos.Length; i++)
 		{
 			if (this.testIsStop)
@@ -725,7 +725,7 @@ public class GameManagerForVideoModel : MonoBehaviour
 			testRiderInfos[i].di += testRiderInfos[i].deltaDistance;
 			testRiderInfos[i].isSwing = UnityEngine.Random.value < 0.8f ? "0" : "1";
 			testRiderInfos[i].pow = UnityEngine.Random.value > 0.8f ? 0 : 1;
-			testRiderInfos[i].midx = outsetY;
+			testRiderInfos[i].midx = midx;
 			if (testRiderInfos[i].na == "自己")
 			{
 				_playerDi = testRiderInfos[i].di;
