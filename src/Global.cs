@@ -286,13 +286,13 @@ public class Global: MonoBehaviour
 	{
 		// ScreenDirection value 0 is taken as landscape; every other value enables only the
 		// portrait orientations.
-		int isLeftAndRight = (int)_screenDirection == 0 ? 1 : 0;
+		bool isLeftAndRight = _screenDirection == ScreenDirection.Landscape;
 
-		Screen.autorotateToLandscapeLeft = (isLeftAndRight != 0);
-		Screen.autorotateToLandscapeRight = (isLeftAndRight != 0);
+		Screen.autorotateToLandscapeLeft = isLeftAndRight;
+		Screen.autorotateToLandscapeRight = isLeftAndRight;
 
-		Screen.autorotateToPortrait = (isLeftAndRight == 0);
-		Screen.autorotateToPortraitUpsideDown = (isLeftAndRight == 0);
+		Screen.autorotateToPortrait = !isLeftAndRight;
+		Screen.autorotateToPortraitUpsideDown = !isLeftAndRight;
 	}
 	/// <summary>
 	/// 设置屏幕自动模式，前后左右上下都可以自动

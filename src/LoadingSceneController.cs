@@ -53,8 +53,8 @@ public class LoadingSceneController : MonoBehaviour {
 	}
 	public void SetRecorderDirection(string message)
 	{
-		// "0" selects the enum value 0; any other message selects 1.
-		Global.recorderDirection = (ScreenDirection)(message == "0" ? 0 : 1);
+		// "0" selects landscape; any other message selects portrait.
+		Global.recorderDirection = message == "0" ? ScreenDirection.Landscape : ScreenDirection.Portrait;
 	}
 
 }

@@ -86,7 +86,7 @@ public class UnityReciverFormFlutter : MonoBehaviour
     {
         // Only "1" locks; any other integer unlocks. A non-numeric message makes int.Parse throw
         // and leaves the flag unchanged.
-        Global.isLockCamera =(int.Parse(message)==1 ? true : false);
+        Global.isLockCamera =(int.Parse(message)==1);
         // The flag is stored even without a camera controller, so a controller created later can
         // read Global.isLockCamera.
         if (CameraRootController.instance != null)
