@@ -76,9 +76,7 @@ public static class ArrayHelper {
 	/// earliest element.
 	/// </summary>
 	public static T Max<T, TKey>(T[] array, SelectHandler<T, TKey> selectHandler) where TKey : IComparable<TKey>  {
-		T target = default(T);
-
-		target = array[0];
+		T target = array[0];
 		for (int i = 1; i < array.Length; i++)
 		{
 			if (selectHandler(target).CompareTo(selectHandler(array[i])) < 0)
@@ -92,9 +90,7 @@ public static class ArrayHelper {
 	/// Needs at least one element. Ties keep the earliest element.
 	/// </summary>
 	public static T Min<T, TKey>(T[] array, SelectHandler<T, TKey> selectHandler) where TKey : IComparable<TKey> {
-		T target = default(T);
-
-		target = array[0];
+		T target = array[0];
 		for (int i = 1; i < array.Length; i++)
 		{
 			if (selectHandler(target).CompareTo(selectHandler(array[i])) > 0)

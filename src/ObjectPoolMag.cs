@@ -104,7 +104,7 @@ public class ObjectPoolMag : MonoBehaviour
             pool[key].Push(go);
         }
         // Deactivated after being pushed; Get reactivates it on reuse.
-        go.gameObject.SetActive(false);
+        go.SetActive(false);
     }
 
 }
