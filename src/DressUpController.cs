@@ -161,10 +161,10 @@ public class DressUpController : MonoBehaviour
 
         SetClothesTextureAndMesh(_se, _roleRiderStyle.bodyType, dressUpManager.bodyLod, null,                   DressType.body, 0, ExerciseType.Riding);//身体
         SetClothesTextureAndMesh(_se, _roleRiderStyle.bodyType, dressUpManager.hairLod,  GetRiderHairTexture(_roleRiderStyle.hairColorStr), DressType.hair, _roleRiderStyle.hairID, ExerciseType.Riding);//头发
-        Texture suitMat = GetRiderSuitTexture(_se, _roleRiderStyle.suitID, _roleRiderStyle.suitColorStr, ref suitTextureString);
+        Texture suitTexture = GetRiderSuitTexture(_se, _roleRiderStyle.suitID, _roleRiderStyle.suitColorStr, ref suitTextureString);
         // Top and bottom share the suit texture and always use mesh style 1.
-        SetClothesTextureAndMesh(_se, _roleRiderStyle.bodyType, dressUpManager.topLod, suitMat, DressType.top, 1, ExerciseType.Riding);//上衣
-        SetClothesTextureAndMesh(_se, _roleRiderStyle.bodyType, dressUpManager.bottomLod, suitMat, DressType.bottom, 1, ExerciseType.Riding);//下衣
+        SetClothesTextureAndMesh(_se, _roleRiderStyle.bodyType, dressUpManager.topLod, suitTexture, DressType.top, 1, ExerciseType.Riding);//上衣
+        SetClothesTextureAndMesh(_se, _roleRiderStyle.bodyType, dressUpManager.bottomLod, suitTexture, DressType.bottom, 1, ExerciseType.Riding);//下衣
         SetClothesTextureAndMesh(_se, _roleRiderStyle.bodyType, dressUpManager.socksLod, GetRiderSocksTexture(_roleRiderStyle.socksColorStr), DressType.socks, _roleRiderStyle.sockstID, ExerciseType.Riding);//袜子
         SetClothesTextureAndMesh(_se, _roleRiderStyle.bodyType, dressUpManager.shoesLod, GetRiderShoesTexture(_roleRiderStyle.shoesColorStr), DressType.shoes, _roleRiderStyle.shoesID, ExerciseType.Riding);//鞋子
         SetClothesTextureAndMesh(_se, _roleRiderStyle.bodyType, dressUpManager.helmetLod, GetRiderHelmetTexture(_roleRiderStyle.helmetColorStr), DressType.helmet, _roleRiderStyle.helmetID, ExerciseType.Riding);//帽子

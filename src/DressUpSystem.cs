@@ -57,7 +57,7 @@ public class DressUpSystem : MonoBehaviour
     /// <summary>
     /// 跳绳模式：自动转换NPC的Y轴欧拉角角度 ： 结束计时器
     /// </summary>
-    float RopeSkippingModle_AutoChangeAngle_StopTime = 5f;
+    float RopeSkippingModle_AutoChangeAngle_StopTime = RopeSkippingModle_AutoChangeAngle_MaxStopTime;
     /// <summary>
     /// 跳绳模式：结束停止时间
     /// </summary>

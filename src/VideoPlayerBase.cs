@@ -9,7 +9,7 @@ public enum Diraction { None, Left, Right, CheckArea, Backward, Center }
 /// </summary>
 public abstract class VideoPlayerBase : MonoBehaviour
 {
-    private int nextSweat = 100;
+    private int nextSweat = sweatSumLoop;
     private const int sweatSumLoop = 100; //目前Sweat是100一遍
 
     public ExerciseType exerciseType;
