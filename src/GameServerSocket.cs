@@ -105,7 +105,7 @@ public class GameServerSocket : SocketBase
                 {
                     string receiveMsg = MsgBase.DecodeStringByUtf8(buff);
                     Tools.Log(this.ToString() + " OnReciveHandle：" + PCModeManager.instance._GameServerSocketStatus + "  :  " + receiveMsg);
-                    if (receiveMsg.ToString().Substring(0, 3) == "200")
+                    if (receiveMsg.Substring(0, 3) == "200")
                     {
                         isReadySendPassword = true;
                         SendPassword();
@@ -160,7 +160,7 @@ public class GameServerSocket : SocketBase
                             MsgHandle(msgid, _buf);
                             if (_restLen > 0)  
                             {
-                                _rest = buff.Skip(stringbufferLen + 10).Take(_restLen).ToArray();
+                                _rest = buff.Skip(stringbufferLen + MsgBase.HeadLength).Take(_restLen).ToArray();
                                 this.OnReciveHandle(_rest, _restLen);
                             }
                         }
