@@ -17,15 +17,15 @@ namespace S2C {
             "CglTMkMucHJvdG8SA1MyQyJ6ChNzZW5kX3RoYW5rc19tZXNzYWdlEgoKAmlk",
             "GAEgASgFEgwKBG5hbWUYAiABKAkSDwoHY29udGVudBgDIAEoCRIMCgR0eXBl",
             "GAQgASgFEgwKBGNoYXQYBSABKAgSDAoEdG9JZBgGIAEoBRIOCgZ1c2VySWQY",
-            "ByABKAUi+gEKGnNlbmRfbWlyYWNhc3RfZGF0YV9tZXNzYWdlEhAKCHBhc3N3",
+            "ByABKAUi+wEKGnNlbmRfbWlyYWNhc3RfZGF0YV9tZXNzYWdlEhAKCHBhc3N3",
             "b3JkGAEgASgFEg8KB2Fzc2V0aWQYAiABKAUSDAoEZGF0YRgDIAEoCRIMCgR0",
             "aW1lGAQgASgFEg0KBXNsb3BlGAUgASgBEg8KB3JhdGVSaWQYBiABKAUSDwoH",
-            "cmF0ZVJ1bhgHIAEoBRIOCgZzdHJpZGUYCCABKAESCwoDYnBtGAkgASgFEgwK",
-            "BGJwbVIYCiABKAESDQoFc3BlZWQYCyABKAESDAoEcGFjZRgMIAEoBRIKCgJk",
-            "aRgNIAEoARILCgNwb3cYDiABKAUSCwoDc3VtGA8gASgFIikKFXN0b3BfbWly",
-            "YWNhc3RfbWVzc2FnZRIQCghwYXNzd29yZBgBIAEoBSI1ChZwY19lbnRlcl9t",
-            "aXJhY2FzdF9yZXNwEg4KBnJlc3VsdBgBIAEoBRILCgNtc2cYAiABKAlCBqoC",
-            "A1MyQ2IGcHJvdG8z"));
+            "cmF0ZVJ1bhgHIAEoBRIOCgZzdHJpZGUYCCABKAESCwoDYnBtGAkgASgFEg0K",
+            "BWJwbV9yGAogASgBEg0KBXNwZWVkGAsgASgBEgwKBHBhY2UYDCABKAUSCgoC",
+            "ZGkYDSABKAESCwoDcG93GA4gASgFEgsKA3N1bRgPIAEoBSIpChVzdG9wX21p",
+            "cmFjYXN0X21lc3NhZ2USEAoIcGFzc3dvcmQYASABKAUiNQoWcGNfZW50ZXJf",
+            "bWlyYWNhc3RfcmVzcBIOCgZyZXN1bHQYASABKAUSCwoDbXNnGAIgASgJQgaq",
+            "AgNTMkNiBnByb3RvMw=="));
       descriptor = pbr::FileDescriptor.FromGeneratedCode(descriptorData,
           new pbr::FileDescriptor[] { },
           new pbr::GeneratedClrTypeInfo(null, null, new pbr::GeneratedClrTypeInfo[] {
