@@ -116,13 +116,13 @@ public class GameServerSocket : SocketBase
             case GameServerSocketStatus.Connected:
                 {
                     //解析出 消息体
-                    byte[] _buf1 = MsgBase.DecodeGameServerData(buff, count, ref msgid, ref stringbufferLen, ref isFull);
+                    byte[] _buf = MsgBase.DecodeGameServerData(buff, count, ref msgid, ref stringbufferLen, ref isFull);
                     switch (msgid)
                     {
                         case (int)ServerType.MiracastPasswordCodeResp:
                             {
                                 //解析密码是否验证通过
-                                S2C.pc_enter_miracast_resp _passwordResp = ProtobufferManager.instance.DecodePasswordVerify(_buf1);
+                                S2C.pc_enter_miracast_resp _passwordResp = ProtobufferManager.instance.DecodePasswordVerify(_buf);
                                 if (_passwordResp.Result == 1)
                                 {
                                     PCModeManager.instance._GameServerSocketStatus = GameServerSocketStatus.PassordVerifySuccess;
