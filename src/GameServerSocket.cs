@@ -105,7 +105,7 @@ public class GameServerSocket : SocketBase
                 {
                     string receiveMsg = MsgBase.DecodeStringByUtf8(buff);
                     Tools.Log(this.ToString() + " OnReciveHandle：" + PCModeManager.instance._GameServerSocketStatus + "  :  " + receiveMsg);
-                    if (receiveMsg.ToString().Substring(0, 3) == "200")
+                    if (receiveMsg.Substring(0, 3) == "200")
                     {
                         isReadySendPassword = true;
                         SendPassword();
@@ -116,13 +116,13 @@ public class GameServerSocket : SocketBase
             case GameServerSocketStatus.Connected:
                 {
                     //解析出 消息体
-                    byte[] _buf1 = MsgBase.DecodeGameServerData(buff, count, ref msgid, ref stringbufferLen, ref isFull);
+                    byte[] _buf = MsgBase.DecodeGameServerData(buff, count, ref msgid, ref stringbufferLen, ref isFull);
                     switch (msgid)
                     {
                         case (int)ServerType.MiracastPasswordCodeResp:
                             {
                                 //解析密码是否验证通过
-                                S2C.pc_enter_miracast_resp _passwordResp = ProtobufferManager.instance.DecodePasswordVerify(_buf1);
+                                S2C.pc_enter_miracast_resp _passwordResp = ProtobufferManager.instance.DecodePasswordVerify(_buf);
                                 if (_passwordResp.Result == 1)
                                 {
                                     PCModeManager.instance._GameServerSocketStatus = GameServerSocketStatus.PassordVerifySuccess;
@@ -160,7 +160,7 @@ public class GameServerSocket : SocketBase
                             MsgHandle(msgid, _buf);
                             if (_restLen > 0)  
                             {
-                                _rest = buff.Skip(stringbufferLen + 10).Take(_restLen).ToArray();
+                                _rest = buff.Skip(stringbufferLen + MsgBase.HeadLength).Take(_restLen).ToArray();
                                 this.OnReciveHandle(_rest, _restLen);
                             }
                         }
