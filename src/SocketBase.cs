@@ -1,6 +1,7 @@
 using Mars;
 using System;
 using System.Collections.Generic;
+using System.Runtime.CompilerServices;
 using System.Threading;
 using System.Net.Sockets;
 using UnityEngine;
@@ -122,6 +123,8 @@ public abstract class SocketBase
         socket.Disconnect(false);
     }
 
+    // The receive callback closes the socket on its own thread when the link ends; one close at a time.
+    [MethodImpl(MethodImplOptions.Synchronized)]
     public void CloseSocket()
     {
         CloseThreads();
