@@ -32,8 +32,6 @@ public class GameServerSocket : SocketBase
         HeartbeatThread = new Thread(Heartbeat);
         HeartbeatThread.IsBackground = true;
         HeartbeatThread.Start();
-
-        isReadySendPassword = false;
     }
 
     /// <summary>
